@@ -1,0 +1,32 @@
+using Plugin.Connectivity;
+using Zalnetra.Mobile.PageModels;
+using Zalnetra.Mobile.Pages.Base;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Zalnetra.Mobile.Pages
+{
+    public partial class RegisterSendPage : BasePageResize<RegisterSendPageModel>
+    {
+        public RegisterSendPage()
+        {
+            InitializeComponent();
+
+            (ctrlFrame as Frame).SizeChanged += CtrlFrame_SizeChanged;
+        }
+
+        /// <summary>
+        /// Runs on every frame size change. The layout is tightened only while the frame is taller
+        /// than screenHeight; an equal height leaves it unchanged.
+        /// </summary>
+        private void CtrlFrame_SizeChanged(object sender, EventArgs e)
+        {
+            if (ctrlFrame.Height > Zalnetra.Mobile.Pages.Base.BasePageResize<Zalnetra.Mobile.PageModels.RegisterSendPageModel>.screenHeight)
+            {
+                ctrlStack.Spacing = minSpacing;
+                Resize((ctrlFrame as Frame).Content);
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Zalnetra.Mobile.PageModels.Users;
+using Zalnetra.Mobile.Pages.Base;
+
+namespace Zalnetra.Mobile.Pages.Users
+{
+    public partial class PersonalDetailsPage : BaseContentPage<PersonalDetailsPageModel>
+    {
+        /// <summary>
+        /// Code-behind only loads the XAML; the page model comes from the generic argument.
+        /// </summary>
+        public PersonalDetailsPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

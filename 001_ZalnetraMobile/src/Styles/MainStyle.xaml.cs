@@ -1,0 +1,15 @@
+using Xamarin.Forms.Xaml;
+
+namespace Zalnetra.Mobile.Styles
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [XamlFilePath("Styles/MainStyle.xaml")]
+    public partial class MainStyle : Xamarin.Forms.ResourceDictionary
+    {
+        public MainStyle()
+        {
+            // Loads the styles declared in MainStyle.xaml; without it the dictionary stays empty.
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using Android.Text;
+using Android.Widget;
+using Xamarin.Forms.Platform.Android;
+using EditText = Android.Widget.EditText;
+
+namespace Zalnetra.Mobile.Droid.Renderers.Effects
+{
+    public class EntryAllCapitalEffect : PlatformEffect
+    {
+        /// <summary>
+        /// Original input type and filters are kept so OnDetached can put them back.
+        /// </summary>
+        private InputTypes _old;
+        private IInputFilter[] _oldFilters;
+        protected override void OnAttached()
+        {
+            try
+            {
+                // Controls other than EditText are left untouched.
+                if (!(Control is EditText edittext))
+                    return;
+
+                _old = edittext.InputType;
+                _oldFilters = edittext.GetFilters().ToArray();
+
+                // The raw input type asks the keyboard for capitals; the appended filter
+                // upper-cases whatever text still arrives, including pasted text.
+                edittext.SetRawInputType(InputTypes.ClassText | InputTypes.TextFlagCapCharacters);
+                // Existing filters are kept, with the all-caps filter added after them.
+                var l = _oldFilters.ToList();
+                l.Add(new InputFilterAllCaps());
+                edittext.SetFilters(l.ToArray());
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        protected override void OnDetached()
+        {
+            try
+            {
+                if (!(Control is EditText edittext))
+                    return;
+
+                // Restores the values captured in OnAttached.
+                edittext.SetRawInputType(_old);
+                edittext.SetFilters(_oldFilters);
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}

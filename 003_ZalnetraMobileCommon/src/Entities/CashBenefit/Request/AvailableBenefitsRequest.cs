@@ -1,0 +1,13 @@
+namespace Zalnetra.Mobile.Common.Entities.CashBenefit.Request
+{
+    /// <summary>
+    /// Carries only the ContractId inherited from BaseContractDto.
+    /// </summary>
+    public class AvailableBenefitsRequest : Base.BaseContractDto
+    {
+        public AvailableBenefitsRequest()
+        {
+        }
+        
+    }
+}

@@ -1,0 +1,12 @@
+namespace Zalnetra.Mobile.Common.Entities.CashBenefit.Request
+{
+    /// <summary>
+    /// Carries only the ContractId inherited from BaseContractDto.
+    /// </summary>
+    public class ImportantInformationRequest : Base.BaseContractDto
+    {
+        public ImportantInformationRequest()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Zalnetra.Mobile.Common.Entities.Policy.Base;
+
+namespace Zalnetra.Mobile.Common.Entities.Policy.Requests
+{
+    public class BankDetailsUpdateRequest : BaseBankDetails 
+    {
+        public int CustomerId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using Zalnetra.Mobile.Common.Entities.CashBenefit.Base;
+
+namespace Zalnetra.Mobile.Common.Entities.Policy.Requests
+{
+    public class MakeANewClaimAvailabilityRequest : BaseContractDto
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zalnetra.Mobile.Common.Entities.Policy.Requests
+{
+    public class PostcodeSearchRequest
+    {
+        public string Postcode { get; set;}
+    }
+}

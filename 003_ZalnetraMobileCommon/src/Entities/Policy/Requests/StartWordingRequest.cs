@@ -1,0 +1,7 @@
+namespace Zalnetra.Mobile.Common.Entities.Policy.Requests
+{
+    public class StartWordingRequest
+    {
+        public int ContractId { get; set; }
+    }
+}

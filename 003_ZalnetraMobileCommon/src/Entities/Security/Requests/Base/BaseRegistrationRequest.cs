@@ -1,0 +1,7 @@
+namespace Zalnetra.Mobile.Common.Entities.Security.Requests.Base
+{
+    public class BaseRegistrationRequest
+    {
+        public int WebsiteRegistrationEntryId{get;set;}
+    }
+}

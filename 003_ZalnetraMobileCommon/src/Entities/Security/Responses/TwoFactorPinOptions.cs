@@ -1,0 +1,12 @@
+namespace Zalnetra.Mobile.Common.Entities.Security.Responses
+{
+    /// <summary>
+    /// Lower-case names match the serialized fields.
+    /// </summary>
+    public class TwoFactorPinOptions
+    {
+        public int pinOptionId { get; set; }
+
+        public string text { get; set; }
+    }
+}
