@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 namespace Zalnetra.Mobile.Styles
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Styles/MainStyle.xaml")]
     public partial class MainStyle : Xamarin.Forms.ResourceDictionary
     {
         public MainStyle()
