@@ -217,11 +217,11 @@ namespace Zalnetra.Mobile
         private async Task Resume()
         {
             IsForeground = true;
-            // When the app is not on a login or PIN screen and the status is not Ready, a PIN is
-            // demanded; when it is Ready, the stored sleep time is cleared.
+            // When the app is not on a login or PIN screen and the status is not Ok, a PIN is
+            // demanded; when it is Ok, the stored sleep time is cleared.
             if (!IsLoginOrPinPage())
             {
-                if (ApplicationStatusCalculator.Calculate() == ApplicationStatus.Ready)
+                if (ApplicationStatusCalculator.Calculate() == ApplicationStatus.Ok)
                 {
                     ApplicationContext.SleepTime = null;
                 }

@@ -45,7 +45,7 @@ namespace Zalnetra.Mobile
             // creation it holds the first entry to be confirmed.
             _oldPin = ApplicationContext.Pin;
 
-            if (pinMode == PinPageMode.Login)
+            if (pinMode == PinPageMode.Default)
                 _pinViewState = GetPinViewState();
             else
                 _pinViewState = PinViewState.EnterOldPin;

@@ -283,6 +283,8 @@ namespace Zalnetra.Mobile.Common.Enums
         AwaitingFormClaim = 23,
         AuthorisedClaim = 24,
         DateIntervals = 25,
-        ProcessingStart = 26
+        ProcessingStart = 26,
+        GPFetch = 27,
+        BackTrack = 28
     }
 }

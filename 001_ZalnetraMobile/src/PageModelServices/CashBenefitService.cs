@@ -2,7 +2,6 @@ using Zalnetra.Mobile.Common.Entities.CashBenefit.Request;
 using Zalnetra.Mobile.Common.RestAPI;
 using Zalnetra.Mobile.Common.RestAPI.Interfaces;
 using Zalnetra.Mobile.Models.CashBenefit;
-using Zalnetra.Mobile.Models.Claims;
 using System;
 using System.Threading.Tasks;
 

@@ -5,6 +5,7 @@ using Zalnetra.Mobile.Common.Interfaces.Platform;
 using Zalnetra.Mobile.Common.RestAPI.Interfaces;
 using Zalnetra.Mobile.Common.Entities.Upload;
 using Zalnetra.Mobile.Common.Entities.Security.Requests;
+using Zalnetra.Mobile.Common.Entities.Security.Responses;
 using Zalnetra.Mobile.Models.CashBenefit;
 using Zalnetra.Mobile.Common.Entities.Media;
 using Zalnetra.Mobile.Models.General;
@@ -38,7 +39,7 @@ namespace Zalnetra.Mobile.PageModelServices
         /// <summary>
         /// Returns null when the service call fails.
         /// </summary>
-        public async Task<ValidationContextModel> GetValidationContext(int customerId, string transactionId)
+        public async Task<UploadDetailsDto> GetValidationContext(int customerId, string transactionId)
         {
             var client = await GetUploadClient(customerId, transactionId);
             var response = await client.GetValidationContext();
@@ -77,7 +78,7 @@ namespace Zalnetra.Mobile.PageModelServices
                     }
 
                     //resize images here
-                    if(file.Size > maxFileSize && file.MediaType == MediaType.Image)
+                    if(file.Size > maxFileSize && file.MediaType == MediaType.Photo)
                     {
                         // Repeats until the image fits; each pass scales by maxFileSize/file.Size,
                         // e.g. a limit of 5 over a size of 10 gives 0.5.
@@ -156,7 +157,7 @@ namespace Zalnetra.Mobile.PageModelServices
         /// Failures go through ValidateFailedServiceRequest first, so an expired session leads to
         /// login before null is returned.
         /// </summary>
-        private async Task<UploadAccessTokenModel> UploadAccessToken(int customerId, string transactionId)
+        private async Task<UploadAccessTokenDto> UploadAccessToken(int customerId, string transactionId)
         {
             var request = new UploadAccessTokenRequest
             {

@@ -359,7 +359,7 @@ namespace Zalnetra.Mobile.PageModels
                 {
                     await _BusyManager.SetBusy();
                     var reqParms = PrepareBankDetailsForSave(BankDetails);
-                    var response = await _GALLATROApi.SaveCustomerClaimBankDetails(reqParms);
+                    var response = await _policyClient.SaveCustomerClaimBankDetails(reqParms);
                     // A successful call can still carry a business rejection in Entity.Success.
                     // The form stays editable unless the server accepted the details.
                     if (response.DidSucceed)
@@ -387,7 +387,7 @@ namespace Zalnetra.Mobile.PageModels
         {
             await _BusyManager.SetBusy();
             // Requires CustomerId to have a value, or .Value throws.
-            var response = await _GALLATROApi.LoadCustomerClaimBankDetails(CustomerId.Value);
+            var response = await _policyClient.LoadCustomerClaimBankDetails(CustomerId.Value);
             // Unbusy is set before inspecting the response, so both branches release the
             // indicator.
             await _BusyManager.SetUnBusy();

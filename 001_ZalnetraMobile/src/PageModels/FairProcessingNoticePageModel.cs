@@ -95,7 +95,7 @@ namespace Zalnetra.Mobile.PageModels
             {
                 await _BusyManager.SetBusy();
 
-                var response = await _GALLATROApi.SaveFairProcessingNoticeCustomer(_fairProcessingPolicyId);
+                var response = await _policyClient.SaveFairProcessingNoticeCustomer(_fairProcessingPolicyId);
 
                 // The page still closes with true after a failed save, right after the error page
                 // is requested.

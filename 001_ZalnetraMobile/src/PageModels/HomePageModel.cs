@@ -288,7 +288,7 @@ namespace Zalnetra.Mobile.PageModels
             // The caller must have checked ContractId.HasValue first, because .Value throws when
             // the id is empty.
             var contractId = ContractId.Value;
-            var response = await serviceCommon.LoadCustomerMembershipCard(contractId);
+            var response = await _policyClient.LoadCustomerMembershipCard(contractId);
             await _BusyManager.SetUnBusy();
             if (response.DidSucceed) {
                 var customer = response.Entity;
@@ -311,7 +311,7 @@ namespace Zalnetra.Mobile.PageModels
                 ContractId = contractId,
                 CustomerId = customerId
             };
-            var response = await serviceCommon.LoadCustomerDetails(request);
+            var response = await _policyClient.LoadCustomerDetails(request);
             await _BusyManager.SetUnBusy();
             if (response.DidSucceed) {
                 return response.Entity;

@@ -188,7 +188,7 @@ namespace Zalnetra.Mobile.PageModels
                 return;
 			}
 			var parameter = new SignUpParameter {
-				Mode = VereficationModeEnum.SignUp
+				Mode = VereficationModeEnum.Registration
 			};
 			await _MvxNavigationService.Navigate<SignUpPageModel, SignUpParameter>(parameter);
 		}
@@ -261,7 +261,7 @@ namespace Zalnetra.Mobile.PageModels
 		private async Task NavigateToTwoFactorAuth()
 		{
 			var parameter = new SendByDetailsParameter {
-				Mode = VereficationModeEnum.FromLogin
+				Mode = VereficationModeEnum.TwoFA
 			};
 			await _MvxNavigationService.Navigate<SendByMethodPageModel, SendByDetailsParameter>(parameter);
 		}

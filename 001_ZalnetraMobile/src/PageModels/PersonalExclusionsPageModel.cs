@@ -78,7 +78,7 @@ namespace Zalnetra.Mobile.PageModels
         {
             await _BusyManager.SetBusy();
             // ContractId.Value throws if no contract is set.
-            var response = await _ProductClient.LoadCustomerExclusions(ContractId.Value);
+            var response = await _policyClient.LoadCustomerExclusions(ContractId.Value);
             await _BusyManager.SetUnBusy();
 
             if (response.DidSucceed)

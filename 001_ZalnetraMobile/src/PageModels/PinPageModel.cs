@@ -284,8 +284,8 @@ namespace Zalnetra.Mobile.PageModels
                     break;
 
                 // Wrong input sends the user back to login
-                case PinCompleteState.IncorrectPin:
-                case PinCompleteState.ResetPin:
+                case PinCompleteState.FailReenterShouldRelogin:
+                case PinCompleteState.FailConfirmShouldRelogin:
                     OnRelogin();
                     break;
             }

@@ -54,7 +54,7 @@ namespace Zalnetra.Mobile.Services
             var bytes = _imageService.RotateImage(stream.ToBytes());
 
             PhotoMediaFile photoMediaFile =
-                new PhotoMediaFile(MediaType.Image)
+                new PhotoMediaFile(MediaType.Photo)
                 {
                     FileName = photo.FileName.RemoveSpecialCharacters(),
                     Data = bytes,
@@ -95,7 +95,7 @@ namespace Zalnetra.Mobile.Services
                     // gives "image/jpg"; a path with no dot yields the whole file name.
                     var contentType = item.Path.Split('/').Last().Split('.').Last();
                     _photos.Add(
-                      new PhotoMediaFile(MediaType.Image)
+                      new PhotoMediaFile(MediaType.Photo)
                       {
                           FileName = item.Path.Split('/').Last().RemoveSpecialCharacters(),
                           Data = bytes,
@@ -142,7 +142,7 @@ namespace Zalnetra.Mobile.Services
 
                 // Files whose MIME type begins with "image" count as images and everything else as
                 // a generic file; the lower-casing makes "Image/PNG" match too.
-                var photoMediaFile = new PhotoMediaFile(result.ContentType.ToLower().StartsWith(PHOTO_START_CONTENT_TYPE) ? MediaType.Image : MediaType.File)
+                var photoMediaFile = new PhotoMediaFile(result.ContentType.ToLower().StartsWith(PHOTO_START_CONTENT_TYPE) ? MediaType.Photo : MediaType.File)
                 {
                     FileName = result.FileName.RemoveSpecialCharacters(),
                     Data = bytes,

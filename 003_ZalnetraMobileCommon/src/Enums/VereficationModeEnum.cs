@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace Zalnetra.Mobile.Common.Enums
 {
     /// <summary>
-    /// Explicit values jump from 5 to 17, so keep them fixed. The Description text differs from the
+    /// Explicit values jump from 15 to 17, so keep them fixed. The Description text differs from the
     /// member names.
     /// </summary>
     public enum VereficationModeEnum
@@ -22,6 +22,17 @@ namespace Zalnetra.Mobile.Common.Enums
 
         [Description("Register")]
         Registration = 5,
+
+        RegistrationAccountQuestion = 6,
+        RegistrationUserNameQuestion = 7,
+        ChangeUsernameAndPassword = 8,
+        PasswordExpired = 9,
+        VerifyIdentity = 10,
+        WebsiteRegistration = 11,
+        MobileNumber = 12,
+        BirthDate = 13,
+        PostCode = 14,
+        MembershipNumber = 15,
 
         [Description("NoDetails")]
         NoDetails = 17

@@ -100,7 +100,7 @@ namespace Zalnetra.Mobile.PageModels.Base
         {
             await _BusyManager.SetBusy();
 
-            var apiReturn = await cxj.LoadZalnetraClaimAvailability(ContractId.Value);
+            var apiReturn = await _policyClient.LoadZalnetraClaimAvailability(ContractId.Value);
 
             await _BusyManager.SetUnBusy();
 

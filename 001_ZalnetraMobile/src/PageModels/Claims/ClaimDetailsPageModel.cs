@@ -128,7 +128,7 @@ namespace Zalnetra.Mobile.PageModels.Claims
         private async Task<ClaimDetailsDto> LoadCustomerClaim(ClaimDetailsRequest requestData)
         {
             await _BusyManager.SetBusy();
-            var response = await _PolicyClient.LoadCustomerClaim(requestData);
+            var response = await _policyClient.LoadCustomerClaim(requestData);
             await _BusyManager.SetUnBusy();
 
             if (response.DidSucceed)

@@ -198,7 +198,7 @@ namespace Zalnetra.Mobile.PageModels.Claims
         /// </summary>
         private async Task<CustomerClaimDto[]> LoadCustomerClaims(CustomerDetailsRequest requestData)
         {
-            var response = await _PolicyClient.LoadCustomerClaims(requestData);
+            var response = await _policyClient.LoadCustomerClaims(requestData);
 
             if (response.DidSucceed)
             {
@@ -218,7 +218,7 @@ namespace Zalnetra.Mobile.PageModels.Claims
         private async Task<RemoteGpDetailDto> LoadRemoteGpDetail(int contractId)
         {
             await _BusyManager.SetBusy();
-            var response = await _PolicyClient.LoadRemoteGpDetail(contractId);
+            var response = await _policyClient.LoadRemoteGpDetail(contractId);
             await _BusyManager.SetUnBusy();
 
             if (response.DidSucceed)
@@ -237,7 +237,7 @@ namespace Zalnetra.Mobile.PageModels.Claims
         private async Task<ZalnetraClaimAvailableDto> LoadZalnetraClaimAvailability(int contractId)
         {
             await _BusyManager.SetBusy();
-            var response = await _PolicyClient.LoadZalnetraClaimAvailability(contractId);
+            var response = await _policyClient.LoadZalnetraClaimAvailability(contractId);
             await _BusyManager.SetUnBusy();
 
             if (response.DidSucceed)
@@ -256,7 +256,7 @@ namespace Zalnetra.Mobile.PageModels.Claims
         private async Task<MakeANewClaimAvailabilityDto> GetMakeANewClaimAvailability(int contractId)
         {
             await _BusyManager.SetBusy();
-            var response = await _PolicyClient.GetMakeANewClaimAvailability(contractId);
+            var response = await _policyClient.GetMakeANewClaimAvailability(contractId);
             await _BusyManager.SetUnBusy();
 
             if (response.DidSucceed)

@@ -204,11 +204,11 @@ namespace Zalnetra.Mobile.PageModels.Messages
                     IsReadMsg = true;
                     messageDataList = await LoadReadEmails(pageNum);
                     break;
-                case MessagesFilterEnum.New:
+                case MessagesFilterEnum.Unread:
                     IsReadMsg = false;
                     messageDataList = await LoadUnReadEmails(pageNum);
-                    // Only the New filter updates the unread count, so the banner keeps the last
-                    // New result while Read or Sent is shown.
+                    // Only the Unread filter updates the unread count, so the banner keeps the last
+                    // Unread result while Read or Sent is shown.
                     if (messageDataList != null)
                     {
                         CountOfNewMessages = messageDataList.Count;

@@ -241,7 +241,7 @@ namespace Zalnetra.Mobile.PageModels.Messages
         private async Task<CustomerDto[]> LoadMembers(int policyId)
         {
             await _BusyManager.SetBusy();
-            var response = await PolicyClient.LoadLoginCustomers(policyId);
+            var response = await _policyClient.LoadLoginCustomers(policyId);
             await _BusyManager.SetUnBusy();
 
             if (response.DidSucceed)

@@ -1,6 +1,6 @@
 using MvvmCross.Logging;
 using MvvmCross.Navigation;
-using Zalnetra.Mobile.Common.Constants;
+using static Zalnetra.Mobile.Common.Constants;
 using Zalnetra.Mobile.Common.Entities.CashBenefit.Response;
 using Zalnetra.Mobile.Common.Entities.Policy.Response;
 using Zalnetra.Mobile.Common.RestAPI;
@@ -106,7 +106,7 @@ namespace Zalnetra.Mobile.PageModels.RemoteGP
         /// </summary>
         private async void ExecuteChooseCommand(RemoteGPType remoteGPType)
         {
-            bool isAppointment = remoteGPType == RemoteGPType.Appointment;
+            bool isAppointment = remoteGPType == RemoteGPType.RequestAppointment;
 
             if (ContractId.HasValue)
             {
@@ -165,7 +165,7 @@ namespace Zalnetra.Mobile.PageModels.RemoteGP
             // Busy is cleared right after the call returns, before the response is checked, so the
             // indicator is already off when failure handling runs.
             await _BusyManager.SetBusy();
-            var response = await PolicyClient.LoadGpAppointmentDetail(contractId);
+            var response = await _policyClient.LoadGpAppointmentDetail(contractId);
             await _BusyManager.SetUnBusy();
 
             if (response.DidSucceed)
@@ -183,7 +183,7 @@ namespace Zalnetra.Mobile.PageModels.RemoteGP
         private async Task<GpAppointmentDetailDto> LoadMessageGpDetailAsync(int contractId)
         {
             await _BusyManager.SetBusy();
-            var response = await PolicyClient.LoadMessageGpDetail(contractId);
+            var response = await _policyClient.LoadMessageGpDetail(contractId);
             await _BusyManager.SetUnBusy();
 
             if (response.DidSucceed)
@@ -201,19 +201,19 @@ namespace Zalnetra.Mobile.PageModels.RemoteGP
 
         #region Methods
         /// <summary>
-        /// The call option is tagged RemoteGPType.Call, unlike the two email options, which are
-        /// tagged Appointment and Message and map directly onto ExecuteChooseCommand's branches.
+        /// The call option is tagged RemoteGPType.Tel, unlike the two email options, which are
+        /// tagged RequestAppointment and MessageGP and map directly onto ExecuteChooseCommand's branches.
         /// </summary>
         private ContactModel PopulateCallDetails(string number)
         {
             return new ContactModel
             {
-                RemoteGPType = RemoteGPType.Call,
+                RemoteGPType = RemoteGPType.Tel,
                 Department = "Book an appointment with a GP",
                 Phone = number,
-                OpeningHours = new List<DepartmentHoursModel>
+                OpeningHours = new List<DepartmentHoursDto>
                 {
-                    new DepartmentHoursModel
+                    new DepartmentHoursDto
                     {
                         Hours = "24 hours a day",
                         Period = "Monday – Sunday"
@@ -231,22 +231,22 @@ namespace Zalnetra.Mobile.PageModels.RemoteGP
             {
                 new ContactModel
                 {
-                    RemoteGPType = RemoteGPType.Appointment,
+                    RemoteGPType = RemoteGPType.RequestAppointment,
                     Department = "Request an appointment",
                     Text = "Request an appointment and we will send you an email with the next available appointment, within 4 hours of your request.",
-                    OpeningHours = new List<DepartmentHoursModel>
+                    OpeningHours = new List<DepartmentHoursDto>
                     {
-                        new DepartmentHoursModel { Hours = "8am – 10pm", Period = "Monday – Sunday" }
+                        new DepartmentHoursDto { Hours = "8am – 10pm", Period = "Monday – Sunday" }
                     }
                 },
                 new ContactModel
                 {
-                    RemoteGPType = RemoteGPType.Message,
+                    RemoteGPType = RemoteGPType.MessageGP,
                     Department = "Message a GP",
                     Text = "If you have a general healthcare query you can message a doctor using this simple service. The doctor will respond to your email address the next working day.",
-                    OpeningHours = new List<DepartmentHoursModel>
+                    OpeningHours = new List<DepartmentHoursDto>
                     {
-                        new DepartmentHoursModel { Hours = "8am – 10pm", Period = "Monday – Sunday" }
+                        new DepartmentHoursDto { Hours = "8am – 10pm", Period = "Monday – Sunday" }
                     }
                 }
             };

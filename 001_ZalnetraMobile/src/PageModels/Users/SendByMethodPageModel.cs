@@ -34,10 +34,10 @@ namespace Zalnetra.Mobile.PageModels.Users
         /// </summary>
         private readonly VereficationModeEnum[] _needToVerificationCode =
           {
-                VereficationModeEnum.LoginTwoFA,
+                VereficationModeEnum.TwoFA,
                 VereficationModeEnum.RegistrationUserNameQuestion,
                 VereficationModeEnum.RegistrationAccountQuestion,
-                VereficationModeEnum.RegistrationCredentials,
+                VereficationModeEnum.Registration,
                 VereficationModeEnum.ForgottenUsername
           };
         private readonly ISecurityClient _securityClient;
@@ -58,7 +58,7 @@ namespace Zalnetra.Mobile.PageModels.Users
         /// </summary>
         public string Title => _sendByDetails.Mode.GetDescription();
 
-        public string BackTitle => _sendByDetails?.Mode == VereficationModeEnum.RegistrationCredentials
+        public string BackTitle => _sendByDetails?.Mode == VereficationModeEnum.Registration
                     ? "Back" : "Login";
 
         public string VerificationDesc => "To complete your sign in we will send you a verification code.";
@@ -106,7 +106,7 @@ namespace Zalnetra.Mobile.PageModels.Users
                 var mode = _sendByDetails?.Mode;
                 return mode == VereficationModeEnum.RegistrationUserNameQuestion ||
                        mode == VereficationModeEnum.RegistrationAccountQuestion ||
-                       mode == VereficationModeEnum.RegistrationCredentials;
+                       mode == VereficationModeEnum.Registration;
             }
         }
 
@@ -148,7 +148,7 @@ namespace Zalnetra.Mobile.PageModels.Users
         /// </summary>
         protected override async Task ExecuteBackCommand()
         {
-            if (_sendByDetails?.Mode == VereficationModeEnum.RegistrationCredentials)
+            if (_sendByDetails?.Mode == VereficationModeEnum.Registration)
                 await _MvxNavigationService.Navigate<SignUpPageModel>();
             else await _MvxNavigationService.Navigate<LoginPageModel>();
         }
@@ -230,7 +230,7 @@ namespace Zalnetra.Mobile.PageModels.Users
             var pinOptions = new List<PinOptions>();
             switch (_sendByDetails.Mode)
             {
-                case VereficationModeEnum.LoginTwoFA:
+                case VereficationModeEnum.TwoFA:
                     {
                         var data = await LoadLoginTwoFactPinOptions();
                         data?.ForEach(x => pinOptions.Add(new PinOptions
@@ -239,7 +239,7 @@ namespace Zalnetra.Mobile.PageModels.Users
                     }
                 case VereficationModeEnum.RegistrationUserNameQuestion:
                 case VereficationModeEnum.RegistrationAccountQuestion:
-                case VereficationModeEnum.RegistrationCredentials:
+                case VereficationModeEnum.Registration:
                 case VereficationModeEnum.ForgottenUsername:
                     {
                         var data = await LoadRegistrationSendOptions();
@@ -265,7 +265,7 @@ namespace Zalnetra.Mobile.PageModels.Users
             bool result = false;
             switch (_sendByDetails.Mode)
             {
-                case VereficationModeEnum.LoginTwoFA:
+                case VereficationModeEnum.TwoFA:
                     result = await SendLoginTwoFactorPin(option);
                     break;
                 case VereficationModeEnum.ForgottenUsername:
@@ -282,7 +282,7 @@ namespace Zalnetra.Mobile.PageModels.Users
                     }
                 case VereficationModeEnum.RegistrationUserNameQuestion:
                 case VereficationModeEnum.RegistrationAccountQuestion:
-                case VereficationModeEnum.RegistrationCredentials:
+                case VereficationModeEnum.Registration:
                     {
                         var response = await RegistrationSendCode(option);
                         if (response != null)

@@ -33,7 +33,7 @@ namespace Zalnetra.Mobile.PageModels.Users
         private readonly VereficationModeEnum[] _needEnabled2FA =
         {
             VereficationModeEnum.RegistrationAccountQuestion,
-            VereficationModeEnum.RegistrationCredentials
+            VereficationModeEnum.Registration
         };
 
         private SendByDetailsParameter _sendByDetails;
@@ -64,7 +64,7 @@ namespace Zalnetra.Mobile.PageModels.Users
                 RaisePropertyChanged(() => CanSubmit);
             }
         }
-        bool IsRegistrationMode => _sendByDetails?.Mode == VereficationModeEnum.RegistrationCredentials;
+        bool IsRegistrationMode => _sendByDetails?.Mode == VereficationModeEnum.Registration;
         bool IsForgottenMode => _sendByDetails?.Mode == VereficationModeEnum.RegistrationUserNameQuestion || 
                 _sendByDetails?.Mode == VereficationModeEnum.RegistrationAccountQuestion;
 
@@ -132,7 +132,7 @@ namespace Zalnetra.Mobile.PageModels.Users
             {
                 var mode = _sendByDetails?.Mode;
                 return mode == VereficationModeEnum.RegistrationAccountQuestion ||
-                       mode == VereficationModeEnum.RegistrationCredentials ||
+                       mode == VereficationModeEnum.Registration ||
                        mode == VereficationModeEnum.ForgottenUsername ||
                        mode == VereficationModeEnum.RegistrationUserNameQuestion;
             }
@@ -213,7 +213,7 @@ namespace Zalnetra.Mobile.PageModels.Users
         {
             switch (sendByMode)
             {
-                case VereficationModeEnum.LoginTwoFA:
+                case VereficationModeEnum.TwoFA:
                     {
                         // A null response means the request failed and was already reported, so
                         // the user is sent back to login.
@@ -240,7 +240,7 @@ namespace Zalnetra.Mobile.PageModels.Users
                 case VereficationModeEnum.ForgottenUsername:
                 case VereficationModeEnum.RegistrationUserNameQuestion:
                 case VereficationModeEnum.RegistrationAccountQuestion:
-                case VereficationModeEnum.RegistrationCredentials:
+                case VereficationModeEnum.Registration:
                     {
                         // The 2FA answer is required for every registration mode, including modes
                         // where the question is hidden (TwoFAVisible false).

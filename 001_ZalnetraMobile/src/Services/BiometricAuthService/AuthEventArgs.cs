@@ -3,7 +3,7 @@ namespace Zalnetra.Mobile.Services.BiometricAuthService
     /// <summary>
     /// Dialog text sent with OnDialogFragmentRefresh: title, message and negative button label.
     /// </summary>
-    public class AuthEventArgs
+    public partial class AuthEventArgs
     {
         public string Title { get; set; }
 

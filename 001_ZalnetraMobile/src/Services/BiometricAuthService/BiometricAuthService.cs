@@ -7,10 +7,11 @@ using Microsoft.AppCenter.Crashes;
 using MvvmCross;
 using MvvmCross.ViewModels;
 using MvvmCross.Navigation;
+using Zalnetra.Mobile.Enums;
 
 namespace Zalnetra.Mobile.Services.BiometricAuthService
 {
-    public class AuthEventArgs : EventArgs
+    public partial class AuthEventArgs : EventArgs
     {
         public FingerprintAuthenticationResult AuthenticationResult { get; set; }
         public bool IsDialogShown { get; set; }
@@ -65,7 +66,7 @@ namespace Zalnetra.Mobile.Services.BiometricAuthService
             {
                 // The non-short-circuit & means GetAuthType is called even when the plugin reports
                 // that biometrics are unavailable.
-                return await CrossFingerprint.Current.IsAvailableAsync(true) & _specificPlatformBiometricAuth.GetAuthType() != (AuthTypes.NONE);
+                return await CrossFingerprint.Current.IsAvailableAsync(true) & _specificPlatformBiometricAuth.GetAuthType() != (LocalAuthType.None);
             }
             catch (Exception)
             {

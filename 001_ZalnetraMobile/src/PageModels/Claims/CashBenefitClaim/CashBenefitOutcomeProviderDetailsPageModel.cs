@@ -266,9 +266,9 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
                 var contentRequest = new ProviderDetailsRequest { ClaimId = _cashBenefitParameter.ClaimId.Value };
                 await _BusyManager.SetBusy();
 
-                // Stays NotAttempted when upload is not allowed or there are no valid receipts,
+                // Stays Disabled when upload is not allowed or there are no valid receipts,
                 // and that status is what the next step receives.
-                var uploadReceiptStatus = UploadReceiptStatus.NotAttempted;
+                var uploadReceiptStatus = UploadReceiptStatus.Disabled;
 
                 if (Model.AllowReceiptsUpload && Model.HasReceipts && !Model.HasInvalidFiles)
                 {
@@ -277,7 +277,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
                     var response = await _uploadService.UploadFiles(CustomerId.Value, _cashBenefitParameter.TransactionId, Model.Photos.ToArray(), Model.ValidationContextModel.MaxFileSize);
                     if (response.IsSuccess)
                     {
-                        uploadReceiptStatus = response.IsSuccess ? UploadReceiptStatus.Success : UploadReceiptStatus.Fail;
+                        uploadReceiptStatus = response.IsSuccess ? UploadReceiptStatus.Successful : UploadReceiptStatus.Failed;
                     }
                     else
                     {

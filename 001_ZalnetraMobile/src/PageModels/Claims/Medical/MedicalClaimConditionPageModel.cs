@@ -117,23 +117,23 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
 
                 switch (currentQuestion.Question.QuestionType)
                 {
-                    case QuestionTypes.Search_Condition:
+                    case QuestionTypes.ConditionSearch:
                         dataSource = await SearchConditionAnswers(searchText);
                         break;
-                    case QuestionTypes.Search_GPPractice:
+                    case QuestionTypes.GpPracticeSearch:
                         dataSource = await SearchGpPractice(searchText);
                         break;
-                    case QuestionTypes.Search_ConditionProviders:
+                    case QuestionTypes.HospitalSearch:
                         // Condition-provider searches always look for hospitals through the ES
                         // search, which is filtered by the chosen condition.
                         dataSource = await SearchProvider(searchText, true, (int)ProviderSearchTypes.Hospital);
                         break;
-                    case QuestionTypes.AddressFormATM:
+                    case QuestionTypes.ProviderSearch:
                         // The address form uses the plain provider search. Its search type comes
                         // from the earlier provider-type answer.
                         dataSource = await SearchProvider(searchText, false, SearchType());
                         break;
-                    case QuestionTypes.Search_ProviderSuggestions:
+                    case QuestionTypes.SpecialistTherapistSearch:
                         dataSource = await SearchProvider(searchText, true, SearchType());
                         break;
                 }
@@ -197,10 +197,10 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
                     ContractId = ContractId.Value,
                     CurrentState = new StateMachineInfoDto()
                     {
-                        State = StateMachineStates.AddClaimMedical,
-                        Step = StateMachineSteps.ConditionAndSymptoms
+                        State = StateMachineStates.WhatStepInitial,
+                        Step = StateMachineSteps.WhatStep
                     },
-                    CurrentStep = StateMachineSteps.ConditionAndSymptoms,
+                    CurrentStep = StateMachineSteps.WhatStep,
                     StateHistory = new List<StateMachineInfoDto>(),
                     UseSimplifiedQuestionFlow = useSimplifiedQuestionFlow.GetValueOrDefault()
                 };
@@ -234,7 +234,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
             // Reaching the Outcome step or the end of the workflow ends the flow here. The page
             // then navigates to the outcome page and returns, so no further question is added and
             // NextCommand is not re-evaluated.
-            if (_stateMachineContext.CurrentState.Step == StateMachineSteps.Outcome || _stateMachineContext.CurrentState.IsEndOfWorkflow)
+            if (_stateMachineContext.CurrentState.Step == StateMachineSteps.OutcomeStep || _stateMachineContext.CurrentState.IsEndOfWorkflow)
             {
                 _parameterOutcome.ReferencerClaim = _stateMachineContext.Crn;
                 _parameterOutcome.QuestionText = _stateMachineContext.CurrentState.Question.QuestionText;
@@ -255,7 +255,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
                     // with true at once and the flow advances again, while the loading text cycles
                     // through the calculating wording. Several of these in a row recurse once
                     // each.
-                    if (question.Question.QuestionType == QuestionTypes.CLAIM_CALCULATION)
+                    if (question.Question.QuestionType == QuestionTypes.ProcessingStart)
                     {
                         LoadingTextSource = GetCalculatingWording();
                         // This answer goes on the new wrapper's question, which is the same object
@@ -320,7 +320,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
                 }
             }
 
-            var response = await _DataService.LoadNextState(requestData);
+            var response = await _policyClient.LoadNextState(requestData);
 
             // Busy is cleared before the success check so the indicator is also released on
             // failure. An exception thrown by the service call would skip this.
@@ -372,7 +372,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
 
             await _BusyManager.SetBusy();
 
-            var response = await _DataService.SearchCondition(requestContent);
+            var response = await _policyClient.SearchCondition(requestContent);
 
             await _BusyManager.SetUnBusy();
 
@@ -527,7 +527,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
         {
             await _BusyManager.SetBusy();
 
-            var response = await _DataService.SearchProviderES(requestData);
+            var response = await _policyClient.SearchProviderES(requestData);
 
             await _BusyManager.SetUnBusy();
 
@@ -544,7 +544,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
         {
             // The newest condition answer is used if the condition question was asked more than
             // once.
-            var questionConditionId = Questions.LastOrDefault(x => x.Question.QuestionType == QuestionTypes.Search_Condition);
+            var questionConditionId = Questions.LastOrDefault(x => x.Question.QuestionType == QuestionTypes.ConditionSearch);
             if (questionConditionId != null)
             {
                 if (questionConditionId.Answer is AnswerWithConditionValueDto answerWithConditionValue)
@@ -562,7 +562,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
         {
             await _BusyManager.SetBusy();
 
-            var response = await _DataService.SearchProvider(requestData);
+            var response = await _policyClient.SearchProvider(requestData);
 
             await _BusyManager.SetUnBusy();
 
@@ -579,7 +579,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
         {
             // The most recent provider or therapist state holds the type the member picked. Its
             // answer value is matched by the enum member name as text.
-            var responseAnswerType = Questions.LastOrDefault(x => x.State == StateMachineStates.AddClaimProvider || x.State == StateMachineStates.AddClaimTherapist);
+            var responseAnswerType = Questions.LastOrDefault(x => x.State == StateMachineStates.ProviderStepReferredTo || x.State == StateMachineStates.ProviderStepGetWhoWillBeSeeingAtHospital);
             if (responseAnswerType != null)
             {
                 switch (responseAnswerType.Answer.Value.ToString())
@@ -658,7 +658,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
         {
             // The practice type comes from the latest GP fetch or GP details answer, which must be
             // a numeric string. Otherwise the result is -1.
-            var responseAnswerType = Questions.LastOrDefault(x => x.State == StateMachineStates.AddClaimGPFetch || x.State == StateMachineStates.AddClaimGpDetails);
+            var responseAnswerType = Questions.LastOrDefault(x => x.State == StateMachineStates.EligibilityStepHasGpBeenConsulted || x.State == StateMachineStates.EligibilityStepHasGpSurgeryBeenVisited);
             if (responseAnswerType != null)
             {
                 // If that question has no answer yet, Answer is null and this line throws.
@@ -673,7 +673,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
         {
             await _BusyManager.SetBusy();
 
-            var response = await _DataService.SearchGpPractice(requestData);
+            var response = await _policyClient.SearchGpPractice(requestData);
 
             await _BusyManager.SetUnBusy();
 

@@ -69,7 +69,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
             // both success and failure.
             await _BusyManager.SetBusy();
 
-            var response = await _medicalClaimClient.StartClaim(contractId);
+            var response = await _policyClient.StartClaim(contractId);
 
             await _BusyManager.SetUnBusy();
 

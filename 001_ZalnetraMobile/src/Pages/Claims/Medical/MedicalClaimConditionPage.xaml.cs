@@ -57,15 +57,15 @@ namespace Zalnetra.Mobile.Pages.Claims.Medical
         {
             var model = (MedicalClaimConditionPageModel)BindingContext.DataContext;
             var index = e.QuestionIndex;
-            // Only answered DATE questions count; their order in Questions decides which date is
+            // Only answered Date questions count; their order in Questions decides which date is
             // used as the first limit below.
-            var questionsDateDetails = model.Questions.Where(x => x.Question.QuestionType == QuestionTypes.DATE
+            var questionsDateDetails = model.Questions.Where(x => x.Question.QuestionType == QuestionTypes.Date
                                                         && x.Question.Answer != null)
                                                         .Select(x => new { x.DateDetails }).ToList();
 
-            // Only the first answered DATEINTERVALLIST question is used; its Value holds the list
+            // Only the first answered DateIntervals question is used; its Value holds the list
             // of episodes with start and end dates.
-            var questionMultiEpisodes = model.Questions.Where(x => x.Question.QuestionType == QuestionTypes.DATEINTERVALLIST
+            var questionMultiEpisodes = model.Questions.Where(x => x.Question.QuestionType == QuestionTypes.DateIntervals
                                                      && x.Question.Answer != null)
                                     .Select(x => new { DateDetails = (x.Answer as AnswerWithDateIntervalsValueDto)?.Value }).FirstOrDefault();
 
@@ -77,12 +77,12 @@ namespace Zalnetra.Mobile.Pages.Claims.Medical
             // to the visual tree and scrolled there.
             Device.BeginInvokeOnMainThread(async () =>
             {
-                if (questionAdded.Question.QuestionType == QuestionTypes.DATE || questionAdded.Question.QuestionType == QuestionTypes.DATEINTERVALLIST)
+                if (questionAdded.Question.QuestionType == QuestionTypes.Date || questionAdded.Question.QuestionType == QuestionTypes.DateIntervals)
                 {
                     if (questionsDateDetails.Count > 0)
                     {
                         var dateDetail = questionsDateDetails.First().DateDetails;
-                        if (questionAdded.Question.QuestionType == QuestionTypes.DATE)
+                        if (questionAdded.Question.QuestionType == QuestionTypes.Date)
                         {
                             if (questionsDateDetails.Count == 1)
                             {
@@ -144,7 +144,7 @@ namespace Zalnetra.Mobile.Pages.Claims.Medical
                                     blockAdded.MinimumDate = dateDetail.Date.Value;
                             }
                         }
-                        else if (questionAdded.Question.QuestionType == QuestionTypes.DATEINTERVALLIST && questionsDateDetails.Count == 1 && !dateDetail.IsUnknown)
+                        else if (questionAdded.Question.QuestionType == QuestionTypes.DateIntervals && questionsDateDetails.Count == 1 && !dateDetail.IsUnknown)
                             blockAdded.MaximumDate = dateDetail.Date.Value.AddDays(-1);
                     }
                 }
