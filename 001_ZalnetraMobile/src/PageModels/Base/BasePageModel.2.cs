@@ -25,7 +25,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using static Zalnetra.Mobile.Common.PushNotification.Abstractions.BasePushTokenValidator;
 
 namespace Zalnetra.Mobile.PageModels.Base
 {

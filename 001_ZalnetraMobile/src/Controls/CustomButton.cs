@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Zalnetra.Mobile.Controls
+{
+    /// <summary>
+    /// Button whose background CustomButtonTriggerAction sets.
+    /// </summary>
+    public class CustomButton : Button
+    {
+    }
+}
