@@ -190,6 +190,16 @@ namespace Zalnetra.Mobile.Common
             public const int LoginBiometricApp = 38;
         }
 
+        /// <summary>
+        /// The fake user ids a UI test sets through BaseMockClient.FakeUserIdForUITest; the mock
+        /// log-in answers DPA with two-factor sign-in and SU with a plain sign-in.
+        /// </summary>
+        public static class FakeUserIdForUITest
+        {
+            public const int DPA = 1;
+            public const int SU = 2;
+        }
+
         public static class CashBenefitSteps
         {
             public const string BenefitBrick = "BenefitBrick";

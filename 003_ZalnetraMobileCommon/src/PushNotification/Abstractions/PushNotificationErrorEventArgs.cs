@@ -1,3 +1,5 @@
+using System;
+
 namespace Zalnetra.Mobile.Common.PushNotification.Abstractions
 {
     /// <summary>
@@ -12,4 +14,17 @@ namespace Zalnetra.Mobile.Common.PushNotification.Abstractions
     }
 
     public delegate void PushNotificationErrorEventHandler(object source, PushNotificationErrorEventArgs e);
+
+    public class PushNotificationErrorEventArgs : EventArgs
+    {
+        public PushNotificationErrorEventArgs(PushNotificationErrorType type, string message)
+        {
+            Type    = type;
+            Message = message;
+        }
+
+        public PushNotificationErrorType Type { get; }
+
+        public string Message { get; }
+    }
 }

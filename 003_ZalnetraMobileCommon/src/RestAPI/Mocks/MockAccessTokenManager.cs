@@ -32,11 +32,16 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         }
 
         /// <summary>
-        /// The flag is not read here; the token is fetched again when empty or when 270 seconds
-        /// have passed.
+        /// Without the flag the held token is returned as it is; with it, the token is fetched
+        /// again when empty or when 270 seconds have passed.
         /// </summary>
         public async Task<string> GetAccessToken(bool should)
         { 
+            if (!should)
+            {
+                return _cachedToken;
+            }
+
             // One caller at a time, so overlapping calls share one fetch instead of each signing
             // in.
             await _asyncLock.WaitAsync();

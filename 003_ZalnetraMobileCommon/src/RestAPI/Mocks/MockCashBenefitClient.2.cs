@@ -2,7 +2,10 @@ using Zalnetra.Mobile.Common.Entities.CashBenefit.Request;
 using Zalnetra.Mobile.Common.Entities.CashBenefit.Response;
 using Zalnetra.Mobile.Common.Entities.CashBenefit.Response.Confirmation;
 using Zalnetra.Mobile.Common.Entities.CashBenefit.Response.Declaration;
+using Zalnetra.Mobile.Common.Extensions;
 using Zalnetra.Mobile.Common.RestAPI.Interfaces;
+using System;
+using System.Reflection;
 using System.Threading.Tasks;
 
 namespace Zalnetra.Mobile.Common.RestAPI.Mocks
@@ -220,6 +223,24 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
       var infoDto = Deserialize<ImportantInformationDto>(data);
       var status = new ServiceStatusMessage<ImportantInformationDto> { DidSucceed = true, Entity = infoDto };
       var taskCompletion = new TaskCompletionSource<ServiceStatusMessage<ImportantInformationDto>>();
+      taskCompletion.SetResult(status);
+      return taskCompletion.Task;
+    }
+
+    /// <summary>
+    /// Answers with the embedded sample PDF as base64 text, named after the requested form.
+    /// </summary>
+    public Task<ServiceStatusMessage<ClaimFormDetailsDto>> DownloadClaimForm(DownloadClaimFromRequest content)
+    {
+      byte[] bytes;
+      using (var stream = typeof(MockCashBenefitClient).GetTypeInfo().Assembly.GetManifestResourceStream("Zalnetra.Mobile.Common.PsychiatricSpecialistReport.pdf"))
+      {
+        bytes = stream.ToBytes();
+      }
+
+      var formDto = new ClaimFormDetailsDto { FileName = content?.DocumentIdentifier, Bytes = Convert.ToBase64String(bytes) };
+      var status = new ServiceStatusMessage<ClaimFormDetailsDto> { DidSucceed = true, Entity = formDto };
+      var taskCompletion = new TaskCompletionSource<ServiceStatusMessage<ClaimFormDetailsDto>>();
       taskCompletion.SetResult(status);
       return taskCompletion.Task;
     }

@@ -11,7 +11,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
     /// Every method returns an already-completed task that reports success, whatever request is
     /// passed in, so screens follow only their success paths.
     /// </summary>
-    public class MockCommunicationClient : BaseMockClient, ICommunicationClient
+    public partial class MockCommunicationClient : BaseMockClient, ICommunicationClient
     {
         /// <summary>
         /// The request is never read, so every document id downloads the same fake cash benefit

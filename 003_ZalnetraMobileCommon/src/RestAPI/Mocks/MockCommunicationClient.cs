@@ -1,8 +1,5 @@
 using System.Net.Http;
 using Zalnetra.Mobile.Common.RestAPI.Interfaces;
-using Zalnetra.Mobile.Common.RestAPI.Models.Request;
-using Zalnetra.Mobile.Common.RestAPI.Models.Response;
-using Zalnetra.Mobile.Common.Model.FileProcessing;
 using Zalnetra.Mobile.Common.Tools;
 using System.Reflection;
 using Xamarin.Essentials;
@@ -27,6 +24,14 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
                 strm.Read(bytes, 0, bytes.Length);
             }
             return bytes;
+        }
+
+        /// <summary>
+        /// The claim confirmation document; the sample PDF is the only document the mocks embed.
+        /// </summary>
+        private byte[] FakeConfirmationCashBenefitDocument()
+        {
+            return FakeDocument();
         }
     }
 }

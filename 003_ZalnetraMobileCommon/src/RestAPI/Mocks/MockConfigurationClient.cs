@@ -1,11 +1,9 @@
 using Zalnetra.Mobile.Common.BuildService;
-using Zalnetra.Mobile.Common.Data.Services;
 using Zalnetra.Mobile.Common.Entities.Configuration;
-using Zalnetra.Mobile.Common.Entities.Configuration.Models;
-using Zalnetra.Mobile.Common.Entities.Configuration.Status;
 using Zalnetra.Mobile.Common.RestAPI.Interfaces;
 using Zalnetra.Mobile.Common.SecureSettings;
 using System.Threading;
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 
 namespace Zalnetra.Mobile.Common.RestAPI.Mocks
@@ -27,6 +25,35 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         {
             _secureSettingsManager = secureSettingsManager;
             _buildService = buildService;
+        }
+
+        /// <summary>
+        /// Answers with the secure settings' own service URL and test key, as a test environment.
+        /// </summary>
+        public async Task<ServiceStatusMessage<SessionConfigModel>> GetConfigurationForAppVersion()
+        {
+            var settings = await _secureSettingsManager.GetSecureSettingsAsync();
+
+            return new ServiceStatusMessage<SessionConfigModel>
+            {
+                DidSucceed = true,
+                Entity = new SessionConfigModel
+                {
+                    Url = settings.BaseServiceUrl,
+                    ApiKey = settings.EnvironmentApiKeyForTest,
+                    Environment = "Test"
+                }
+            };
+        }
+
+        public async Task StartSession()
+        {
+            var response = await GetConfigurationForAppVersion();
+
+            if (response.DidSucceed)
+            {
+                APIClientManager.SessionConfiguration.SetSessionUrl(response.Entity);
+            }
         }
     }
 }
