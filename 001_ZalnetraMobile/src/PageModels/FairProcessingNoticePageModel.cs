@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using Plugin.Connectivity;
 using Zalnetra.Mobile.PageModels.Base;
 using Zalnetra.Mobile.PageModelParameters;
-using Zalnetra.Mobile.UIExtensions;
 using Xamarin.Forms;
 
 namespace Zalnetra.Mobile.PageModels

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using MvvmCross.Logging;
 using MvvmCross.Navigation;
 using Zalnetra.Mobile.Common;
-using Zalnetra.Mobile.Common.Entities.Message.Request;
 using System.Windows.Input;
 using Xamarin.Forms;
 using Zalnetra.Mobile.PageModels.Base;

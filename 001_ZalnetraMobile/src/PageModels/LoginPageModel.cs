@@ -7,7 +7,6 @@ using Microsoft.AppCenter.Crashes;
 using Plugin.Connectivity;
 using Zalnetra.Mobile.Common;
 using Zalnetra.Mobile.Common.Entities.Configuration;
-using Zalnetra.Mobile.Common.Entities.Scheme.Response;
 using Zalnetra.Mobile.Common.Entities.Security.Requests;
 using Zalnetra.Mobile.Common.RestAPI;
 using Zalnetra.Mobile.Common.Entities.Security.Response;

@@ -1,7 +1,7 @@
 using MvvmCross.Logging;
 using MvvmCross.Navigation;
 using Zalnetra.Mobile.Common;
-using Zalnetra.Mobile.Common.Constants;
+using static Zalnetra.Mobile.Common.Constants;
 using Zalnetra.Mobile.Common.Entities.Security.Requests;
 using Zalnetra.Mobile.Common.Entities.Security.Responses;
 using Zalnetra.Mobile.Common.Enums;

@@ -4,16 +4,11 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Zalnetra.Mobile.PageModels;
-using Zalnetra.Mobile.Pages.Splash;
-using Zalnetra.Mobile.Resources;
-using Zalnetra.Mobile.Settings;
-using Zalnetra.Mobile.Utils.Configurations;
 using MvvmCross.Forms.Presenters.Attributes;
 using MvvmCross.Forms.Views;
 using Zalnetra.Mobile.PageModels.Base;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
-using Zalnetra.Mobile.PageModels.Users.Registration;
 using Plugin.Fingerprint;
 
 namespace Zalnetra.Mobile.Pages

@@ -25,7 +25,7 @@ namespace Zalnetra.Mobile.Controls.CashBenefitControls
         /// <summary>
         /// The selected available item property
         /// </summary>
-        public static readonly BindableProperty SelectedAvailableItemProperty = BindableProperty.Create(nameof(SelectedAvailableItem), typeof(object), typeof(CashBenefitClaimDetailsView));
+        public static readonly BindableProperty SelectedAvailableItemProperty = BindableProperty.Create(nameof(SelectedAvailableItem), typeof(object), typeof(CashBenefitClaimDetailsView), null, BindingMode.TwoWay);
 
         /// <summary>
         /// The available Item Member path property
@@ -63,7 +63,7 @@ namespace Zalnetra.Mobile.Controls.CashBenefitControls
         /// <summary>
         /// The selected date property
         /// </summary>
-        public static readonly BindableProperty SelectedDateProperty = BindableProperty.Create(nameof(SelectedDate), typeof(DateTime), typeof(CashBenefitClaimDetailsView), default(DateTime));
+        public static readonly BindableProperty SelectedDateProperty = BindableProperty.Create(nameof(SelectedDate), typeof(DateTime), typeof(CashBenefitClaimDetailsView), default(DateTime), BindingMode.TwoWay);
 
         /// <summary>
         /// The date error message property
@@ -95,7 +95,7 @@ namespace Zalnetra.Mobile.Controls.CashBenefitControls
         /// <summary>
         /// The amount property
         /// </summary>
-        public static readonly BindableProperty AmountProperty = BindableProperty.Create(nameof(Amount), typeof(object), typeof(CashBenefitClaimDetailsView), null, propertyChanged: (bindable, oldValue, newValue) =>
+        public static readonly BindableProperty AmountProperty = BindableProperty.Create(nameof(Amount), typeof(object), typeof(CashBenefitClaimDetailsView), null, BindingMode.TwoWay, propertyChanged: (bindable, oldValue, newValue) =>
         {
             // Clearing the amount field yields an empty string, which is turned into null so
             // callers see "no amount" rather than blank text. The reassignment re-enters this

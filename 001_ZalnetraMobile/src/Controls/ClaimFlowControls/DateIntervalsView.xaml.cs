@@ -200,7 +200,7 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
                     Answer.Value.Clear();
                 }
 
-                Items.ToList().ForEach(x => Answer.Value.Add(x));
+                Items.ToList().ForEach(x => Answer.Value.Add((DateIntervalValueDto)x));
             }
             else
             {

@@ -11,7 +11,6 @@ using Zalnetra.Mobile.Tools;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using static Zalnetra.Mobile.Common.Constants.ServicesConstants;
 
 namespace Zalnetra.Mobile.PageModels.Messages
 {

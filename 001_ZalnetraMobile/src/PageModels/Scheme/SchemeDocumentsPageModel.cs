@@ -2,7 +2,6 @@ using MvvmCross.Commands;
 using MvvmCross.Logging;
 using MvvmCross.Navigation;
 using Zalnetra.Mobile.Common.Entities.Communication.Requests;
-using Zalnetra.Mobile.Common.Entities.Communication.Response;
 using Zalnetra.Mobile.Common.Entities.Product.Request;
 using Zalnetra.Mobile.Common.Entities.Product.Response;
 using Zalnetra.Mobile.Common.FileHelper;

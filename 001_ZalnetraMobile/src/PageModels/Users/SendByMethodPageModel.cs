@@ -1,4 +1,5 @@
 using MvvmCross;
+using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using Zalnetra.Mobile.Common.Enums;
 using Zalnetra.Mobile.Common.Entities.Security.Responses;
@@ -49,6 +50,12 @@ namespace Zalnetra.Mobile.PageModels.Users
         List<PinOptions> _pinOptions;
         ICommand _sendByCommand;
         #endregion
+
+        public SendByMethodPageModel(IMvxNavigationService navigationService, ISecurityClient securityClient) :
+            base(navigationService)
+        {
+            _securityClient = securityClient;
+        }
 
         #region Properties
 

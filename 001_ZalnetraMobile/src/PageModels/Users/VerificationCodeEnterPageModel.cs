@@ -1,4 +1,5 @@
 using MvvmCross;
+using MvvmCross.Navigation;
 using Zalnetra.Mobile.Common;
 using Zalnetra.Mobile.Common.Enums;
 using Zalnetra.Mobile.Common.Entities.Security.Response;
@@ -48,6 +49,12 @@ namespace Zalnetra.Mobile.PageModels.Users
         ICommand _generateNewCommand;
         ICommand _submitCommand;
         #endregion
+
+        public VerificationCodeEnterPageModel(IMvxNavigationService navigationService, ISecurityClient securityClient) :
+            base(navigationService)
+        {
+            _securityClient = securityClient;
+        }
 
         #region Properties
         /// <summary>

@@ -6,7 +6,6 @@ using MvvmCross.Forms.Views;
 using System;
 using System.Linq;
 using Xamarin.Forms;
-using Zalnetra.Mobile.PageModels.Claims.YourHealthClaim;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
@@ -53,7 +52,7 @@ namespace Zalnetra.Mobile.Pages.Base
         /// </summary>
         private void NavStackChacked(object sender, EventArgs e)
         {
-            var firstOrDefault = Application.Current.MainPage?.Navigation?.NavigationStack?.FirstOrDefault();
+            var firstOrDefault = Xamarin.Forms.Application.Current.MainPage?.Navigation?.NavigationStack?.FirstOrDefault();
             if (firstOrDefault != null && firstOrDefault is TabbedMenuPage)
             {
                 _viewModel.AllowPushNotificationNavigation = true;

@@ -1,6 +1,7 @@
 using MvvmCross.Navigation;
 using Zalnetra.Mobile.Common.Entities.Configuration;
 using Zalnetra.Mobile.Common.RestAPI;
+using APIClientManager = Zalnetra.Mobile.Common.RestAPI.APIClientManager;
 using Zalnetra.Mobile.PageModels;
 using System.Threading.Tasks;
 

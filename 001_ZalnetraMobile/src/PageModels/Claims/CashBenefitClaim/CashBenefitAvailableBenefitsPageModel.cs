@@ -5,8 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using MvvmCross.Navigation;
 using Zalnetra.Mobile.Common.Entities.CashBenefit.Request;
-using Zalnetra.Mobile.ModelView.Documents;
-using Zalnetra.Mobile.ModelView.Policy;
 using Zalnetra.Mobile.PageModels.Base;
 using Xamarin.Forms;
 using Zalnetra.Mobile.Common.Entities.CashBenefit.Response;

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using MvvmCross.Logging;
 using Zalnetra.Mobile.Common;
-using Zalnetra.Mobile.Common.Entities.CashBenefit.History.Base;
 using Zalnetra.Mobile.Common.Entities.CashBenefit.Request;
 using Zalnetra.Mobile.Common.Entities.CashBenefit.Response;
 using Zalnetra.Mobile.Common.RestAPI.Interfaces;

@@ -1,6 +1,5 @@
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
-using Zalnetra.Mobile.Common.Entities.Contracts.Response;
 using Zalnetra.Mobile.PageModels.Base;
 using Zalnetra.Mobile.Tools;
 using System;

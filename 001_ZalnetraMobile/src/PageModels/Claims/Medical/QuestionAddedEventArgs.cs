@@ -1,6 +1,4 @@
 using System;
-using Zalnetra.Mobile.Common.Entities.MedicalClaim.Response;
-using Zalnetra.Mobile.ModelView.Documents;
 using Zalnetra.Mobile.Tools;
 
 namespace Zalnetra.Mobile.PageModels.Claims.Medical

@@ -2,7 +2,7 @@ using Xamarin.Forms;
 using System.Threading.Tasks;
 using Zalnetra.Mobile.Models;
 using Zalnetra.Mobile.Common.Extensions.Strings;
-using Zalnetra.Mobile.Common.Constants;
+using static Zalnetra.Mobile.Common.Constants;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,6 @@ using Zalnetra.Mobile.Common.RestAPI;
 using MvvmCross.Logging;
 using MvvmCross.Navigation;
 using Zalnetra.Mobile.PageModels.Base;
-using Zalnetra.Mobile.PageModelParameters.Users.EditPersonalDetails;
 
 namespace Zalnetra.Mobile.PageModels.Users.EditPersonalDetails
 {

@@ -1,7 +1,6 @@
 using MvvmCross.Logging;
 using MvvmCross.Navigation;
 using Zalnetra.Mobile.Common.Enums;
-using Zalnetra.Mobile.Common.Utilities;
 using Zalnetra.Mobile.PageModelParameters;
 using Zalnetra.Mobile.PageModels.Base;
 using System;

@@ -1,6 +1,5 @@
 using MvvmCross.Forms.Presenters.Attributes;
 using Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim;
-using Zalnetra.Mobile.PageModels.Forms;
 using Zalnetra.Mobile.Pages.Base;
 using System;
 using System.Threading.Tasks;
