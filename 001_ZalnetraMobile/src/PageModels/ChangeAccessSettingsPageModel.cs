@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using MvvmCross.Commands;
 using MvvmCross.Forms.Presenters.Attributes;
 using MvvmCross.Navigation;
-using MvvmCross.Navigation.EventArguments;
 using MvvmCross.ViewModels;
 using Zalnetra.Mobile.Common;
 using Zalnetra.Mobile.PageModels.Base;

@@ -1,7 +1,6 @@
 using MvvmCross.Logging;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
-using MvvmCross.WeakSubscription;
 using System.Runtime.CompilerServices;
 using AppCenterAnalytics = Microsoft.AppCenter.Analytics.Analytics;
 
