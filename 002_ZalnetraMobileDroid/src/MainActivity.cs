@@ -26,7 +26,6 @@ using PCLAppConfig;
 using PCLAppConfig.FileSystemStream;
 using Zalnetra.Mobile.Common.RestAPI.Mocks;
 using Java.Interop;
-using static Zalnetra.Mobile.Common.Constants.Constants;
 
 namespace Zalnetra.Mobile.Droid
 {

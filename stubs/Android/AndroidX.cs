@@ -1,4 +1,4 @@
-// Stands in for AndroidX: AppCompatActivity and AppCompatDelegate (AndroidX.AppCompat.App).
+// Stands in for AndroidX: AppCompatActivity and AppCompatDelegate (AndroidX.AppCompat.App) and FingerprintManagerCompat.
 using Android.App;
 
 namespace AndroidX.AppCompat.App
@@ -14,5 +14,25 @@ namespace AndroidX.AppCompat.App
 
         /// <summary>The night mode for all activities: light, dark or as the system says.</summary>
         public static int DefaultNightMode { get; set; } = ModeNightFollowSystem;
+    }
+}
+
+namespace AndroidX.Core.Hardware.Fingerprint
+{
+    /// <summary>The phone's fingerprint reader, as the device host reports it (Zalnetra.Stubs.DeviceHost.FingerprintAvailable).</summary>
+    public sealed class FingerprintManagerCompat : Java.Lang.Object
+    {
+        private FingerprintManagerCompat()
+        {
+        }
+
+        public static FingerprintManagerCompat From(Android.Content.Context context)
+        {
+            return new FingerprintManagerCompat();
+        }
+
+        public bool IsHardwareDetected => Zalnetra.Stubs.DeviceHost.FingerprintAvailable;
+
+        public bool HasEnrolledFingerprints => Zalnetra.Stubs.DeviceHost.FingerprintAvailable;
     }
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Android.App;
+using Android.Content;
 using Android.OS;
 
 namespace Firebase.Messaging
@@ -74,7 +75,10 @@ namespace Firebase.Messaging
 
         public static FirebaseMessaging Instance { get; } = new FirebaseMessaging();
 
-        public string Token { get; private set; }
+        /// <summary>This install's token, kept across runs as Firebase keeps it; null before one is issued.</summary>
+        public string Token => Store.GetString("token", null);
+
+        private static ISharedPreferences Store => Application.Context.GetSharedPreferences("com.google.firebase.messaging", FileCreationMode.Private);
 
         public bool AutoInitEnabled
         {
@@ -84,10 +88,11 @@ namespace Firebase.Messaging
                 _autoInitEnabled = value;
                 if (value && Token == null)
                 {
-                    Token = Guid.NewGuid().ToString("N");
+                    var token = Guid.NewGuid().ToString("N");
+                    Store.Edit().PutString("token", token).Commit();
                     foreach (var service in ServiceTypes())
                     {
-                        ((FirebaseMessagingService)Activator.CreateInstance(service)).OnNewToken(Token);
+                        ((FirebaseMessagingService)Activator.CreateInstance(service)).OnNewToken(token);
                     }
                 }
             }
@@ -96,7 +101,7 @@ namespace Firebase.Messaging
         /// <summary>Drops the token; the next auto-init issues a new one.</summary>
         public void DeleteToken()
         {
-            Token = null;
+            Store.Edit().Remove("token").Commit();
         }
 
         private static IEnumerable<Type> ServiceTypes()

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Android.App;
-using Android.App.Job;
 using Android.Content;
 using Android.OS;
 using Firebase.Messaging;

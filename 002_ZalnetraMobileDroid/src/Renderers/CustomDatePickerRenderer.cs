@@ -4,6 +4,8 @@ using Zalnetra.Mobile.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(CustomDatePicker), typeof(Zalnetra.Mobile.Droid.Renderers.CustomDatePickerRenderer))]
+
 namespace Zalnetra.Mobile.Droid.Renderers
 {
     public class CustomDatePickerRenderer : DatePickerRenderer

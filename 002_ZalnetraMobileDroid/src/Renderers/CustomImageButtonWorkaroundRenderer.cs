@@ -2,6 +2,8 @@ using System;
 using Android.Content;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Xamarin.Forms.ImageButton), typeof(Zalnetra.Mobile.Droid.Renderers.CustomImageButtonWorkaroundRenderer))]
+
 namespace Zalnetra.Mobile.Droid.Renderers
 {
     /// <summary>Custom renderer to work around the ImageButton exception on Android.</summary>

@@ -6,6 +6,8 @@ using Android.Webkit;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Zalnetra.Mobile.CustomWebView), typeof(Zalnetra.Mobile.Droid.Renderers.CustomWebViewRenderer))]
+
 namespace Zalnetra.Mobile.Droid.Renderers
 {
     public class CustomWebViewRenderer : WebViewRenderer

@@ -1,10 +1,11 @@
 using System;
 using Android.Content;
-using Java.Util;
 using Zalnetra.Mobile.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using static Android.App.DatePickerDialog;
+
+[assembly: ExportRenderer(typeof(MonthYearPickerView), typeof(Zalnetra.Mobile.Droid.Renderers.MonthYearPickerRenderer))]
 
 namespace Zalnetra.Mobile.Droid.Renderers
 {

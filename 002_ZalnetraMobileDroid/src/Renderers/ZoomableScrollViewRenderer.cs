@@ -8,6 +8,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using static System.Math;
 
+[assembly: ExportRenderer(typeof(Zalnetra.Mobile.Controls.Zoom.ZoomableScrollView), typeof(Zalnetra.Mobile.Droid.Renderers.ZoomableScrollViewRenderer))]
+
 namespace Zalnetra.Mobile.Droid.Renderers
 {
     /// <summary>

@@ -28,7 +28,7 @@ namespace Zalnetra.Mobile.Droid.Services
             {
                 if (fingerPrintManagerCompat.HasEnrolledFingerprints)
                 {
-                    return LocalAuthType.Fingerprint;
+                    return LocalAuthType.TouchId;
                 }
             }
 

@@ -15,7 +15,7 @@ namespace Zalnetra.Mobile.Droid.Services
             byte[] compressedData = null;
             // Returns null when the bytes cannot be decoded, and the next call then throws.
             var bitmap = BitmapFactory.DecodeByteArray(source, 0, source.Length);
-            using (Stream stream = new MemoryStream(source))
+            using (Stream stream = new MemoryStream())
             {
                 bitmap.Compress(Bitmap.CompressFormat.Jpeg, compressionQuality, stream);
                 compressedData = stream.ToBytes();

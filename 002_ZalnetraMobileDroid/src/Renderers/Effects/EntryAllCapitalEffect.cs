@@ -5,6 +5,9 @@ using Android.Widget;
 using Xamarin.Forms.Platform.Android;
 using EditText = Android.Widget.EditText;
 
+[assembly: Xamarin.Forms.ResolutionGroupName("Zalnetra")]
+[assembly: Xamarin.Forms.ExportEffect(typeof(Zalnetra.Mobile.Droid.Renderers.Effects.EntryAllCapitalEffect), nameof(Zalnetra.Mobile.Droid.Renderers.Effects.EntryAllCapitalEffect))]
+
 namespace Zalnetra.Mobile.Droid.Renderers.Effects
 {
     public class EntryAllCapitalEffect : PlatformEffect
