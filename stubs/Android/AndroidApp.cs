@@ -25,6 +25,10 @@ namespace Android.App
             _context = _context ?? this;
         }
 
+        protected Application(IntPtr javaReference, JniHandleOwnership transfer) : this()
+        {
+        }
+
         public static Context Context => _context ?? new Application();
 
         public virtual void OnCreate()
@@ -72,6 +76,14 @@ namespace Android.App
         }
 
         protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+
+        protected virtual void OnStart()
+        {
+        }
+
+        protected virtual void OnResume()
         {
         }
 
@@ -130,6 +142,12 @@ namespace Android.App
         public ConfigChanges ConfigurationChanges { get; set; }
 
         public ScreenOrientation ScreenOrientation { get; set; } = ScreenOrientation.Unspecified;
+    }
+
+    /// <summary>Marks the app's Application class, which the host makes before the first activity.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ApplicationAttribute : Attribute
+    {
     }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -17,6 +17,7 @@ namespace Xamarin.Forms.Platform.Android
     public class FormsAppCompatActivity : AppCompatActivity
     {
         private FormsApplication _application;
+        private bool _started;
 
         public static int TabLayoutResource { get; set; }
 
@@ -27,6 +28,17 @@ namespace Xamarin.Forms.Platform.Android
         {
             _application = application ?? throw new ArgumentNullException(nameof(application));
             FormsApplication.Current = application;
+        }
+
+        /// <summary>The first start of the activity starts the application (its OnStart).</summary>
+        protected override void OnStart()
+        {
+            base.OnStart();
+            if (!_started && _application != null)
+            {
+                _started = true;
+                _application.SendStart();
+            }
         }
 
         /// <summary>The current page handles Back first (a navigation page pops); only if it doesn't does the activity get it.</summary>
