@@ -27,6 +27,9 @@ namespace Android.Views
 
         public int Id { get; set; }
 
+        /// <summary>The laid-out height in pixels; the stand-in lays nothing out, so it stays 0.</summary>
+        public int Height { get; }
+
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
 
         public Drawable Background { get; private set; }
