@@ -9,8 +9,6 @@ using Microsoft.AppCenter.Crashes;
 using Plugin.Connectivity;
 using Plugin.Connectivity.Abstractions;
 using Zalnetra.Mobile.Common;
-using Zalnetra.Mobile.Common.Helpers;
-using Zalnetra.Mobile.Common.Helpers.Log;
 using Zalnetra.Mobile.Common.Interfaces.Platform;
 using Zalnetra.Mobile.Common.PushNotification;
 using Zalnetra.Mobile.Common.PushNotification.Abstractions;
@@ -19,17 +17,13 @@ using Zalnetra.Mobile.Common.RestAPI.APIClientManager;
 using Zalnetra.Mobile.Common.RestAPI.APIClients;
 using Zalnetra.Mobile.Common.RestAPI.Interfaces;
 using Zalnetra.Mobile.Common.RestAPI.Mocks;
-using Zalnetra.Mobile.Extensions;
 using Zalnetra.Mobile.Models;
 using Zalnetra.Mobile.PageModels;
-using Zalnetra.Mobile.PageModels.Interfaces;
 using Zalnetra.Mobile.Pages;
 using Zalnetra.Mobile.Services;
 using Zalnetra.Mobile.Services.BrandingService;
-using Zalnetra.Mobile.Services.NavigationServices;
 using Zalnetra.Mobile.Services.PNService;
 using Zalnetra.Mobile.Services.UnavailableService;
-using Zalnetra.Mobile.Services.WhatIsNew;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
@@ -217,11 +211,11 @@ namespace Zalnetra.Mobile
         private async Task Resume()
         {
             IsForeground = true;
-            // When the app is not on a login or PIN screen and the status is not Ready, a PIN is
-            // demanded; when it is Ready, the stored sleep time is cleared.
+            // When the app is not on a login or PIN screen and the status is not Ok, a PIN is
+            // demanded; when it is Ok, the stored sleep time is cleared.
             if (!IsLoginOrPinPage())
             {
-                if (ApplicationStatusCalculator.Calculate() == ApplicationStatus.Ready)
+                if (ApplicationStatusCalculator.Calculate() == ApplicationStatus.Ok)
                 {
                     ApplicationContext.SleepTime = null;
                 }

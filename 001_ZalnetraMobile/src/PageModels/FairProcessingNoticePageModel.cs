@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using Plugin.Connectivity;
 using Zalnetra.Mobile.PageModels.Base;
 using Zalnetra.Mobile.PageModelParameters;
-using Zalnetra.Mobile.UIExtensions;
 using Xamarin.Forms;
 
 namespace Zalnetra.Mobile.PageModels
@@ -95,7 +94,7 @@ namespace Zalnetra.Mobile.PageModels
             {
                 await _BusyManager.SetBusy();
 
-                var response = await _GALLATROApi.SaveFairProcessingNoticeCustomer(_fairProcessingPolicyId);
+                var response = await _policyClient.SaveFairProcessingNoticeCustomer(_fairProcessingPolicyId);
 
                 // The page still closes with true after a failed save, right after the error page
                 // is requested.

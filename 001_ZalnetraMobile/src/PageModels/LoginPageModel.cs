@@ -7,7 +7,6 @@ using Microsoft.AppCenter.Crashes;
 using Plugin.Connectivity;
 using Zalnetra.Mobile.Common;
 using Zalnetra.Mobile.Common.Entities.Configuration;
-using Zalnetra.Mobile.Common.Entities.Scheme.Response;
 using Zalnetra.Mobile.Common.Entities.Security.Requests;
 using Zalnetra.Mobile.Common.RestAPI;
 using Zalnetra.Mobile.Common.Entities.Security.Response;
@@ -188,7 +187,7 @@ namespace Zalnetra.Mobile.PageModels
                 return;
 			}
 			var parameter = new SignUpParameter {
-				Mode = VereficationModeEnum.SignUp
+				Mode = VereficationModeEnum.Registration
 			};
 			await _MvxNavigationService.Navigate<SignUpPageModel, SignUpParameter>(parameter);
 		}
@@ -261,7 +260,7 @@ namespace Zalnetra.Mobile.PageModels
 		private async Task NavigateToTwoFactorAuth()
 		{
 			var parameter = new SendByDetailsParameter {
-				Mode = VereficationModeEnum.FromLogin
+				Mode = VereficationModeEnum.TwoFA
 			};
 			await _MvxNavigationService.Navigate<SendByMethodPageModel, SendByDetailsParameter>(parameter);
 		}

@@ -11,7 +11,6 @@ using Zalnetra.Mobile.Tools;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using static Zalnetra.Mobile.Common.Constants.ServicesConstants;
 
 namespace Zalnetra.Mobile.PageModels.Messages
 {
@@ -241,7 +240,7 @@ namespace Zalnetra.Mobile.PageModels.Messages
         private async Task<CustomerDto[]> LoadMembers(int policyId)
         {
             await _BusyManager.SetBusy();
-            var response = await PolicyClient.LoadLoginCustomers(policyId);
+            var response = await _policyClient.LoadLoginCustomers(policyId);
             await _BusyManager.SetUnBusy();
 
             if (response.DidSucceed)

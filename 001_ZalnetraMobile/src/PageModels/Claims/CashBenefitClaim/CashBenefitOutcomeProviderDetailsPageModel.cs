@@ -6,15 +6,11 @@ using System.Threading.Tasks;
 using MvvmCross.Commands;
 using MvvmCross.Logging;
 using Zalnetra.Mobile.Common;
-using Zalnetra.Mobile.Common.Entities.Authenticate.Response;
-using Zalnetra.Mobile.Common.Entities.CashBenefit.History.Base;
 using Zalnetra.Mobile.Common.Entities.CashBenefit.Request;
 using Zalnetra.Mobile.Common.Entities.CashBenefit.Response;
-using Zalnetra.Mobile.Common.Entities.Exceptions.Base;
 using Zalnetra.Mobile.Common.Entities.Media;
 using Zalnetra.Mobile.Common.Interfaces.Platform;
 using Zalnetra.Mobile.Common.RestAPI.Interfaces;
-using Zalnetra.Mobile.Models.Base;
 using Zalnetra.Mobile.Models.CashBenefit;
 using Zalnetra.Mobile.PageModels.Base;
 using Zalnetra.Mobile.PageModelServices;
@@ -266,9 +262,9 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
                 var contentRequest = new ProviderDetailsRequest { ClaimId = _cashBenefitParameter.ClaimId.Value };
                 await _BusyManager.SetBusy();
 
-                // Stays NotAttempted when upload is not allowed or there are no valid receipts,
+                // Stays Disabled when upload is not allowed or there are no valid receipts,
                 // and that status is what the next step receives.
-                var uploadReceiptStatus = UploadReceiptStatus.NotAttempted;
+                var uploadReceiptStatus = UploadReceiptStatus.Disabled;
 
                 if (Model.AllowReceiptsUpload && Model.HasReceipts && !Model.HasInvalidFiles)
                 {
@@ -277,7 +273,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
                     var response = await _uploadService.UploadFiles(CustomerId.Value, _cashBenefitParameter.TransactionId, Model.Photos.ToArray(), Model.ValidationContextModel.MaxFileSize);
                     if (response.IsSuccess)
                     {
-                        uploadReceiptStatus = response.IsSuccess ? UploadReceiptStatus.Success : UploadReceiptStatus.Fail;
+                        uploadReceiptStatus = response.IsSuccess ? UploadReceiptStatus.Successful : UploadReceiptStatus.Failed;
                     }
                     else
                     {
