@@ -103,7 +103,7 @@ namespace Zalnetra.Mobile
             else
             {
                 Mvx.IoCProvider.LazyConstructAndRegisterSingleton<ICamera, FormsCamera>();
-                Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IAccessTokenManager, AccessTokenManager>();
+                Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IAccessTokenManager, MockAccessTokenManager>();
                 Mvx.IoCProvider.LazyConstructAndRegisterSingleton<ISecurityClient, SecurityClient>();
                 Mvx.IoCProvider.LazyConstructAndRegisterSingleton<ICommunicationClient, CommunicationClient>();
                 Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IConfigurationClient, ConfigurationClient>();
