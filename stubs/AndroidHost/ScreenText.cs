@@ -324,7 +324,7 @@ namespace Zalnetra.AndroidHost
             }
             else
             {
-                Line(depth, "item:");
+                Line(depth, tapped == null ? "group:" : "item:");
             }
 
             if (cell is ViewCell viewCell)
