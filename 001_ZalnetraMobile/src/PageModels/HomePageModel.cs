@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using MvvmCross.Logging;
 using MvvmCross.Navigation;
 using Zalnetra.Mobile.Common;
-using Zalnetra.Mobile.Common.Entities.Message.Request;
 using System.Windows.Input;
 using Xamarin.Forms;
 using Zalnetra.Mobile.PageModels.Base;
@@ -288,7 +287,7 @@ namespace Zalnetra.Mobile.PageModels
             // The caller must have checked ContractId.HasValue first, because .Value throws when
             // the id is empty.
             var contractId = ContractId.Value;
-            var response = await serviceCommon.LoadCustomerMembershipCard(contractId);
+            var response = await _policyClient.LoadCustomerMembershipCard(contractId);
             await _BusyManager.SetUnBusy();
             if (response.DidSucceed) {
                 var customer = response.Entity;
@@ -311,7 +310,7 @@ namespace Zalnetra.Mobile.PageModels
                 ContractId = contractId,
                 CustomerId = customerId
             };
-            var response = await serviceCommon.LoadCustomerDetails(request);
+            var response = await _policyClient.LoadCustomerDetails(request);
             await _BusyManager.SetUnBusy();
             if (response.DidSucceed) {
                 return response.Entity;
