@@ -10,7 +10,7 @@ using System.Text;
 using Android.App;
 using Android.OS;
 using Android.Runtime;
-using Xamarin.Forms;
+using FormsApplication = Xamarin.Forms.Application;
 using Zalnetra.Stubs;
 
 namespace Zalnetra.AndroidHost
@@ -39,7 +39,16 @@ namespace Zalnetra.AndroidHost
             }
 
             MainLooper.Crashed += exception => Console.Out.WriteLine("[crash] " + exception);
-            Launch();
+            try
+            {
+                Launch();
+            }
+            catch (TargetInvocationException exception)
+            {
+                Console.Out.WriteLine("[crash] " + exception.GetBaseException());
+                return 1;
+            }
+
             MainLooper.WaitsForUser = () => DeviceDialogs.Open.Count > 0 || DeviceHost.FingerprintPending;
             Settle();
             var echo = Console.IsInputRedirected;
@@ -140,22 +149,28 @@ namespace Zalnetra.AndroidHost
                     break;
                 case "back":
                     _activity.OnBackPressed();
+                    if (_activity.IsFinishing)
+                    {
+                        Console.Out.WriteLine("[device] the activity finished");
+                        return false;
+                    }
+
                     break;
                 case "answer":
                     Answer(string.Join(" ", words.Skip(1)));
                     break;
                 case "sleep":
-                    Application.Current.SendSleep();
+                    FormsApplication.Current.SendSleep();
                     break;
                 case "resume":
-                    Application.Current.SendResume();
+                    FormsApplication.Current.SendResume();
                     break;
                 case "offline":
                 case "online":
                     DeviceHost.IsConnected = command == "online";
                     break;
                 case "photo":
-                    DeviceHost.NextFilePath = Path.GetFullPath(Argument(words, 1));
+                    DeviceHost.NextFilePath = Path.GetFullPath(string.Join(" ", words.Skip(1)));
                     break;
                 case "fingerprint":
                     Fingerprint(Argument(words, 1));
@@ -175,9 +190,18 @@ namespace Zalnetra.AndroidHost
             return true;
         }
 
+        /// <summary>
+        /// Acts on the target the first argument names; with count 2 the whole rest of the line
+        /// names it, with count 3 the rest after it is the value.
+        /// </summary>
         private static void Act(ScreenText screen, List<string> words, int count, params string[] kinds)
         {
-            var reference = Argument(words, 1);
+            var reference = count == 2 ? string.Join(" ", words.Skip(1)) : Argument(words, 1);
+            if (reference.Length == 0)
+            {
+                throw new HostException($"{words[0]} needs a target");
+            }
+
             var target = screen.Find(reference) ?? throw new HostException($"nothing on screen is \"{reference}\"");
             if (!kinds.Contains(target.Kind))
             {

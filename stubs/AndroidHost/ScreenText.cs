@@ -97,7 +97,8 @@ namespace Zalnetra.AndroidHost
             }
 
             var page = shown[shown.Count - 1];
-            Line(0, $"== {Title(shown)} [{page.GetType().Name}]");
+            var title = Title(shown);
+            Line(0, $"== {title}{(title.Length > 0 ? " " : string.Empty)}[{page.GetType().Name}]");
             foreach (var tabbed in shown.OfType<TabbedPage>())
             {
                 var tabs = new StringBuilder("tabs:");
@@ -258,6 +259,12 @@ namespace Zalnetra.AndroidHost
         {
             var label = string.IsNullOrEmpty(placeholder) ? _lastLabel : placeholder;
             var shown = isPassword ? new string('*', text?.Length ?? 0) : Flat(text);
+            if (input.IsReadOnly)
+            {
+                Line(depth, $"entry \"{Flat(label)}\" = \"{shown}\" (read-only)");
+                return;
+            }
+
             var target = Add("entry", label, input, value => Enabled(input, () => TypeInto(input, setText, value)));
             Line(depth, $"[{target}] entry \"{Flat(label)}\" = \"{shown}\"{Disabled(input)}");
         }
