@@ -193,6 +193,14 @@ namespace Android.App
             }
         }
 
+        public void CancelAll()
+        {
+            lock (_active)
+            {
+                _active.Clear();
+            }
+        }
+
         public StatusBarNotification[] GetActiveNotifications()
         {
             lock (_active)

@@ -29,6 +29,11 @@ namespace Android.Content
             return new SharedPreferences(Path.Combine(folder, name + ".xml"));
         }
 
+        /// <summary>The package named by the app's manifest, which the app's assembly carries.</summary>
+        public virtual string PackageName => (string)PM.PackageManager.Manifest.Attribute("package");
+
+        public virtual PM.PackageManager PackageManager { get; } = new PM.PackageManager();
+
         public virtual Java.Lang.Object GetSystemService(string name)
         {
             return name == NotificationService ? _notificationManager : null;
@@ -221,6 +226,48 @@ namespace Android.Content.PM
         Landscape = 0,
         Portrait = 1,
         Sensor = 4
+    }
+
+    /// <summary>Reads the installed package's version from the manifest the app's assembly embeds.</summary>
+    public class PackageManager : Java.Lang.Object
+    {
+        private const string AndroidNamespace = "{http://schemas.android.com/apk/res/android}";
+
+        internal static XElement Manifest
+        {
+            get
+            {
+                foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    if (assembly.IsDynamic || !assembly.GetManifestResourceNames().Contains("AndroidManifest.xml"))
+                    {
+                        continue;
+                    }
+                    using (var stream = assembly.GetManifestResourceStream("AndroidManifest.xml"))
+                    {
+                        return XDocument.Load(stream).Root;
+                    }
+                }
+                throw new InvalidOperationException("No loaded assembly carries AndroidManifest.xml.");
+            }
+        }
+
+        public PackageInfo GetPackageInfo(string packageName, int flags)
+        {
+            var manifest = Manifest;
+            return new PackageInfo
+            {
+                VersionName = (string)manifest.Attribute(AndroidNamespace + "versionName"),
+                VersionCode = (int)manifest.Attribute(AndroidNamespace + "versionCode")
+            };
+        }
+    }
+
+    public class PackageInfo : Java.Lang.Object
+    {
+        public string VersionName { get; set; }
+
+        public int VersionCode { get; set; }
     }
 
     public enum Permission
