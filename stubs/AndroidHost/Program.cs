@@ -23,7 +23,12 @@ namespace Zalnetra.AndroidHost
         private const string Help =
             "commands: tap <ref|text> | type <ref> <text> | pick <ref> <index|text> | switch <ref> | back | answer <button>\n" +
             "  sleep | resume | offline | online | photo <file> | fingerprint ok|fail|on|off | invoke <export> [arg] | show | quit\n" +
-            "  a ref is the [number] shown, or a label (quote it if it has spaces)";
+            "  a ref is the [number] shown or a label; quote a label with spaces in type and pick";
+
+        /// <summary>
+        /// What an open dialog keeps the user from doing.
+        /// </summary>
+        private static readonly string[] Modal = { "tap", "type", "pick", "switch", "toggle", "back" };
 
         private static Activity _activity;
 
@@ -132,6 +137,11 @@ namespace Zalnetra.AndroidHost
             var words = Split(line);
             var command = words[0].ToLowerInvariant();
             var screen = ScreenText.Capture();
+            if (DeviceDialogs.Open.Count > 0 && Modal.Contains(command))
+            {
+                throw new HostException("a dialog is open: answer it first");
+            }
+
             switch (command)
             {
                 case "tap":
