@@ -25,17 +25,17 @@ namespace Xamarin.Forms
 
         /// <summary>
         /// Makes the calling thread the main thread and installs the headless platform. A second
-        /// call only takes the new context.
+        /// call only takes the new context and thread (a later start in the same process).
         /// </summary>
         public static void Init(Context activity, Bundle bundle)
         {
             Context = activity;
+            MainLooper.Prepare();
             if (IsInitialized)
             {
                 return;
             }
 
-            MainLooper.Prepare();
             Device.PlatformServices = new HeadlessPlatformServices();
             Device.Info = new HeadlessDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
