@@ -87,10 +87,9 @@ namespace Zalnetra.Mobile
         public App()
         {
             CustomerGlobalSettings = new CustomerGlobalSettings();
-            // The mock branch registers no IConfigurationClient, so it has no registration when
-            // UseMockedService is set.
             if (RemoteServiceSettings.UseMockedService)
             {
+                Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IConfigurationClient, MockConfigurationClient>();
                 Mvx.IoCProvider.LazyConstructAndRegisterSingleton<ICamera, MockCamera>();
                 Mvx.IoCProvider.RegisterSingleton<IAccessTokenManager>(new MockAccessTokenManager());
                 Mvx.IoCProvider.RegisterSingleton<ISecurityClient>(() => { return new MockSecurityClient(); });

@@ -28,22 +28,19 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         }
 
         /// <summary>
-        /// Answers with the secure settings' own service URL and test key, as a test environment.
+        /// Answers with the app's configured service URL, as a test environment.
         /// </summary>
-        public async Task<ServiceStatusMessage<SessionConfigModel>> GetConfigurationForAppVersion()
+        public Task<ServiceStatusMessage<SessionConfigModel>> GetConfigurationForAppVersion()
         {
-            var settings = await _secureSettingsManager.GetSecureSettingsAsync();
-
-            return new ServiceStatusMessage<SessionConfigModel>
+            var serviceStatus = new ServiceStatusMessage<SessionConfigModel>
             {
                 DidSucceed = true,
-                Entity = new SessionConfigModel
-                {
-                    Url = settings.BaseServiceUrl,
-                    ApiKey = settings.EnvironmentApiKeyForTest,
-                    Environment = "Test"
-                }
+                Entity = new SessionConfigModel { Url = ConfigurationReader.ExternalApiKey, Environment = "Test" }
             };
+
+            var tcs = new TaskCompletionSource<ServiceStatusMessage<SessionConfigModel>>();
+            tcs.SetResult(serviceStatus);
+            return tcs.Task;
         }
 
         public async Task StartSession()
