@@ -45,11 +45,12 @@ namespace Zalnetra.Mobile.Tests
         {
             Phone.Run(_data, Phone.LogIn, Phone.CreatePin);
 
-            var screens = Phone.Run(_data, new[] { "tap 4", "tap 3", "tap 2", "tap 1" }, new[] { "tap 1", "tap 2", "tap 3", "tap 4" });
+            var screens = Phone.Run(_data, new[] { "tap 4", "tap 3", "tap 2", "tap 1" },
+                                    new[] { "invoke HasTwoOrMoreProducts false", "invoke HasTwoOrMoreCustomers false", "tap 1", "tap 2", "tap 3", "tap 4" });
 
             Assert.Contains("Enter your PIN", screens[0]);
             Assert.Contains("Invalid PIN. 2 attempts remaining.", screens[4]);
-            Assert.Contains("[SelectPlanPage]", screens.Last());
+            Assert.Contains("[HomePage]", screens.Last());
         }
 
         [Fact]
