@@ -8,8 +8,11 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using Android.App;
+using Android.Content;
 using Android.OS;
+using Android.Service.Notification;
 using Android.Runtime;
+using Firebase.Messaging;
 using FormsApplication = Xamarin.Forms.Application;
 using Zalnetra.Stubs;
 
@@ -23,6 +26,7 @@ namespace Zalnetra.AndroidHost
         private const string Help =
             "commands: tap <ref|text> | type <ref> <text> | pick <ref> <index|text> | switch <ref> | back | answer <button>\n" +
             "  sleep | resume | offline | online | photo <file> | fingerprint ok|fail|on|off | invoke <export> [arg] | show | quit\n" +
+            "  push <key=value> ... (an FCM message's data) | notification <n> (tap the shown notification n)\n" +
             "  a ref is the [number] shown or a label; quote a label with spaces in type and pick";
 
         /// <summary>
@@ -126,6 +130,13 @@ namespace Zalnetra.AndroidHost
         {
             MainLooper.RunUntilIdle();
             Console.Out.Write(ScreenText.Capture().Text);
+            var notifications = Notifications();
+            for (var i = 0; i < notifications.Length; i++)
+            {
+                var extras = notifications[i].Notification.Extras;
+                Console.Out.WriteLine($"notification {i + 1}: \"{extras.GetString(Notification.ExtraTitle, null)}\" {extras.GetString(Notification.ExtraText, null)}");
+            }
+
             Console.Out.Flush();
         }
 
@@ -187,6 +198,12 @@ namespace Zalnetra.AndroidHost
                     break;
                 case "invoke":
                     Invoke(Argument(words, 1), words.Count > 2 ? string.Join(" ", words.Skip(2)) : null);
+                    break;
+                case "push":
+                    Push(words.Skip(1));
+                    break;
+                case "notification":
+                    TapNotification(Argument(words, 1));
                     break;
                 case "show":
                     break;
@@ -283,6 +300,51 @@ namespace Zalnetra.AndroidHost
                 ? new object[0]
                 : new[] { Convert.ChangeType(argument ?? throw new HostException($"{name} needs an argument"), parameters[0].ParameterType) };
             method.Invoke(_activity, values);
+        }
+
+        /// <summary>
+        /// Delivers an FCM message with these data pairs as Firebase does: to the app's messaging
+        /// service's OnMessageReceived.
+        /// </summary>
+        private static void Push(IEnumerable<string> pairs)
+        {
+            var bundle = new Bundle();
+            foreach (var pair in pairs)
+            {
+                var split = pair.IndexOf('=');
+                if (split < 1)
+                {
+                    throw new HostException("push key=value ...");
+                }
+
+                bundle.PutString(pair.Substring(0, split), pair.Substring(split + 1));
+            }
+
+            var service = _activity.GetType().Assembly.GetTypes().Single(t => t.IsSubclassOf(typeof(FirebaseMessagingService)));
+            ((FirebaseMessagingService)Activator.CreateInstance(service)).OnMessageReceived(new RemoteMessage(bundle));
+        }
+
+        private static StatusBarNotification[] Notifications()
+        {
+            return ((NotificationManager)_activity.GetSystemService(Context.NotificationService)).GetActiveNotifications();
+        }
+
+        /// <summary>
+        /// Taps notification n (from 1) of the shade: sends its content intent, and removes it
+        /// when it cancels itself.
+        /// </summary>
+        private static void TapNotification(string number)
+        {
+            var notifications = Notifications();
+            var shown = int.TryParse(number, out var n) && n >= 1 && n <= notifications.Length
+                ? notifications[n - 1]
+                : throw new HostException($"no notification {number} is shown");
+            if (shown.Notification.AutoCancel)
+            {
+                ((NotificationManager)_activity.GetSystemService(Context.NotificationService)).Cancel(shown.Tag, shown.Id);
+            }
+
+            shown.Notification.ContentIntent.Send();
         }
 
         private static void Call(object target, string name, params object[] arguments)

@@ -93,6 +93,9 @@ namespace Zalnetra.Mobile.PageModels
 
             // Shown as, e.g., "Version: 2.1 (45)", the version followed by the build in brackets.
             Version = $"Version: {_buildService.GetVersion()} ({_buildService.GetBuild()})";
+#if DEBUG
+            IsDebug = true;
+#endif
             return base.Initialize();
         }
 

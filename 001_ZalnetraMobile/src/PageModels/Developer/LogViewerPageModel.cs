@@ -170,6 +170,8 @@ namespace Zalnetra.Mobile.PageModels.Developer
             await RaisePropertyChanged(() => GenerationTwoButtonVisible);
 
             await RaisePropertyChanged(() => FileBeingDisplayed);
+            await RaisePropertyChanged(() => FileSize);
+            await RaisePropertyChanged(() => FileContents);
         }
 
         private async Task ExportFiles()

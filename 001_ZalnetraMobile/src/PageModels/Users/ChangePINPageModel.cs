@@ -93,10 +93,7 @@ namespace Zalnetra.Mobile.PageModels.Users
         {
            bool isValid = _newPIN == _newConfirmPIN;
 
-            if (!isValid)
-            {
-                ErrorInfo = ERROR_MATCH;
-            }
+            ErrorInfo = isValid ? string.Empty : ERROR_MATCH;
 
             return isValid;
         }
