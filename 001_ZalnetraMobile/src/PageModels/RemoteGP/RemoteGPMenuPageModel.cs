@@ -8,6 +8,7 @@ using Zalnetra.Mobile.Common.RestAPI.Interfaces;
 using Zalnetra.Mobile.Models.Contact;
 using Zalnetra.Mobile.PageModelParameters;
 using Zalnetra.Mobile.PageModels.Base;
+using Zalnetra.Mobile.Tools;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -108,7 +109,11 @@ namespace Zalnetra.Mobile.PageModels.RemoteGP
         {
             bool isAppointment = remoteGPType == RemoteGPType.RequestAppointment;
 
-            if (ContractId.HasValue)
+            if (remoteGPType == RemoteGPType.Tel)
+            {
+                await DeviceHelper.Call(CallDetails?.Phone);
+            }
+            else if (ContractId.HasValue)
             {
                 // Both options share GpAppointmentDetailDto, so the message path reuses the
                 // appointment parameter type and only IsAppointment tells them apart downstream.
@@ -201,8 +206,8 @@ namespace Zalnetra.Mobile.PageModels.RemoteGP
 
         #region Methods
         /// <summary>
-        /// The call option is tagged RemoteGPType.Tel, unlike the two email options, which are
-        /// tagged RequestAppointment and MessageGP and map directly onto ExecuteChooseCommand's branches.
+        /// The call option is tagged RemoteGPType.Tel, which ExecuteChooseCommand dials; the two email
+        /// options are tagged RequestAppointment and MessageGP and map onto its other branches.
         /// </summary>
         private ContactModel PopulateCallDetails(string number)
         {
@@ -222,8 +227,8 @@ namespace Zalnetra.Mobile.PageModels.RemoteGP
             };
         }
         /// <summary>
-        /// Only the Appointment-tagged entry leads to the appointment flow; any other value passed
-        /// to the choose command, Message included, loads the message detail.
+        /// Only the Appointment-tagged entry leads to the appointment flow; any other value but Tel
+        /// passed to the choose command, Message included, loads the message detail.
         /// </summary>
         private List<ContactModel> PopulateEmails()
         {

@@ -65,6 +65,10 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         public Task<ServiceStatusMessage<EmailDto>> LoadEmail(EmailRequest content)
         {
             string startUpInitialized = @"
+            {
+              ""html"": ""<html><head></head><body><p>Dear Mrs Montgomery, please find your plan summary attached.</p></body></html>"",
+              ""attachments"": [ ""PlanSummary.pdf"" ]
+            }
             ";
             var result = Deserialize<EmailDto>(startUpInitialized);
             var serviceStatusMessage = new ServiceStatusMessage<EmailDto>

@@ -727,6 +727,25 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         public Task<ServiceStatusMessage<GpAppointmentDetailDto>> LoadGpAppointmentDetail(int contractId)
         {
             string json = @"
+            {
+              ""message"": ""Who is the appointment for?"",
+              ""unknownEmailMessage"": ""We do not hold an email address for you. Please update your details."",
+              ""unknownContactMethod"": ""We do not hold a telephone number for you. Please update your details."",
+              ""email"": ""jdoe@employer.example"",
+              ""familyMembers"": [
+                {
+                  ""contractId"": 15218458,
+                  ""name"": ""Mrs Testing Montgomery""
+                },
+                {
+                  ""contractId"": 15218460,
+                  ""name"": ""Master Firstname TesttwoSO""
+                }
+              ],
+              ""telephoneHome"": ""01632 960222"",
+              ""telephoneWork"": null,
+              ""telephoneMobile"": ""07700 900333""
+            }
             ";
 
             GpAppointmentDetailDto entity = this.Deserialize<GpAppointmentDetailDto>(json);
@@ -850,12 +869,31 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         }
 
         /// <summary>
-        /// Uses the same DTO type as LoadGpAppointmentDetail and a blank literal, so both methods
-        /// return equivalent results.
+        /// Uses the same DTO type and data as LoadGpAppointmentDetail; only the question in message
+        /// differs.
         /// </summary>
         public Task<ServiceStatusMessage<GpAppointmentDetailDto>> LoadMessageGpDetail(int contractId)
         {
             string json = @"
+            {
+              ""message"": ""Who is the message for?"",
+              ""unknownEmailMessage"": ""We do not hold an email address for you. Please update your details."",
+              ""unknownContactMethod"": ""We do not hold a telephone number for you. Please update your details."",
+              ""email"": ""jdoe@employer.example"",
+              ""familyMembers"": [
+                {
+                  ""contractId"": 15218458,
+                  ""name"": ""Mrs Testing Montgomery""
+                },
+                {
+                  ""contractId"": 15218460,
+                  ""name"": ""Master Firstname TesttwoSO""
+                }
+              ],
+              ""telephoneHome"": ""01632 960222"",
+              ""telephoneWork"": null,
+              ""telephoneMobile"": ""07700 900333""
+            }
             ";
 
             GpAppointmentDetailDto entity = this.Deserialize<GpAppointmentDetailDto>(json);
@@ -967,6 +1005,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               ""useSimplifiedQuestionFlow"": true,
               ""useComplexQuestionFlow"": false,
               ""pmiProductPhone"": null,
+              ""isRemoteGpVisible"": true,
               ""isCashPlanVisible"": true,
               ""cashProductPhone"": {
                 ""department"": ""Call us to make a Cash Benefit Claim"",
@@ -1042,6 +1081,10 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         public Task<ServiceStatusMessage<RemoteGpDetailDto>> LoadRemoteGpDetail(int contractId)
         {
             string json = @"
+            {
+              ""message"": ""Speak to a GP by phone or video, or message a GP, at no extra cost."",
+              ""remoteGpPhoneNumber"": ""01632 960111""
+            }
             ";
 
             RemoteGpDetailDto entity = this.Deserialize<RemoteGpDetailDto>(json);
