@@ -38,8 +38,7 @@ namespace Zalnetra.Mobile.PageModels.Users
                 VereficationModeEnum.TwoFA,
                 VereficationModeEnum.RegistrationUserNameQuestion,
                 VereficationModeEnum.RegistrationAccountQuestion,
-                VereficationModeEnum.Registration,
-                VereficationModeEnum.ForgottenUsername
+                VereficationModeEnum.Registration
           };
         private readonly ISecurityClient _securityClient;
         private SendByDetailsParameter _sendByDetails;

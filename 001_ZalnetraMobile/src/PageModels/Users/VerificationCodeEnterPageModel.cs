@@ -39,7 +39,7 @@ namespace Zalnetra.Mobile.PageModels.Users
 
         private SendByDetailsParameter _sendByDetails;
         string _enteredCode;
-        int _selectedIndex;
+        int _selectedIndex = -1;
         /// <summary>
         /// Stays null until the user picks Yes or No; registration submits are blocked while it is
         /// null.
@@ -122,7 +122,7 @@ namespace Zalnetra.Mobile.PageModels.Users
             get { return _selectedIndex; }
             set
             {
-                // Skipping an unchanged index keeps the initial 0 from being taken as an answer;
+                // Starts at -1 (nothing chosen), so the first pick of either answer is recorded;
                 // index 0 is "Yes".
                 if (value == _selectedIndex)
                     return;

@@ -329,7 +329,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         {
             var json = @"
             {
-                ""token"": ""Successfully saved""
+                ""message"": ""Successfully saved""
             }";
 
             var response = Deserialize<TokenResponse>(json) ?? new TokenResponse { Message = "Successfully saved" };
