@@ -57,9 +57,25 @@ namespace Zalnetra.Stubs
         public static ISet<string> DeniedPermissions { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
-        /// Whether fingerprint hardware with an enrolled finger is present.
+        /// Whether fingerprint hardware with an enrolled finger is present; kept in the data folder,
+        /// as the phone keeps an enrolled finger from one start of the app to the next.
         /// </summary>
-        public static bool FingerprintAvailable { get; set; }
+        public static bool FingerprintAvailable
+        {
+            get { return File.Exists(Path.Combine(DataDirectory, "fingerprint")); }
+            set
+            {
+                Directory.CreateDirectory(DataDirectory);
+                if (value)
+                {
+                    File.WriteAllText(Path.Combine(DataDirectory, "fingerprint"), string.Empty);
+                }
+                else
+                {
+                    File.Delete(Path.Combine(DataDirectory, "fingerprint"));
+                }
+            }
+        }
 
         /// <summary>
         /// The file the user shoots or picks next (camera, gallery or file picker); the next such

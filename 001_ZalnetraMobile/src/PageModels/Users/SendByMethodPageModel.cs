@@ -155,7 +155,7 @@ namespace Zalnetra.Mobile.PageModels.Users
         protected override async Task ExecuteBackCommand()
         {
             if (_sendByDetails?.Mode == VereficationModeEnum.Registration)
-                await _MvxNavigationService.Navigate<SignUpPageModel>();
+                await _MvxNavigationService.Navigate<SignUpPageModel, SignUpParameter>(new SignUpParameter { Mode = _sendByDetails.Mode });
             else await _MvxNavigationService.Navigate<LoginPageModel>();
         }
         #endregion
