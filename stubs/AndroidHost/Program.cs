@@ -3,6 +3,7 @@
 // takes the user's actions as commands from standard input, one per line.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -44,6 +45,21 @@ namespace Zalnetra.AndroidHost
                 if (args[i] == "--data")
                 {
                     DeviceHost.DataDirectory = Path.GetFullPath(args[i + 1]);
+                }
+            }
+
+            // The app's own folder (its preferences, logs, files) is the personal folder, which Mono
+            // takes from HOME once at start: with a data folder, run again with it as HOME.
+            if (args.Contains("--data") && Environment.GetEnvironmentVariable("HOME") != DeviceHost.DataDirectory)
+            {
+                Directory.CreateDirectory(DeviceHost.DataDirectory);
+                var start = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName,
+                    string.Join(" ", new[] { typeof(Program).Assembly.Location }.Concat(args).Select(a => $"\"{a}\""))) { UseShellExecute = false };
+                start.EnvironmentVariables["HOME"] = DeviceHost.DataDirectory;
+                using (var phone = Process.Start(start))
+                {
+                    phone.WaitForExit();
+                    return phone.ExitCode;
                 }
             }
 

@@ -4,17 +4,43 @@ using Xunit;
 namespace Zalnetra.Mobile.Tests
 {
     /// <summary>
-    /// The Settings tab's jobs (J36-J41, J43), on the mock services, through the app as Setup starts it.
+    /// A message notification (J35) and the Settings tab's jobs (J36-J41, J43), on the mock services, through the app as Setup starts it.
     /// </summary>
     public class SettingsJobTests
     {
         private static readonly string[] ToSettings = { "tap 1", "tap 1", "tap Settings" };
+
+        private const string Push = "push \"title=New message\" \"body=You have a new secure message\" policy=920136873 contract=15218460 customer=920695789";
 
         private readonly string _data = Phone.NewDataDirectory();
 
         private string[] RunInSettings(params string[] commands)
         {
             return Phone.Run(_data, Phone.LogIn, Phone.CreatePin, ToSettings, commands);
+        }
+
+        [Fact]
+        public void J35_a_tapped_message_notification_opens_the_messages_of_its_plan_after_the_pin()
+        {
+            Phone.Run(_data, Phone.LogIn, Phone.CreatePin);
+
+            var screens = Phone.Run(_data, new[] { Push + " type=2", "notification 1", "tap 1", "tap 2", "tap 3", "tap 4", "back" });
+
+            Assert.Contains("notification 1: \"New message\" You have a new secure message", screens[1]);
+            Assert.DoesNotContain("notification 1:", screens[2]);
+            Assert.Contains("[MessagesPage]", screens[screens.Length - 2]);
+            Assert.Contains("[HomePage]", screens.Last());
+            Assert.Contains("Flexible Health Premier", screens.Last());
+        }
+
+        [Fact]
+        public void J35_a_notification_of_another_type_leaves_the_landing_as_it_is()
+        {
+            Phone.Run(_data, Phone.LogIn, Phone.CreatePin);
+
+            var screens = Phone.Run(_data, new[] { Push + " type=1", "notification 1", "tap 1", "tap 2", "tap 3", "tap 4" });
+
+            Assert.Contains("[SelectPlanPage]", screens.Last());
         }
 
         [Fact]
