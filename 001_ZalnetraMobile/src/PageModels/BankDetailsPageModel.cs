@@ -368,7 +368,10 @@ namespace Zalnetra.Mobile.PageModels
                         InfoMsg = response.Entity.Message;
                         IsEditable = !response.Entity.Success;
                         if(DidSucceed)
+                        {
                             PrepareInitial(BankDetails);
+                            await RaisePropertyChanged(() => FieldsHaveBeenModified);
+                        }
                     }
                     else
                     {

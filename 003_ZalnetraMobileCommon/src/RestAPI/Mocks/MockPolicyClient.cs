@@ -1222,12 +1222,19 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         }
 
         /// <summary>
-        /// Any postcode gives the result of deserializing a blank literal, with no fallback. The
-        /// caller may therefore receive a null Entity together with DidSucceed true.
+        /// Any postcode gives the same street with house numbers 2 and 4.
         /// </summary>
         public Task<ServiceStatusMessage<AddressSearchResultDto>> SearchAddress(string postcodeToSearch)
         {
             string json = @"
+            {
+              ""postcode"": ""ZZ3 3ZZ"",
+              ""addressLine1"": ""Example Road"",
+              ""addressLine2"": ""SAMPLETOWN"",
+              ""addressLine3"": ""Samplecounty"",
+              ""addressLine4"": """",
+              ""houseNos"": [ ""2"", ""4"" ]
+            }
             ";
 
             AddressSearchResultDto entity = this.Deserialize<AddressSearchResultDto>(json);
@@ -2006,12 +2013,29 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         }
 
         /// <summary>
-        /// The three search methods below use blank literals and no fallback, so the Entity is
-        /// whatever Deserialize yields for blank input, while DidSucceed is still true.
+        /// Any search gives the same two practices. The two provider searches after it use blank
+        /// literals and no fallback, so the Entity is whatever Deserialize yields for blank input,
+        /// while DidSucceed is still true.
         /// </summary>
         public Task<ServiceStatusMessage<List<GpPracticeSearchResultDto>>> SearchGpPractice(GpPracticeSearchRequest content)
         {
             string json = @"
+            [
+              {
+                ""practiceId"": 101,
+                ""name"": ""EXAMPLE MEDICAL CENTRE"",
+                ""postcode"": ""ZZ3 3ZZ"",
+                ""addressLine1"": ""3 EXAMPLE ROAD"",
+                ""distance"": 1
+              },
+              {
+                ""practiceId"": 102,
+                ""name"": ""SAMPLE HEALTH CENTRE"",
+                ""postcode"": ""ZZ4 4ZZ"",
+                ""addressLine1"": ""4 SAMPLE AVENUE"",
+                ""distance"": 3
+              }
+            ]
             ";
 
             List<GpPracticeSearchResultDto> entity = this.Deserialize<List<GpPracticeSearchResultDto>>(json);

@@ -419,8 +419,8 @@ namespace Zalnetra.Mobile.PageModels.Users.EditPersonalDetails
 
 
                 // When the text has no space, the space message replaces the general postcode
-                // error.
-                if (!SearchText.Contains(" "))
+                // error; an empty field keeps the general one.
+                if (SearchText?.Contains(" ") == false)
                 {
                     PostCodeError = ValidationMessage.POSTCODE_SPACE_MSG;
                 }

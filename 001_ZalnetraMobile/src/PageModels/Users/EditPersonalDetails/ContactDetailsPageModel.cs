@@ -421,7 +421,11 @@ namespace Zalnetra.Mobile.PageModels.Users.EditPersonalDetails
         private bool ValidateModel()
         {
             // The &= operator, instead of &&, makes every check run, so all field errors appear
-            // together rather than only the first.
+            // together rather than only the first. Errors from an earlier save are cleared first.
+            EmailError = null;
+            MobileError = null;
+            HomeTelephoneError = null;
+            WorkTelephoneError = null;
             var isValid = ValidatePreferredContactNumber();
             isValid &= ValidateTelephoneNumberFormat();
             isValid &= ValidateEmail();

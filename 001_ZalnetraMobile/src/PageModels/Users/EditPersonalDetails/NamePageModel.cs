@@ -183,8 +183,9 @@ namespace Zalnetra.Mobile.PageModels.Users.EditPersonalDetails
 
         protected async override Task Save()
         {
-            // Errors are only ever set here and are never cleared in this class, so once
-            // HasValidateError is true, later saves are blocked.
+            // Errors are set afresh on each save, so a corrected field no longer blocks it.
+            FNameError = null;
+            LNameError = null;
             if (string.IsNullOrEmpty(FName))
             {
                 FNameError = ERROR_REQUIRED;
@@ -209,6 +210,7 @@ namespace Zalnetra.Mobile.PageModels.Users.EditPersonalDetails
                 {
                     // Taking a new snapshot after saving makes FieldsHaveBeenModified false again.
                     FillInitialFields(_nameDetails);
+                    await RaisePropertyChanged("FieldsHaveBeenModified");
                 }
 
             }
