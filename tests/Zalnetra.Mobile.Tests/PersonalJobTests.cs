@@ -24,13 +24,15 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J14_home_shows_the_card_and_the_contact_details_link_opens_my_details()
+        public void J14_home_shows_the_card_and_its_links_open_my_details_and_a_message()
         {
-            var s = Run("show", "tap My contact details");
+            var s = Run("show", "tap My contact details", "back", "tap 11");
 
             Assert.Contains("Duke Benjamin Washington\nMembership number\n920839057", s[0]);
             Assert.Contains("button \"Claims bank details\"", s[0]);
             Assert.Contains("[PersonalDetailsPage]", s[1]);
+            Assert.Contains("[11] button \"Contact us\"", s[2]);
+            Assert.Contains("[SendMessagePage]", s[3]);
         }
 
         [Fact]
