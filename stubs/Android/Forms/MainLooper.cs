@@ -103,13 +103,31 @@ namespace Zalnetra.Stubs
                 var quiet = Volatile.Read(ref _pendingAsyncVoids) > 0 && WaitsForUser?.Invoke() != true ? BusyQuietTime : QuietTime;
                 var wait = quiet - (clock.Elapsed - lastWork);
                 var left = MaxSettleTime - clock.Elapsed;
-                if (wait <= TimeSpan.Zero || left <= TimeSpan.Zero)
+                if (left <= TimeSpan.Zero)
                 {
                     return;
+                }
+                if (wait <= TimeSpan.Zero)
+                {
+                    // Work still running on the thread pool (a load the app started there) will post
+                    // back here, so the quiet time starts again once it has finished.
+                    if (!PoolBusy())
+                    {
+                        return;
+                    }
+                    lastWork = clock.Elapsed;
+                    wait = TimeSpan.FromMilliseconds(20);
                 }
 
                 _posted.WaitOne(wait < left ? wait : left);
             }
+        }
+
+        private static bool PoolBusy()
+        {
+            ThreadPool.GetMaxThreads(out var maxWorkers, out _);
+            ThreadPool.GetAvailableThreads(out var availableWorkers, out _);
+            return availableWorkers < maxWorkers;
         }
 
         private static bool TryTake(out Action action)
