@@ -16,7 +16,7 @@ using Zalnetra.Stubs;
 namespace Zalnetra.AndroidHost
 {
     /// <summary>
-    /// The phone. Usage: AndroidHost.exe [--data DIR]; then commands (see <see cref="Help"/>).
+    /// The phone. Usage: AndroidHost.exe [--data DIR] [--assets DIR]; then commands (see <see cref="Help"/>).
     /// </summary>
     public static class Program
     {
@@ -40,6 +40,10 @@ namespace Zalnetra.AndroidHost
                 if (args[i] == "--data")
                 {
                     DeviceHost.DataDirectory = Path.GetFullPath(args[i + 1]);
+                }
+                else if (args[i] == "--assets")
+                {
+                    DeviceHost.AssetsDirectory = Path.GetFullPath(args[i + 1]);
                 }
             }
 

@@ -1,0 +1,354 @@
+// Stands in for the member-services API server's services: each call reads or changes the in-memory store
+// (seeded from backend-data.json) from its request, after checking the API key and the member's bearer token.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Newtonsoft.Json.Linq;
+
+namespace Zalnetra.Backend
+{
+    /// <summary>
+    /// Answers "service/action" calls. A result of null answers 204, an int is a bare status, a byte array a PDF.
+    /// </summary>
+    public class Dispatcher
+    {
+        private const int PageSize = 20;
+
+        /// <summary>
+        /// The calls made before the member holds an access token.
+        /// </summary>
+        private static readonly string[] Anonymous =
+        {
+            "security/login", "security/loginPinOrBiometric", "security/getAccessToken", "security/checkUsername"
+        };
+
+        private readonly string _url;
+        private readonly JObject _settings;
+        private readonly JObject _store;
+        private readonly Dictionary<string, JObject> _accessTokens = new Dictionary<string, JObject>();
+        private readonly Dictionary<string, JObject> _refreshTokens = new Dictionary<string, JObject>();
+        private readonly Dictionary<string, Func<JObject, JObject, object>> _actions;
+        private int _nextId = 99000001;
+
+        public Dispatcher(string url, JObject settings, JObject store)
+        {
+            _url = url;
+            _settings = settings;
+            _store = store;
+            _actions = new Dictionary<string, Func<JObject, JObject, object>>
+            {
+                ["security/login"] = (request, member) => LogIn(All("Members").FirstOrDefault(m =>
+                    string.Equals(m.Value<string>("Username"), request.Value<string>("Username"), StringComparison.OrdinalIgnoreCase)
+                    && m.Value<string>("Password") == request.Value<string>("Password"))),
+                ["security/loginPinOrBiometric"] = (request, member) => LogIn(Refreshed(request)),
+                ["security/getAccessToken"] = (request, member) => Refreshed(request) is JObject known
+                    ? new JObject { ["Token"] = Issue(_accessTokens, known) } : (object)401,
+                ["security/logout"] = (request, member) => LogOut(member),
+                ["security/changePassword"] = (request, member) => ChangePassword(request, member),
+                ["security/changeUsername"] = (request, member) => ChangeUsername(request, member),
+                ["security/checkUsername"] = (request, member) => Changed(UsernameFree(request.Value<string>("Username"), member), "That username is taken."),
+                ["security/loadTwoFactorAuthentication"] = (request, member) => new JObject { ["TwoFactorAuthentication"] = member["TwoFactorAuthentication"] },
+                ["security/saveTwoFactorAuthentication"] = (request, member) =>
+                {
+                    member["TwoFactorAuthentication"] = request["TwoFactorAuthentication"];
+                    return Changed(true, null);
+                },
+                ["security/uploadPushNotificationToken"] = (request, member) =>
+                {
+                    member["PushHandle"] = request["Handle"];
+                    return 200;
+                },
+                ["policy/loadLoginPolicies"] = (request, member) => new JArray(All("Policies").Where(p => member["PolicyIds"].Values<int>().Contains(p.Value<int>("PolicyId")))),
+                ["policy/loadLoginCustomers"] = (request, member) => new JArray(Where("Customers", request, "PolicyId").Select(c => new JObject
+                {
+                    ["CustomerId"] = c["CustomerId"], ["ContractId"] = c["ContractId"], ["PolicyId"] = c["PolicyId"], ["Name"] = FullName(c)
+                })),
+                ["policy/loadFairProcessingNotice"] = (request, member) => Where("FairProcessingNotices", request, "PolicyId")
+                    .FirstOrDefault(n => !n["AcceptedBy"].Values<string>().Contains(member.Value<string>("Username"))),
+                ["policy/saveFairProcessingNoticeCustomer"] = (request, member) => One("FairProcessingNotices", request, "FairProcessingNoticeId") is JObject notice
+                    ? Accept(notice, member) : 404,
+                ["policy/loadCustomerMembershipCard"] = (request, member) => Card(One("Customers", request, "ContractId")),
+                ["policy/loadCustomerDetails"] = (request, member) => One("Customers", request, "CustomerId") ?? (object)404,
+                ["policy/loadCustomerName"] = (request, member) => Section(request, "Name"),
+                ["policy/loadCustomerDateOfBirth"] = (request, member) => Section(request, "DateOfBirth"),
+                ["policy/loadCustomerContactDetails"] = (request, member) => Section(request, "ContactDetails"),
+                ["policy/loadCustomerAddress"] = (request, member) => Section(request, "Address"),
+                ["policy/loadCustomerClaimBankDetails"] = (request, member) => Section(request, "ClaimBankDetails"),
+                ["policy/loadCustomerGpPractice"] = (request, member) => Section(request, "GpPractice"),
+                ["policy/saveCustomerName"] = (request, member) => SaveSection(request, "Name"),
+                ["policy/saveCustomerDateOfBirth"] = (request, member) => SaveSection(request, "DateOfBirth"),
+                ["policy/saveCustomerContactDetails"] = (request, member) => SaveSection(request, "ContactDetails"),
+                ["policy/saveCustomerAddress"] = (request, member) => SaveSection(request, "Address"),
+                ["policy/saveCustomerClaimBankDetails"] = (request, member) => SaveSection(request, "ClaimBankDetails"),
+                ["policy/loadCustomerClaims"] = (request, member) => new JArray(Where("Claims", request, "CustomerId")),
+                ["policy/loadCustomerClaim"] = (request, member) => One("Claims", request, "ClaimId") ?? (object)404,
+                ["policy/loadCustomerInvoices"] = (request, member) => new JArray(Where("Invoices", request, "ClaimId")),
+                ["policy/loadCustomerInvoice"] = (request, member) => One("Invoices", request, "InvoiceId") ?? (object)404,
+                ["policy/loadCustomerBenefits"] = (request, member) => new JArray(Where("Benefits", request, "ContractId")),
+                ["policy/loadZalnetraClaimAvailability"] = (request, member) => PolicyOf(request) ?? (object)404,
+                ["policy/getMakeANewClaimAvailability"] = (request, member) => PolicyOf(request) ?? (object)404,
+                ["policy/loadRemoteGpDetail"] = (request, member) => PolicyOf(request)?["RemoteGp"] as JObject,
+                ["product/loadCallUs"] = (request, member) => PolicyOf(request)?["Phones"] ?? (object)404,
+                ["product/loadPolicyLiteratures"] = (request, member) => PolicyOf(request) is JObject policy ? new JObject
+                {
+                    ["Title"] = "Scheme documents", ["Literatures"] = new JArray(Where("Documents", policy, "PolicyId"))
+                } : (object)404,
+                ["product/downloadProductLiterature"] = (request, member) => Pdf(One("Documents", request, "ProductLiteratureId")),
+                ["communication/downloadDocument"] = (request, member) => Pdf(One("Documents", request, "DocumentId")),
+                ["communication/downloadEmailAttachment"] = (request, member) => Pdf(One("Documents", request, "FileName")),
+                ["communication/loadEmails"] = (request, member) => Emails(request),
+                ["communication/loadEmail"] = (request, member) =>
+                {
+                    var email = One("Emails", request, "DocumentId");
+                    if (email != null)
+                    {
+                        email["Read"] = true;
+                    }
+
+                    return email ?? (object)404;
+                },
+                ["communication/sendEmail"] = (request, member) => Send(request, "CustomerId", request.Value<string>("Subject"), request.Value<string>("Html")),
+                ["communication/sendRemoteGpAppointmentRequest"] = (request, member) => Send(request, "ContractId", "Remote GP appointment request", request.Value<string>("Query")),
+                ["communication/sendRemoteGpMessage"] = (request, member) => Send(request, "ContractId", "Message to a remote GP", request.Value<string>("Query"))
+            };
+        }
+
+        /// <summary>
+        /// Returns the status and the result of a call to the path ("api/environment" or "service/action").
+        /// </summary>
+        public (int status, object result) Handle(string path, string body, string apiKey, string authorization)
+        {
+            if (path == "api/environment")
+            {
+                return apiKey == _settings.Value<string>("ConfigurationApiKey")
+                    ? (200, new JObject { ["BaseUrl"] = _url, ["Name"] = _settings["Environment"] })
+                    : (403, (object)null);
+            }
+
+            if (apiKey != _settings.Value<string>("ApiKey"))
+            {
+                return (403, null);
+            }
+
+            if (!_actions.TryGetValue(path, out var action))
+            {
+                return (404, null);
+            }
+
+            var token = authorization != null && authorization.StartsWith("Bearer ") ? authorization.Substring(7) : "";
+            _accessTokens.TryGetValue(token, out var member);
+            if (member == null && !Anonymous.Contains(path))
+            {
+                return (401, null);
+            }
+
+            var result = action(string.IsNullOrWhiteSpace(body) ? new JObject() : JObject.Parse(body), member);
+            return result is int status ? (status, null) : (result == null ? 204 : 200, result);
+        }
+
+        private IEnumerable<JObject> All(string collection)
+        {
+            return _store[collection].Children<JObject>();
+        }
+
+        /// <summary>
+        /// The items whose key equals the request's.
+        /// </summary>
+        private IEnumerable<JObject> Where(string collection, JObject request, string key)
+        {
+            return All(collection).Where(item => request[key] != null && JToken.DeepEquals(item[key], request[key]));
+        }
+
+        private JObject One(string collection, JObject request, string key)
+        {
+            return Where(collection, request, key).FirstOrDefault();
+        }
+
+        private JObject PolicyOf(JObject request)
+        {
+            var customer = One("Customers", request, "ContractId");
+            return customer == null ? null : One("Policies", customer, "PolicyId");
+        }
+
+        private string Issue(Dictionary<string, JObject> tokens, JObject member)
+        {
+            var token = Guid.NewGuid().ToString("N");
+            tokens[token] = member;
+            return token;
+        }
+
+        private JObject Refreshed(JObject request)
+        {
+            _refreshTokens.TryGetValue(request.Value<string>("RefreshToken") ?? "", out var member);
+            return member;
+        }
+
+        private JObject LogIn(JObject member)
+        {
+            return member == null
+                ? new JObject { ["Status"] = 4, ["Message"] = "The username or password you entered is not correct." }
+                : new JObject { ["Status"] = 1, ["Token"] = Issue(_accessTokens, member), ["RefreshToken"] = Issue(_refreshTokens, member) };
+        }
+
+        private object LogOut(JObject member)
+        {
+            foreach (var tokens in new[] { _accessTokens, _refreshTokens })
+            {
+                foreach (var token in tokens.Where(t => t.Value == member).Select(t => t.Key).ToList())
+                {
+                    tokens.Remove(token);
+                }
+            }
+
+            return 200;
+        }
+
+        private static JObject Changed(bool success, string message)
+        {
+            return new JObject { ["Success"] = success, ["Message"] = success ? null : message };
+        }
+
+        private object ChangePassword(JObject request, JObject member)
+        {
+            var right = member.Value<string>("Password") == request.Value<string>("OldPassword");
+            if (right)
+            {
+                member["Password"] = request["Password"];
+            }
+
+            return Changed(right, "Your current password is not correct.");
+        }
+
+        private bool UsernameFree(string username, JObject member)
+        {
+            return !All("Members").Any(m => m != member && string.Equals(m.Value<string>("Username"), username, StringComparison.OrdinalIgnoreCase));
+        }
+
+        private object ChangeUsername(JObject request, JObject member)
+        {
+            var free = UsernameFree(request.Value<string>("Username"), member);
+            if (free)
+            {
+                member["Username"] = request["Username"];
+            }
+
+            return Changed(free, "That username is taken.");
+        }
+
+        private object Accept(JObject notice, JObject member)
+        {
+            ((JArray)notice["AcceptedBy"]).Add(member["Username"]);
+            return 200;
+        }
+
+        private static string FullName(JObject customer)
+        {
+            var name = customer["Name"];
+            return string.Join(" ", new[] { "Title", "FirstName", "Surname" }.Select(part => name.Value<string>(part)).Where(part => !string.IsNullOrEmpty(part)));
+        }
+
+        private object Card(JObject customer)
+        {
+            if (customer == null)
+            {
+                return 404;
+            }
+
+            var policy = One("Policies", customer, "PolicyId");
+            var card = (JObject)customer["Name"].DeepClone();
+            card["CustomerId"] = customer["CustomerId"];
+            card["Name"] = FullName(customer);
+            card["ProductName"] = policy["Name"];
+            card["HealthcarePartnerName"] = policy["HealthcarePartnerName"];
+            card["IsProtocol"] = policy["IsProtocol"];
+            return card;
+        }
+
+        /// <summary>
+        /// One part of the customer's details, editable.
+        /// </summary>
+        private object Section(JObject request, string section)
+        {
+            var customer = One("Customers", request, "CustomerId");
+            if (customer == null)
+            {
+                return 404;
+            }
+
+            var result = (JObject)customer[section].DeepClone();
+            result["IsEditable"] = true;
+            result["Titles"] = section == "Name" ? _store["Titles"] : null;
+            return result;
+        }
+
+        /// <summary>
+        /// Copies the request's values of the section's fields into the customer's section.
+        /// </summary>
+        private object SaveSection(JObject request, string section)
+        {
+            var customer = One("Customers", request, "CustomerId");
+            if (customer == null)
+            {
+                return 404;
+            }
+
+            foreach (var field in ((JObject)customer[section]).Properties().Where(p => request[p.Name] != null).ToList())
+            {
+                field.Value = request[field.Name];
+            }
+
+            return Changed(true, null);
+        }
+
+        private JArray Emails(JObject request)
+        {
+            var customers = (request["CustomerIds"] ?? new JArray()).Values<int>().ToList();
+            var folders = (request["WebFolders"] ?? new JArray()).Values<string>().ToList();
+            var read = request["Read"];
+            var page = Math.Max(1, request.Value<int?>("PageNumber") ?? 1);
+            return new JArray(All("Emails")
+                .Where(e => customers.Contains(e.Value<int>("CustomerId")) && folders.Contains(e.Value<string>("WebFolder"))
+                            && (read == null || read.Type == JTokenType.Null || e.Value<bool>("Read") == read.Value<bool>()))
+                .OrderByDescending(e => e.Value<DateTime>("SentDate"))
+                .Skip((page - 1) * PageSize).Take(PageSize));
+        }
+
+        /// <summary>
+        /// Files a message the member sent (the "S" folder) for the customer the request names.
+        /// </summary>
+        private object Send(JObject request, string key, string subject, string html)
+        {
+            var customer = One("Customers", request, key);
+            if (customer == null)
+            {
+                return 404;
+            }
+
+            ((JArray)_store["Emails"]).Add(new JObject
+            {
+                ["DocumentId"] = _nextId++, ["PrintJobId"] = 0, ["CustomerId"] = customer["CustomerId"], ["WebFolder"] = "S", ["Read"] = true,
+                ["Subject"] = subject, ["From"] = FullName(customer), ["To"] = "Zalnetra", ["HasAttachments"] = false,
+                ["SentDate"] = DateTime.Now, ["SentBy"] = "App", ["Html"] = html, ["Attachments"] = new JArray()
+            });
+            return Changed(true, null);
+        }
+
+        /// <summary>
+        /// A one-page PDF showing the document's text.
+        /// </summary>
+        private static object Pdf(JObject document)
+        {
+            if (document == null)
+            {
+                return 404;
+            }
+
+            var text = document.Value<string>("Text").Replace("(", "[").Replace(")", "]");
+            var stream = $"BT /F1 18 Tf 72 760 Td ({text}) Tj ET";
+            return Encoding.ASCII.GetBytes("%PDF-1.4\n1 0 obj<</Type/Catalog/Pages 2 0 R>>endobj\n2 0 obj<</Type/Pages/Kids[3 0 R]/Count 1>>endobj\n" +
+                "3 0 obj<</Type/Page/Parent 2 0 R/MediaBox[0 0 595 842]/Contents 4 0 R/Resources<</Font<</F1<</Type/Font/Subtype/Type1/BaseFont/Helvetica>>>>>>>>endobj\n" +
+                $"4 0 obj<</Length {stream.Length}>>stream\n{stream}\nendstream endobj\ntrailer<</Root 1 0 R>>\n%%EOF\n");
+        }
+    }
+}
