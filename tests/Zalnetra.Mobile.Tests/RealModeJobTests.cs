@@ -1,0 +1,105 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace Zalnetra.Mobile.Tests
+{
+    /// <summary>
+    /// The start and landing jobs in real service mode: the app's REST clients against the backend
+    /// stand-in (its data: stubs/Backend/backend-data.json), with the App.config asset set to
+    /// UseMockedService=false.
+    /// </summary>
+    public sealed class RealModeJobTests : IDisposable
+    {
+        private static readonly string[] CreatePinAndChoose = Phone.CreatePin.Concat(new[] { "tap Harbour Family Cover", "tap Ms Alice Harbour" }).ToArray();
+
+        private readonly string _data = Phone.NewDataDirectory();
+        private readonly string _assets = Phone.NewDataDirectory() + "-assets";
+        private readonly Process _backend;
+
+        public RealModeJobTests()
+        {
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.CreateDirectory(_assets);
+            File.WriteAllText(Path.Combine(_assets, "App.config"), File.ReadAllText(Path.Combine(folder, "Assets", "App.config"))
+                .Replace("\"UseMockedService\" value=\"true\"", "\"UseMockedService\" value=\"false\""));
+
+            // The backend listens at the port its backend.json names, which the embedded secure settings carry.
+            _backend = Process.Start(new ProcessStartInfo("mono", "Backend.exe")
+            {
+                WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true
+            });
+            var listening = new ManualResetEventSlim();
+            _backend.OutputDataReceived += (sender, e) => listening.Set();
+            _backend.BeginOutputReadLine();
+            listening.Wait(TimeSpan.FromSeconds(30));
+        }
+
+        [Fact]
+        public void J1_log_in_refuses_a_wrong_password_and_lands_on_home_with_the_backends_data()
+        {
+            var screens = Run(new[] { "type Username member1", "type Password wrong", "tap Log in", "answer OK", "type Password secret1", "tap Log in" },
+                              CreatePinAndChoose, new[] { "tap My Benefits", "tap Claims" });
+
+            Assert.Contains("alert \"Error\": The username or password you entered is not correct.", screens[3]);
+            Assert.Contains("Membership number\n51000011", screens[screens.Length - 3]);
+            Assert.Contains("£650 of £1,000 left", screens[screens.Length - 2]);
+            Assert.Contains("HRB001\n  Knee pain\n  Authorised", screens.Last());
+        }
+
+        [Fact]
+        public void J6_a_later_start_unlocks_with_the_pin_against_the_backend()
+        {
+            Run(new[] { "type Username member1", "type Password secret1", "tap Log in" }, CreatePinAndChoose);
+
+            var screens = Run(new[] { "tap 1", "tap 2", "tap 3", "tap 4" });
+
+            Assert.Contains("Enter your PIN", screens[0]);
+            Assert.Contains("[SelectPlanPage]", screens.Last());
+            Assert.Contains("Lighthouse Cash Plan", screens.Last());
+        }
+
+        [Fact]
+        public void J8_an_accepted_fair_processing_notice_is_not_asked_for_again()
+        {
+            var first = Run(new[] { "type Username member2", "type Password secret2", "tap Log in" }, Phone.CreatePin, new[] { "tap Accept" });
+
+            var later = Run(new[] { "tap 1", "tap 2", "tap 3", "tap 4" });
+
+            Assert.Contains("[FairProcessingNoticePage]", first[first.Length - 2]);
+            Assert.Contains("[HomePage]", first.Last());
+            Assert.Contains("[HomePage]", later.Last());
+            Assert.Contains("Quayside Corporate Care", later.Last());
+        }
+
+        /// <summary>
+        /// Phone.Run with the real-mode assets.
+        /// </summary>
+        private string[] Run(params string[][] commands)
+        {
+            var start = new ProcessStartInfo("mono", $"AndroidHost.exe --data \"{_data}\" --assets \"{_assets}\"")
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false,
+                RedirectStandardInput = true, RedirectStandardOutput = true
+            };
+            using (var process = Process.Start(start))
+            {
+                process.StandardInput.WriteLine(string.Join("\n", commands.SelectMany(c => c)));
+                process.StandardInput.Close();
+                var output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output.Split(new[] { "\n> " }, StringSplitOptions.None);
+            }
+        }
+
+        public void Dispose()
+        {
+            _backend.Kill();
+            _backend.WaitForExit();
+            Directory.Delete(_assets, true);
+        }
+    }
+}
