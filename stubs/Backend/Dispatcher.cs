@@ -81,6 +81,16 @@ namespace Zalnetra.Backend
                 ["policy/saveCustomerContactDetails"] = (request, member) => SaveSection(request, "ContactDetails"),
                 ["policy/saveCustomerAddress"] = (request, member) => SaveSection(request, "Address"),
                 ["policy/saveCustomerClaimBankDetails"] = (request, member) => SaveSection(request, "ClaimBankDetails"),
+                ["policy/saveCustomerGpPractice"] = (request, member) => SavePractice(request),
+                ["policy/searchAddress"] = (request, member) => All("Addresses").FirstOrDefault(a => Postcode(a["Postcode"]) == Postcode(request["Postcode"])),
+                ["policy/searchGpPractice"] = (request, member) => new JArray(Where("GpPractices", request, "PracticeTypeId").Where(p =>
+                    (p.Value<string>("Name") + " " + p.Value<string>("Postcode")).IndexOf(request.Value<string>("SearchText") ?? "", StringComparison.OrdinalIgnoreCase) >= 0)),
+                ["policy/loadCustomerExclusions"] = (request, member) => new JObject
+                {
+                    ["Exclusions"] = new JArray(Where("Exclusions", request, "ContractId")), ["NoExclusionsText"] = "You have no personal exclusions."
+                },
+                ["policy/loadRemoteGpAppointmentRequestDetail"] = (request, member) => GpDetail(request),
+                ["policy/loadRemoteGpMessageDetail"] = (request, member) => GpDetail(request),
                 ["policy/loadCustomerClaims"] = (request, member) => new JArray(Where("Claims", request, "CustomerId")),
                 ["policy/loadCustomerClaim"] = (request, member) => One("Claims", request, "ClaimId") ?? (object)404,
                 ["policy/loadCustomerInvoices"] = (request, member) => new JArray(Where("Invoices", request, "ClaimId")),
@@ -299,6 +309,50 @@ namespace Zalnetra.Backend
             }
 
             return Changed(true, null);
+        }
+
+        private static string Postcode(JToken postcode)
+        {
+            return ((string)postcode ?? "").Replace(" ", "").ToUpperInvariant();
+        }
+
+        /// <summary>
+        /// Makes the practice the request names the customer's GP practice.
+        /// </summary>
+        private object SavePractice(JObject request)
+        {
+            var customer = One("Customers", request, "CustomerId");
+            var practice = One("GpPractices", request, "PracticeId");
+            if (customer == null || practice == null)
+            {
+                return 404;
+            }
+
+            foreach (var field in ((JObject)customer["GpPractice"]).Properties().ToList())
+            {
+                field.Value = practice[field.Name];
+            }
+
+            return Changed(true, null);
+        }
+
+        /// <summary>
+        /// What a remote GP request needs: the customer's contact details and the family on the same policy.
+        /// </summary>
+        private object GpDetail(JObject request)
+        {
+            var customer = One("Customers", request, "ContractId");
+            if (customer == null)
+            {
+                return 404;
+            }
+
+            var detail = (JObject)customer["ContactDetails"].DeepClone();
+            detail["FamilyMembers"] = new JArray(Where("Customers", customer, "PolicyId").Select(c => new JObject
+            {
+                ["ContractId"] = c["ContractId"], ["Name"] = FullName(c)
+            }));
+            return detail;
         }
 
         private JArray Emails(JObject request)
