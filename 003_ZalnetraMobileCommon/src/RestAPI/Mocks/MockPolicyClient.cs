@@ -727,6 +727,25 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         public Task<ServiceStatusMessage<GpAppointmentDetailDto>> LoadGpAppointmentDetail(int contractId)
         {
             string json = @"
+            {
+              ""message"": ""Who is the appointment for?"",
+              ""unknownEmailMessage"": ""We do not hold an email address for you. Please update your details."",
+              ""unknownContactMethod"": ""We do not hold a telephone number for you. Please update your details."",
+              ""email"": ""jdoe@employer.example"",
+              ""familyMembers"": [
+                {
+                  ""contractId"": 15218458,
+                  ""name"": ""Mrs Testing Montgomery""
+                },
+                {
+                  ""contractId"": 15218460,
+                  ""name"": ""Master Firstname TesttwoSO""
+                }
+              ],
+              ""telephoneHome"": ""01632 960222"",
+              ""telephoneWork"": null,
+              ""telephoneMobile"": ""07700 900333""
+            }
             ";
 
             GpAppointmentDetailDto entity = this.Deserialize<GpAppointmentDetailDto>(json);
@@ -850,12 +869,31 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         }
 
         /// <summary>
-        /// Uses the same DTO type as LoadGpAppointmentDetail and a blank literal, so both methods
-        /// return equivalent results.
+        /// Uses the same DTO type and data as LoadGpAppointmentDetail; only the question in message
+        /// differs.
         /// </summary>
         public Task<ServiceStatusMessage<GpAppointmentDetailDto>> LoadMessageGpDetail(int contractId)
         {
             string json = @"
+            {
+              ""message"": ""Who is the message for?"",
+              ""unknownEmailMessage"": ""We do not hold an email address for you. Please update your details."",
+              ""unknownContactMethod"": ""We do not hold a telephone number for you. Please update your details."",
+              ""email"": ""jdoe@employer.example"",
+              ""familyMembers"": [
+                {
+                  ""contractId"": 15218458,
+                  ""name"": ""Mrs Testing Montgomery""
+                },
+                {
+                  ""contractId"": 15218460,
+                  ""name"": ""Master Firstname TesttwoSO""
+                }
+              ],
+              ""telephoneHome"": ""01632 960222"",
+              ""telephoneWork"": null,
+              ""telephoneMobile"": ""07700 900333""
+            }
             ";
 
             GpAppointmentDetailDto entity = this.Deserialize<GpAppointmentDetailDto>(json);
@@ -967,6 +1005,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               ""useSimplifiedQuestionFlow"": true,
               ""useComplexQuestionFlow"": false,
               ""pmiProductPhone"": null,
+              ""isRemoteGpVisible"": true,
               ""isCashPlanVisible"": true,
               ""cashProductPhone"": {
                 ""department"": ""Call us to make a Cash Benefit Claim"",
@@ -1042,6 +1081,10 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         public Task<ServiceStatusMessage<RemoteGpDetailDto>> LoadRemoteGpDetail(int contractId)
         {
             string json = @"
+            {
+              ""message"": ""Speak to a GP by phone or video, or message a GP, at no extra cost."",
+              ""remoteGpPhoneNumber"": ""01632 960111""
+            }
             ";
 
             RemoteGpDetailDto entity = this.Deserialize<RemoteGpDetailDto>(json);
@@ -1222,12 +1265,19 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         }
 
         /// <summary>
-        /// Any postcode gives the result of deserializing a blank literal, with no fallback. The
-        /// caller may therefore receive a null Entity together with DidSucceed true.
+        /// Any postcode gives the same street with house numbers 2 and 4.
         /// </summary>
         public Task<ServiceStatusMessage<AddressSearchResultDto>> SearchAddress(string postcodeToSearch)
         {
             string json = @"
+            {
+              ""postcode"": ""ZZ3 3ZZ"",
+              ""addressLine1"": ""Example Road"",
+              ""addressLine2"": ""SAMPLETOWN"",
+              ""addressLine3"": ""Samplecounty"",
+              ""addressLine4"": """",
+              ""houseNos"": [ ""2"", ""4"" ]
+            }
             ";
 
             AddressSearchResultDto entity = this.Deserialize<AddressSearchResultDto>(json);
@@ -2006,12 +2056,29 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         }
 
         /// <summary>
-        /// The three search methods below use blank literals and no fallback, so the Entity is
-        /// whatever Deserialize yields for blank input, while DidSucceed is still true.
+        /// Any search gives the same two practices. The two provider searches after it use blank
+        /// literals and no fallback, so the Entity is whatever Deserialize yields for blank input,
+        /// while DidSucceed is still true.
         /// </summary>
         public Task<ServiceStatusMessage<List<GpPracticeSearchResultDto>>> SearchGpPractice(GpPracticeSearchRequest content)
         {
             string json = @"
+            [
+              {
+                ""practiceId"": 101,
+                ""name"": ""EXAMPLE MEDICAL CENTRE"",
+                ""postcode"": ""ZZ3 3ZZ"",
+                ""addressLine1"": ""3 EXAMPLE ROAD"",
+                ""distance"": 1
+              },
+              {
+                ""practiceId"": 102,
+                ""name"": ""SAMPLE HEALTH CENTRE"",
+                ""postcode"": ""ZZ4 4ZZ"",
+                ""addressLine1"": ""4 SAMPLE AVENUE"",
+                ""distance"": 3
+              }
+            ]
             ";
 
             List<GpPracticeSearchResultDto> entity = this.Deserialize<List<GpPracticeSearchResultDto>>(json);
