@@ -23,11 +23,21 @@ namespace Zalnetra.Backend
             "security/login", "security/loginPinOrBiometric", "security/getAccessToken", "security/checkUsername"
         };
 
+        private static readonly string[] TwoFactor =
+        {
+            "security/loadLoginTwoFactPinOptions", "security/sendLoginTwoFactorPin", "security/loginTwoFactor"
+        };
+
         private readonly string _url;
         private readonly JObject _settings;
         private readonly JObject _store;
         private readonly Dictionary<string, JObject> _accessTokens = new Dictionary<string, JObject>();
         private readonly Dictionary<string, JObject> _refreshTokens = new Dictionary<string, JObject>();
+
+        /// <summary>
+        /// Tokens of a log-in waiting for its two-factor code: good for the two-factor calls only.
+        /// </summary>
+        private readonly Dictionary<string, JObject> _twoFactorTokens = new Dictionary<string, JObject>();
         private readonly Dictionary<string, Func<JObject, JObject, object>> _actions;
         private int _nextId = 99000001;
 
@@ -40,11 +50,21 @@ namespace Zalnetra.Backend
             {
                 ["security/login"] = (request, member) => LogIn(All("Members").FirstOrDefault(m =>
                     string.Equals(m.Value<string>("Username"), request.Value<string>("Username"), StringComparison.OrdinalIgnoreCase)
-                    && m.Value<string>("Password") == request.Value<string>("Password"))),
-                ["security/loginPinOrBiometric"] = (request, member) => LogIn(Refreshed(request)),
+                    && m.Value<string>("Password") == request.Value<string>("Password")), true),
+                ["security/loginPinOrBiometric"] = (request, member) => Refreshed(request) is JObject known
+                    ? LogIn(known, false) : new JObject { ["Status"] = 4, ["Message"] = "Please log in with your username and password." },
+                ["security/loadLoginTwoFactPinOptions"] = (request, member) => member["PinOptions"],
+                ["security/sendLoginTwoFactorPin"] = (request, member) => Changed(member["PinOptions"].Any(o => JToken.DeepEquals(o["pinOptionId"], request["PinOptionId"])),
+                    "Choose how to receive your code."),
+                ["security/loginTwoFactor"] = (request, member) => request.Value<string>("Pin") == member.Value<string>("TwoFactorCode")
+                    ? LogIn(member, false)
+                    : new JObject
+                    {
+                        ["Status"] = 3, ["Message"] = "The code you entered is not correct.", ["Token"] = _twoFactorTokens.First(t => t.Value == member).Key
+                    },
                 ["security/getAccessToken"] = (request, member) => Refreshed(request) is JObject known
                     ? new JObject { ["Token"] = Issue(_accessTokens, known) } : (object)401,
-                ["security/logout"] = (request, member) => LogOut(member),
+                ["security/logout"] = (request, member) => Revoke(member, _accessTokens, _refreshTokens),
                 ["security/changePassword"] = (request, member) => ChangePassword(request, member),
                 ["security/changeUsername"] = (request, member) => ChangeUsername(request, member),
                 ["security/checkUsername"] = (request, member) => Changed(UsernameFree(request.Value<string>("Username"), member), "That username is taken."),
@@ -147,7 +167,7 @@ namespace Zalnetra.Backend
             }
 
             var token = authorization != null && authorization.StartsWith("Bearer ") ? authorization.Substring(7) : "";
-            _accessTokens.TryGetValue(token, out var member);
+            (TwoFactor.Contains(path) ? _twoFactorTokens : _accessTokens).TryGetValue(token, out var member);
             if (member == null && !Anonymous.Contains(path))
             {
                 return (401, null);
@@ -194,16 +214,28 @@ namespace Zalnetra.Backend
             return member;
         }
 
-        private JObject LogIn(JObject member)
+        /// <summary>
+        /// Status 1 with access and refresh tokens; 2 with a two-factor token when the member's log-in asks for a code.
+        /// </summary>
+        private JObject LogIn(JObject member, bool withPassword)
         {
-            return member == null
-                ? new JObject { ["Status"] = 4, ["Message"] = "The username or password you entered is not correct." }
-                : new JObject { ["Status"] = 1, ["Token"] = Issue(_accessTokens, member), ["RefreshToken"] = Issue(_refreshTokens, member) };
+            if (member == null)
+            {
+                return new JObject { ["Status"] = 4, ["Message"] = "The username or password you entered is not correct." };
+            }
+
+            if (withPassword && member.Value<bool>("TwoFactorAuthentication"))
+            {
+                return new JObject { ["Status"] = 2, ["Token"] = Issue(_twoFactorTokens, member) };
+            }
+
+            Revoke(member, _twoFactorTokens);
+            return new JObject { ["Status"] = 1, ["Token"] = Issue(_accessTokens, member), ["RefreshToken"] = Issue(_refreshTokens, member) };
         }
 
-        private object LogOut(JObject member)
+        private object Revoke(JObject member, params Dictionary<string, JObject>[] kinds)
         {
-            foreach (var tokens in new[] { _accessTokens, _refreshTokens })
+            foreach (var tokens in kinds)
             {
                 foreach (var token in tokens.Where(t => t.Value == member).Select(t => t.Key).ToList())
                 {

@@ -51,6 +51,17 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
+        public void J2_a_two_factor_log_in_is_completed_with_the_code_the_backend_sent()
+        {
+            var screens = Run(new[] { "type Username member3", "type Password secret3", "tap Log in", "tap 3", "type Code 1111", "tap Submit", "answer OK",
+                                      "type Code 2468", "tap Submit" });
+
+            Assert.Contains("[VerificationCodeEnterPage]", screens[4]);
+            Assert.Contains("alert \"Information\": The code you entered is not correct.", screens[6]);
+            Assert.Contains("[TermsOfUseDisclaimerPage]", screens.Last());
+        }
+
+        [Fact]
         public void J6_a_later_start_unlocks_with_the_pin_against_the_backend()
         {
             Run(new[] { "type Username member1", "type Password secret1", "tap Log in" }, CreatePinAndChoose);
@@ -73,6 +84,17 @@ namespace Zalnetra.Mobile.Tests
             Assert.Contains("[HomePage]", first.Last());
             Assert.Contains("[HomePage]", later.Last());
             Assert.Contains("Quayside Corporate Care", later.Last());
+        }
+
+        [Fact]
+        public void J17_a_saved_name_is_what_the_details_load_next()
+        {
+            var screens = Run(new[] { "type Username member1", "type Password secret1", "tap Log in" }, CreatePinAndChoose,
+                              new[] { "tap My details", "tap Edit name", "type \"First name\" Alicia", "tap Save", "back" });
+
+            Assert.Contains("Ms Alice Harbour", screens[screens.Length - 5]);
+            Assert.Contains("[PersonalDetailsPage]", screens.Last());
+            Assert.Contains("Ms Alicia Harbour", screens.Last());
         }
 
         /// <summary>
