@@ -11,7 +11,7 @@ namespace MvvmCross.Navigation
 {
     /// <summary>
     /// Builds page models by constructor injection from the container and hands them to the page
-    /// presenter once prepared and initialised.
+    /// presenter once prepared, with Initialize started.
     /// </summary>
     internal class MvxNavigationService : IMvxNavigationService
     {
@@ -80,10 +80,16 @@ namespace MvvmCross.Navigation
             return Close(viewModel);
         }
 
+        /// <summary>
+        /// As MvvmCross starts Initialize and shows the page without waiting for it, the page is
+        /// built and bound while Initialize runs; its end (or fault) is awaited after.
+        /// </summary>
         private async Task<Page> Show(IMvxViewModel viewModel, int order)
         {
-            await viewModel.Initialize();
-            return await _presenter.Show(viewModel, order);
+            var initialize = viewModel.Initialize();
+            var page = await _presenter.Show(viewModel, order);
+            await initialize;
+            return page;
         }
     }
 }
