@@ -12,7 +12,9 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
     /// One question of the claim flow: its number, text and summary, then the input its
     /// QuestionType needs. A date question answers through SelectedItem; a search question runs
     /// SearchCommand with the text typed; any listed answer (DataSource) runs UpdateCommand when
-    /// tapped; a duplicate claim list also offers MakeNewClaimCommand. The body is built when
+    /// tapped; a date-intervals question answers through SelectedItem once its episodes are done;
+    /// a duplicate claim list runs UpdateCommand with the claim tapped and offers
+    /// MakeNewClaimCommand. The body is built when
     /// QuestionType is set, so the other properties are set first.
     /// </summary>
     public class QuestionBlock : ContentView
@@ -83,6 +85,26 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
                 };
                 body.Children.Add(date);
             }
+            else if (QuestionType == QuestionTypes.DateIntervals)
+            {
+                var intervals = new DateIntervalsView { MaximumDate = MaximumDate };
+                intervals.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == DateIntervalsView.AnswerProperty.PropertyName)
+                    {
+                        SelectedItem = intervals.Answer;
+                    }
+                };
+                body.Children.Add(intervals);
+            }
+            else if (QuestionType == QuestionTypes.DuplicateClaimList)
+            {
+                var claims = new DuplicateClaimListView();
+                claims.SetBinding(DuplicateClaimListView.UpdateCommandProperty, new Binding(nameof(UpdateCommand), source: this));
+                claims.SetBinding(DuplicateClaimListView.MakeNewClaimCommandProperty, new Binding(nameof(MakeNewClaimCommand), source: this));
+                claims.SetBinding(DuplicateClaimListView.ClaimListProperty, new Binding(nameof(DataSource), BindingMode.OneWay, source: this));
+                body.Children.Add(claims);
+            }
             else
             {
                 if (Array.IndexOf(SearchTypes, QuestionType) >= 0)
@@ -106,12 +128,6 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
                 answers.SetBinding(RepeaterView.ItemsSourceProperty, new Binding(nameof(DataSource), source: this));
                 answers.SetBinding(RepeaterView.ItemClickCommandProperty, new Binding(nameof(UpdateCommand), source: this));
                 body.Children.Add(answers);
-                if (QuestionType == QuestionTypes.DuplicateClaimList)
-                {
-                    var newClaim = new Button { Text = "Make a new claim" };
-                    newClaim.SetBinding(Button.CommandProperty, new Binding(nameof(MakeNewClaimCommand), source: this));
-                    body.Children.Add(newClaim);
-                }
             }
             Content = body;
         }
