@@ -112,7 +112,12 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
 
         public Task<ServiceStatusMessage<PendingChangeDto>> SaveClaimBankDetails(SaveClaimBankDetailsRequest content)
         {
-            var json = @"";
+            var json = @"
+{
+  ""success"": true,
+  ""message"": null
+}
+";
 
             var transaction = Deserialize<PendingChangeDto>(json);
             var serviceStatusMessage = new ServiceStatusMessage<PendingChangeDto>() { DidSucceed = true, Entity = transaction };
