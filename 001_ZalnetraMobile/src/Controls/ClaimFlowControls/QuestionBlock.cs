@@ -83,6 +83,7 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
                         SelectedItem = date.Answer;
                     }
                 };
+                date.SetBinding(IsEnabledProperty, new Binding(nameof(IsEnabledBlock), source: this));
                 body.Children.Add(date);
             }
             else if (QuestionType == QuestionTypes.DateIntervals)
@@ -95,6 +96,7 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
                         SelectedItem = intervals.Answer;
                     }
                 };
+                intervals.SetBinding(IsEnabledProperty, new Binding(nameof(IsEnabledBlock), source: this));
                 body.Children.Add(intervals);
             }
             else if (QuestionType == QuestionTypes.DuplicateClaimList)
@@ -103,6 +105,7 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
                 claims.SetBinding(DuplicateClaimListView.UpdateCommandProperty, new Binding(nameof(UpdateCommand), source: this));
                 claims.SetBinding(DuplicateClaimListView.MakeNewClaimCommandProperty, new Binding(nameof(MakeNewClaimCommand), source: this));
                 claims.SetBinding(DuplicateClaimListView.ClaimListProperty, new Binding(nameof(DataSource), BindingMode.OneWay, source: this));
+                claims.SetBinding(IsEnabledProperty, new Binding(nameof(IsEnabledBlock), source: this));
                 body.Children.Add(claims);
             }
             else

@@ -29,6 +29,12 @@ namespace Zalnetra.Mobile.Pages.Claims.Medical
             {
                 ((MedicalClaimConditionPageModel)BindingContext.DataContext).QuestionAdded += Model_QuestionAdded;
                 _eventsHasBeenDescribe = true;
+                // A question added before the page was bound (services that answer at once) is shown now.
+                var questions = ((MedicalClaimConditionPageModel)BindingContext.DataContext).Questions;
+                if (questions?.Count > 0)
+                {
+                    Model_QuestionAdded(this, new QuestionAddedEventArgs(questions.Count - 1));
+                }
             }
             base.OnBindingContextChanged();
         }
