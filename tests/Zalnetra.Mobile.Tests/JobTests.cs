@@ -79,7 +79,7 @@ namespace Zalnetra.Mobile.Tests
             var screens = Phone.Run(_data, Phone.LogIn, Phone.CreatePin, new[] { "tap 1", "tap 1", "tap My Benefits" });
 
             Assert.Contains("[MyBenefitsPage]", screens.Last());
-            Assert.Contains("Annual Limit\n  £30,000.00", screens.Last());
+            Assert.Contains("Annual Limit\n  You have an annual limit of £30,000.00 per scheme year\n  £30,000.00", screens.Last());
         }
 
         [Fact]

@@ -72,7 +72,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
             [
               {
                 ""title"": ""Annual Limit"",
-                ""text"": ""You have an annual limit of £30,000.00 per scheme year"",
+                ""adviceText"": { ""text"": ""You have an annual limit of £30,000.00 per scheme year"" },
                 ""gaugeText"": ""£30,000.00"",
                 ""hasGauge"": true,
                 ""limit"": 30000,
@@ -80,7 +80,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               },
               {
                 ""title"": ""Excess"",
-                ""text"": ""You have an excess of £50.00 per scheme year, you have used £0.00 of this, and therefore you have £50.00 remaining."",
+                ""adviceText"": { ""text"": ""You have an excess of £50.00 per scheme year, you have used £0.00 of this, and therefore you have £50.00 remaining."" },
                 ""gaugeText"": ""£50.00"",
                 ""hasGauge"": true,
                 ""limit"": 50,
@@ -88,7 +88,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               },
               {
                 ""title"": ""Specialist consultations & simple tests"",
-                ""text"": ""Unlimited"",
+                ""adviceText"": { ""text"": ""Unlimited"" },
                 ""gaugeText"": null,
                 ""hasGauge"": false,
                 ""limit"": 0,
@@ -96,7 +96,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               },
               {
                 ""title"": ""Specialist referred complex scans"",
-                ""text"": ""Unlimited"",
+                ""adviceText"": { ""text"": ""Unlimited"" },
                 ""gaugeText"": null,
                 ""hasGauge"": false,
                 ""limit"": 0,
@@ -104,7 +104,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               },
               {
                 ""title"": ""Private GP referred simple tests"",
-                ""text"": ""Unlimited"",
+                ""adviceText"": { ""text"": ""Unlimited"" },
                 ""gaugeText"": null,
                 ""hasGauge"": false,
                 ""limit"": 0,
@@ -112,7 +112,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               },
               {
                 ""title"": ""Therapy"",
-                ""text"": ""Therapy £500.00 per scheme year"",
+                ""adviceText"": { ""text"": ""Therapy £500.00 per scheme year"" },
                 ""gaugeText"": ""£500.00"",
                 ""hasGauge"": true,
                 ""limit"": 500,
@@ -120,7 +120,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               },
               {
                 ""title"": ""Cancer care"",
-                ""text"": ""Unlimited"",
+                ""adviceText"": { ""text"": ""Unlimited"" },
                 ""gaugeText"": null,
                 ""hasGauge"": false,
                 ""limit"": 0,
@@ -128,7 +128,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               },
               {
                 ""title"": ""psychiatric in-patient treatment"",
-                ""text"": ""psychiatric in-patient treatment £10,000.00 per scheme year\r\n\r\nIncluded within this limit you have:\r\n\r\npsychiatric out-patient treatment\r\npsychiatric therapy"",
+                ""adviceText"": { ""text"": ""psychiatric in-patient treatment £10,000.00 per scheme year\r\n\r\nIncluded within this limit you have:\r\n\r\npsychiatric out-patient treatment\r\npsychiatric therapy"" },
                 ""gaugeText"": ""£10,000.00"",
                 ""hasGauge"": true,
                 ""limit"": 10000,
@@ -136,7 +136,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               },
               {
                 ""title"": ""NHS hospital cash"",
-                ""text"": ""NHS hospital cash £4,500.00 per scheme year"",
+                ""adviceText"": { ""text"": ""NHS hospital cash £4,500.00 per scheme year"" },
                 ""gaugeText"": ""£4,500.00"",
                 ""hasGauge"": true,
                 ""limit"": 4500,
@@ -144,7 +144,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               },
               {
                 ""title"": ""NHS hospital cash (Cancer)"",
-                ""text"": ""NHS hospital cash (Cancer) £6,000.00 per scheme year"",
+                ""adviceText"": { ""text"": ""NHS hospital cash (Cancer) £6,000.00 per scheme year"" },
                 ""gaugeText"": ""£6,000.00"",
                 ""hasGauge"": true,
                 ""limit"": 6000,
@@ -152,7 +152,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
               },
               {
                 ""title"": ""Your scheme year runs from 01/04/2019 to 31/03/2020"",
-                ""text"": null,
+                ""adviceText"": { ""text"": null },
                 ""gaugeText"": null,
                 ""hasGauge"": false,
                 ""limit"": 0,
