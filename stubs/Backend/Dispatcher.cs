@@ -105,9 +105,10 @@ namespace Zalnetra.Backend
                 ["policy/searchAddress"] = (request, member) => All("Addresses").FirstOrDefault(a => Postcode(a["Postcode"]) == Postcode(request["Postcode"])),
                 ["policy/searchGpPractice"] = (request, member) => new JArray(Where("GpPractices", request, "PracticeTypeId").Where(p =>
                     (p.Value<string>("Name") + " " + p.Value<string>("Postcode")).IndexOf(request.Value<string>("SearchText") ?? "", StringComparison.OrdinalIgnoreCase) >= 0)),
-                ["policy/loadCustomerExclusions"] = (request, member) => new JObject
+                ["policy/loadCustomerExclusions"] = (request, member) =>
                 {
-                    ["Exclusions"] = new JArray(Where("Exclusions", request, "ContractId")), ["NoExclusionsText"] = "You have no personal exclusions."
+                    var exclusions = new JArray(Where("Exclusions", request, "ContractId"));
+                    return new JObject { ["Exclusions"] = exclusions, ["NoExclusionsText"] = exclusions.Count == 0 ? "You have no personal exclusions." : null };
                 },
                 ["policy/loadRemoteGpAppointmentRequestDetail"] = (request, member) => GpDetail(request),
                 ["policy/loadRemoteGpMessageDetail"] = (request, member) => GpDetail(request),

@@ -20,9 +20,37 @@ namespace Zalnetra.Mobile.Tests
             return Path.Combine(Path.GetTempPath(), "zalnetra-phone-" + Guid.NewGuid().ToString("N"));
         }
 
+        /// <summary>
+        /// An assets folder whose App.config asks for the mock services (the UI-test mode).
+        /// </summary>
+        private static readonly Lazy<string> MockAssets = new Lazy<string>(() =>
+        {
+            var folder = NewDataDirectory() + "-assets";
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "App.config"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Assets", "App.config"))
+                .Replace("\"UseMockedService\" value=\"false\"", "\"UseMockedService\" value=\"true\""));
+            return folder;
+        });
+
+        /// <summary>
+        /// Runs the app on the mock services.
+        /// </summary>
         public static string[] Run(string dataDirectory, params string[][] commands)
         {
-            var start = new ProcessStartInfo("mono", $"AndroidHost.exe --data \"{dataDirectory}\"")
+            return Start($"--data \"{dataDirectory}\" --assets \"{MockAssets.Value}\"", commands);
+        }
+
+        /// <summary>
+        /// Runs the app as shipped: its App.config asks for the REST clients.
+        /// </summary>
+        public static string[] RunReal(string dataDirectory, params string[][] commands)
+        {
+            return Start($"--data \"{dataDirectory}\"", commands);
+        }
+
+        private static string[] Start(string arguments, string[][] commands)
+        {
+            var start = new ProcessStartInfo("mono", "AndroidHost.exe " + arguments)
             {
                 WorkingDirectory       = AppDomain.CurrentDomain.BaseDirectory,
                 UseShellExecute        = false,

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Xunit;
@@ -9,28 +8,21 @@ namespace Zalnetra.Mobile.Tests
 {
     /// <summary>
     /// The start and landing jobs in real service mode: the app's REST clients against the backend
-    /// stand-in (its data: stubs/Backend/backend-data.json), with the App.config asset set to
-    /// UseMockedService=false.
+    /// stand-in (its data: stubs/Backend/backend-data.json), as the app ships.
     /// </summary>
     public sealed class RealModeJobTests : IDisposable
     {
         private static readonly string[] CreatePinAndChoose = Phone.CreatePin.Concat(new[] { "tap Harbour Family Cover", "tap Ms Alice Harbour" }).ToArray();
 
         private readonly string _data = Phone.NewDataDirectory();
-        private readonly string _assets = Phone.NewDataDirectory() + "-assets";
         private readonly Process _backend;
 
         public RealModeJobTests()
         {
-            var folder = AppDomain.CurrentDomain.BaseDirectory;
-            Directory.CreateDirectory(_assets);
-            File.WriteAllText(Path.Combine(_assets, "App.config"), File.ReadAllText(Path.Combine(folder, "Assets", "App.config"))
-                .Replace("\"UseMockedService\" value=\"true\"", "\"UseMockedService\" value=\"false\""));
-
             // The backend listens at the port its backend.json names, which the embedded secure settings carry.
             _backend = Process.Start(new ProcessStartInfo("mono", "Backend.exe")
             {
-                WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false, RedirectStandardOutput = true
             });
             var listening = new ManualResetEventSlim();
             _backend.OutputDataReceived += (sender, e) => listening.Set();
@@ -97,31 +89,15 @@ namespace Zalnetra.Mobile.Tests
             Assert.Contains("Ms Alicia Harbour", screens.Last());
         }
 
-        /// <summary>
-        /// Phone.Run with the real-mode assets.
-        /// </summary>
         private string[] Run(params string[][] commands)
         {
-            var start = new ProcessStartInfo("mono", $"AndroidHost.exe --data \"{_data}\" --assets \"{_assets}\"")
-            {
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false,
-                RedirectStandardInput = true, RedirectStandardOutput = true
-            };
-            using (var process = Process.Start(start))
-            {
-                process.StandardInput.WriteLine(string.Join("\n", commands.SelectMany(c => c)));
-                process.StandardInput.Close();
-                var output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return output.Split(new[] { "\n> " }, StringSplitOptions.None);
-            }
+            return Phone.RunReal(_data, commands);
         }
 
         public void Dispose()
         {
             _backend.Kill();
             _backend.WaitForExit();
-            Directory.Delete(_assets, true);
         }
     }
 }
