@@ -20,12 +20,21 @@ namespace Zalnetra.Backend
         /// </summary>
         private static readonly string[] Anonymous =
         {
-            "security/login", "security/loginPinOrBiometric", "security/getAccessToken", "security/checkUsername"
+            "security/login", "security/loginPinOrBiometric", "security/getAccessToken", "security/checkUsername", "security/registrationDpa"
         };
 
         private static readonly string[] TwoFactor =
         {
             "security/loadLoginTwoFactPinOptions", "security/sendLoginTwoFactorPin", "security/loginTwoFactor"
+        };
+
+        /// <summary>
+        /// The calls of a sign-up or forgotten-username check, made with the token its identity check (registrationDpa) gave.
+        /// </summary>
+        private static readonly string[] Registration =
+        {
+            "security/loadRegistrationSendOptions", "security/registrationSendCode", "security/registrationSendUsername",
+            "security/registrationEnterCode", "security/registrationCredentials"
         };
 
         private readonly string _url;
@@ -38,6 +47,16 @@ namespace Zalnetra.Backend
         /// Tokens of a log-in waiting for its two-factor code: good for the two-factor calls only.
         /// </summary>
         private readonly Dictionary<string, JObject> _twoFactorTokens = new Dictionary<string, JObject>();
+
+        /// <summary>
+        /// Tokens of a log-in with a temporary password: good for changing it only.
+        /// </summary>
+        private readonly Dictionary<string, JObject> _temporaryTokens = new Dictionary<string, JObject>();
+
+        /// <summary>
+        /// Tokens of a sign-up or forgotten-username check, each for a record of the customer whose details matched.
+        /// </summary>
+        private readonly Dictionary<string, JObject> _registrationTokens = new Dictionary<string, JObject>();
         private readonly Dictionary<string, Func<JObject, JObject, object>> _actions;
         private int _nextId = 99000001;
 
@@ -79,6 +98,13 @@ namespace Zalnetra.Backend
                     member["PushHandle"] = request["Handle"];
                     return 200;
                 },
+                ["security/changeTemporaryPassword"] = (request, member) => ChangeTemporaryPassword(request, member),
+                ["security/registrationDpa"] = (request, member) => RegistrationDpa(request),
+                ["security/loadRegistrationSendOptions"] = (request, member) => SendOptions(One("Customers", member, "CustomerId")),
+                ["security/registrationSendCode"] = (request, member) => SendOption(request, member) != null ? new JObject { ["Token"] = Rotate(member) } : (object)400,
+                ["security/registrationEnterCode"] = (request, member) => EnterCode(request, member),
+                ["security/registrationCredentials"] = (request, member) => Register(request, member),
+                ["security/registrationSendUsername"] = (request, member) => SendUsername(request, member),
                 ["policy/loadLoginPolicies"] = (request, member) => new JArray(All("Policies").Where(p => member["PolicyIds"].Values<int>().Contains(p.Value<int>("PolicyId")))),
                 ["policy/loadLoginCustomers"] = (request, member) => new JArray(Where("Customers", request, "PolicyId").Select(c => new JObject
                 {
@@ -167,7 +193,8 @@ namespace Zalnetra.Backend
             }
 
             var token = authorization != null && authorization.StartsWith("Bearer ") ? authorization.Substring(7) : "";
-            (TwoFactor.Contains(path) ? _twoFactorTokens : _accessTokens).TryGetValue(token, out var member);
+            (TwoFactor.Contains(path) ? _twoFactorTokens : Registration.Contains(path) ? _registrationTokens
+                : path == "security/changeTemporaryPassword" ? _temporaryTokens : _accessTokens).TryGetValue(token, out var member);
             if (member == null && !Anonymous.Contains(path))
             {
                 return (401, null);
@@ -215,7 +242,8 @@ namespace Zalnetra.Backend
         }
 
         /// <summary>
-        /// Status 1 with access and refresh tokens; 2 with a two-factor token when the member's log-in asks for a code.
+        /// Status 1 with access and refresh tokens; 2 with a two-factor token when the member's log-in asks for a code;
+        /// 23 with a temporary-password token while the member's password is a temporary one.
         /// </summary>
         private JObject LogIn(JObject member, bool withPassword)
         {
@@ -230,6 +258,11 @@ namespace Zalnetra.Backend
             }
 
             Revoke(member, _twoFactorTokens);
+            if (member.Value<bool>("TemporaryPassword"))
+            {
+                return new JObject { ["Status"] = 23, ["Token"] = Issue(_temporaryTokens, member) };
+            }
+
             return new JObject { ["Status"] = 1, ["Token"] = Issue(_accessTokens, member), ["RefreshToken"] = Issue(_refreshTokens, member) };
         }
 
@@ -276,6 +309,146 @@ namespace Zalnetra.Backend
             }
 
             return Changed(free, "That username is taken.");
+        }
+
+        /// <summary>
+        /// Replaces the temporary password and logs the member in with the new one.
+        /// </summary>
+        private object ChangeTemporaryPassword(JObject request, JObject member)
+        {
+            if (request.Value<string>("Password") == member.Value<string>("Password"))
+            {
+                return new JObject { ["Message"] = "Your new password must not be your temporary password." };
+            }
+
+            member["Password"] = request["Password"];
+            member.Remove("TemporaryPassword");
+            Revoke(member, _temporaryTokens);
+            return LogIn(member, false);
+        }
+
+        /// <summary>
+        /// Matches the customer number, date of birth and postcode to a customer; the token it gives is for that customer.
+        /// </summary>
+        private object RegistrationDpa(JObject request)
+        {
+            var customer = One("Customers", request, "CustomerId");
+            if (customer == null || customer["DateOfBirth"].Value<DateTime>("DateOfBirth").Date != request.Value<DateTime>("DateOfBirth").Date
+                || Postcode(customer["Address"]["Postcode"]) != Postcode(request["Postcode"]))
+            {
+                return new JObject { ["Message"] = "We could not find a customer with these details. Please check them and try again." };
+            }
+
+            return new JObject { ["Token"] = Issue(_registrationTokens, new JObject { ["CustomerId"] = customer["CustomerId"] }) };
+        }
+
+        /// <summary>
+        /// A new token for the next step of the check; the earlier ones stop working.
+        /// </summary>
+        private string Rotate(JObject registration)
+        {
+            Revoke(registration, _registrationTokens);
+            return Issue(_registrationTokens, registration);
+        }
+
+        /// <summary>
+        /// Where the customer's contact details let a code or username be sent, masked: 1 automated voice and 2 SMS to
+        /// the mobile, 3 email.
+        /// </summary>
+        private static JArray SendOptions(JObject customer, string key = "sendOptionId")
+        {
+            var mobile = (customer["ContactDetails"].Value<string>("TelephoneMobile") ?? "").Replace(" ", "");
+            var email = customer["ContactDetails"].Value<string>("Email") ?? "";
+            var phone = mobile.Length > 4 ? new string('*', mobile.Length - 4) + mobile.Substring(mobile.Length - 4) : "";
+            var texts = new[] { phone, phone, email.Contains("@") ? email.Substring(0, 1) + "****" + email.Substring(email.IndexOf('@')) : "" };
+            return new JArray(texts.Select((text, i) => new JObject { [key] = i + 1, ["text"] = text }).Where(o => o.Value<string>("text") != ""));
+        }
+
+        private JObject SendOption(JObject request, JObject registration)
+        {
+            return SendOptions(One("Customers", registration, "CustomerId")).Children<JObject>()
+                .FirstOrDefault(o => JToken.DeepEquals(o["sendOptionId"], request["sendOptionId"]));
+        }
+
+        private JObject LoginOf(JObject customer)
+        {
+            return All("Members").FirstOrDefault(m => JToken.DeepEquals(m["CustomerId"], customer["CustomerId"]));
+        }
+
+        /// <summary>
+        /// Checks the code the backend "sent" (RegistrationCode); a customer who has a log-in already is told so.
+        /// </summary>
+        private object EnterCode(JObject request, JObject registration)
+        {
+            if (request.Value<string>("Code") != _store.Value<string>("RegistrationCode"))
+            {
+                return new JObject { ["Status"] = 3, ["Message"] = "The code you entered is not correct." };
+            }
+
+            var customer = One("Customers", registration, "CustomerId");
+            if (LoginOf(customer) != null)
+            {
+                return new JObject { ["Message"] = "You are registered already. Please log in, or use \"Forgotten your details?\"." };
+            }
+
+            registration["Verified"] = true;
+            var name = customer["Name"];
+            return new JObject { ["Token"] = Rotate(registration), ["Username"] = (name.Value<string>("FirstName") + name.Value<string>("Surname")).ToLowerInvariant() };
+        }
+
+        /// <summary>
+        /// Adds the verified customer's log-in, on the customer's plan.
+        /// </summary>
+        private object Register(JObject request, JObject registration)
+        {
+            if (!registration.Value<bool>("Verified"))
+            {
+                return 401;
+            }
+
+            if (!UsernameFree(request.Value<string>("Username"), null))
+            {
+                return new JObject { ["Message"] = "That username is taken. Please sign up again with another one." };
+            }
+
+            var customer = One("Customers", registration, "CustomerId");
+            ((JArray)_store["Members"]).Add(new JObject
+            {
+                ["Username"] = request["Username"], ["Password"] = request["Password"], ["CustomerId"] = customer["CustomerId"],
+                ["PolicyIds"] = new JArray(customer["PolicyId"]), ["TwoFactorAuthentication"] = request["TwoFactorAuthentication"],
+                ["TwoFactorCode"] = _store["RegistrationCode"], ["PinOptions"] = SendOptions(customer, "pinOptionId")
+            });
+            Revoke(registration, _registrationTokens);
+            return new JObject { ["Message"] = "You are registered. Please log in with your new username and password." };
+        }
+
+        /// <summary>
+        /// "Sends" the customer's username: files it as a message to the customer.
+        /// </summary>
+        private object SendUsername(JObject request, JObject registration)
+        {
+            var option = SendOption(request, registration);
+            if (option == null)
+            {
+                return 400;
+            }
+
+            var customer = One("Customers", registration, "CustomerId");
+            var login = LoginOf(customer);
+            Revoke(registration, _registrationTokens);
+            if (login == null)
+            {
+                return new JObject { ["Message"] = "There is no log-in for these details. Please sign up." };
+            }
+
+            ((JArray)_store["Emails"]).Add(new JObject
+            {
+                ["DocumentId"] = _nextId++, ["PrintJobId"] = 0, ["CustomerId"] = customer["CustomerId"], ["WebFolder"] = "I", ["Read"] = false,
+                ["Subject"] = "Your username", ["From"] = "Zalnetra", ["To"] = FullName(customer), ["HasAttachments"] = false, ["SentDate"] = DateTime.Now,
+                ["SentBy"] = new[] { "Voice", "SMS", "Email" }[option.Value<int>("sendOptionId") - 1], ["Html"] = $"<p>Your username is {login["Username"]}.</p>",
+                ["Attachments"] = new JArray()
+            });
+            return new JObject();
         }
 
         private object Accept(JObject notice, JObject member)

@@ -62,6 +62,19 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
+        public void J3_a_temporary_password_is_replaced_and_the_new_one_logs_in_next()
+        {
+            var screens = Run(new[] { "type Username member4", "type Password Temp1234", "tap Log in", "type \"New password\" Fresh123",
+                                      "type \"Confirm new password\" Fresh123", "tap Change password", "tap Back to sign in",
+                                      "type Username member4", "type Password Temp1234", "tap Log in", "answer OK", "type Password Fresh123", "tap Log in" });
+
+            Assert.Contains("[ChangeTemporaryPasswordPage]", screens[3]);
+            Assert.Contains("[TermsOfUseDisclaimerPage]", screens[6]);
+            Assert.Contains("The username or password you entered is not correct.", screens[10]);
+            Assert.Contains("[TermsOfUseDisclaimerPage]", screens.Last());
+        }
+
+        [Fact]
         public void J6_a_later_start_unlocks_with_the_pin_against_the_backend()
         {
             Run(new[] { "type Username member1", "type Password secret1", "tap Log in" }, CreatePinAndChoose);
@@ -84,6 +97,19 @@ namespace Zalnetra.Mobile.Tests
             Assert.Contains("[HomePage]", first.Last());
             Assert.Contains("[HomePage]", later.Last());
             Assert.Contains("Quayside Corporate Care", later.Last());
+        }
+
+        [Fact]
+        public void J10_a_customer_signs_up_with_the_code_the_backend_sent_and_the_new_log_in_reaches_home()
+        {
+            var screens = Run(new[] { "tap Sign up", "type Customer 51000012", "type \"Date of birth\" 1980-09-30", "type Postcode ZX1 2AB", "tap Next",
+                                      "tap By Email", "type Code 1357", "pick Two No", "tap Submit", "type Password Harbour80", "type Repeat Harbour80",
+                                      "tap Confirm", "answer OK", "type Username benharbour", "type Password Harbour80", "tap Log in" },
+                              Phone.CreatePin, new[] { "tap Mr Ben Harbour" });
+
+            Assert.Contains("Username\nbenharbour", screens[9]);
+            Assert.Contains("You are registered.", screens[12]);
+            Assert.Contains("Membership number\n51000012", screens.Last());
         }
 
         [Fact]
