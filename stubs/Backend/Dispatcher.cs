@@ -116,6 +116,12 @@ namespace Zalnetra.Backend
                 ["policy/loadCustomerInvoices"] = (request, member) => new JArray(Where("Invoices", request, "ClaimId")),
                 ["policy/loadCustomerInvoice"] = (request, member) => One("Invoices", request, "InvoiceId") ?? (object)404,
                 ["policy/loadCustomerBenefits"] = (request, member) => new JArray(Where("Benefits", request, "ContractId")),
+                ["policy/startClaim"] = (request, member) => StartWording(request),
+                ["policy/loadNextState"] = (request, member) => NextState(request),
+                ["policy/searchCondition"] = (request, member) => new JArray(All("Conditions").Where(c =>
+                    Found(c.Value<string>("Description") + " " + string.Join(" ", c["AliasesOrSynonyms"].Values<string>()), request))),
+                ["policy/searchProvider"] = (request, member) => Providers(request, false),
+                ["policy/searchProviderES"] = (request, member) => Providers(request, true),
                 ["policy/loadZalnetraClaimAvailability"] = (request, member) => PolicyOf(request) ?? (object)404,
                 ["policy/getMakeANewClaimAvailability"] = (request, member) => PolicyOf(request) ?? (object)404,
                 ["policy/loadRemoteGpDetail"] = (request, member) => PolicyOf(request)?["RemoteGp"] as JObject,
@@ -385,6 +391,87 @@ namespace Zalnetra.Backend
                 ["ContractId"] = c["ContractId"], ["Name"] = FullName(c)
             }));
             return detail;
+        }
+
+        /// <summary>
+        /// The wording shown before a medical claim, its [claim_phone_number] being the first phone of the customer's plan.
+        /// </summary>
+        private object StartWording(JObject request)
+        {
+            var policy = PolicyOf(request);
+            if (policy == null)
+            {
+                return 404;
+            }
+
+            var tags = new JArray(new JObject { ["Tag"] = "claim_phone_number", ["Text"] = policy["Phones"][0]["Phone"] });
+            return new JArray(All("ClaimStartWording").Select(w => new JObject { ["Text"] = w["Text"], ["Tags"] = tags }));
+        }
+
+        /// <summary>
+        /// Moves the posted claim context to the state after its current one in ClaimFlow (the first when the current
+        /// one is not in it), keeping the answered state in its history. The last state files the claim and carries
+        /// its reference.
+        /// </summary>
+        private object NextState(JObject context)
+        {
+            var customer = One("Customers", context, "CustomerId");
+            if (customer == null)
+            {
+                return 404;
+            }
+
+            var flow = All("ClaimFlow").ToList();
+            var current = context["CurrentState"];
+            var index = flow.FindIndex(s => JToken.DeepEquals(s["State"], current["State"]));
+            if (index >= 0)
+            {
+                ((JArray)context["StateHistory"]).Add(current);
+            }
+
+            var next = flow[index + 1].DeepClone();
+            context["CurrentState"] = next;
+            context["CurrentStep"] = next["Step"];
+            context["TransactionId"] = context.Value<string>("TransactionId") ?? Guid.NewGuid().ToString();
+            if (next.Value<bool>("IsEndOfWorkflow"))
+            {
+                context["Crn"] = FileClaim(customer, context);
+            }
+
+            return context;
+        }
+
+        /// <summary>
+        /// Adds an authorised claim for the customer, for the condition and the provider answered in the context.
+        /// </summary>
+        private string FileClaim(JObject customer, JObject context)
+        {
+            var id = _nextId++;
+            var reference = "PMI" + (id % 1000).ToString("D3");
+            var conceptId = context.SelectTokens("$..Answer.Value.Condition.ConceptId").LastOrDefault();
+            ((JArray)_store["Claims"]).Add(new JObject
+            {
+                ["ClaimId"] = id, ["CustomerId"] = customer["CustomerId"], ["ClaimReference"] = reference, ["StatusDescription"] = "Authorised",
+                ["ConditionDescription"] = All("Conditions").FirstOrDefault(c => JToken.DeepEquals(c["ConceptId"], conceptId))?["Description"],
+                ["ProviderName"] = context.SelectTokens("$..Answer.Value.Provider.Name").LastOrDefault()
+            });
+            return reference;
+        }
+
+        private static bool Found(string text, JObject request)
+        {
+            return text.IndexOf(request.Value<string>("SearchText") ?? "", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// The providers of the type searched for whose name holds the text; for the ES search only those who treat
+        /// the condition sent.
+        /// </summary>
+        private JArray Providers(JObject request, bool forCondition)
+        {
+            return new JArray(All("Providers").Where(p => p["SearchTypes"].Values<int>().Contains(request.Value<int>("SearchType"))
+                && (!forCondition || p["ConditionIds"].Values<long>().Contains(request.Value<long>("ConditionId")))
+                && Found(p.Value<string>("Name"), request)));
         }
 
         private JArray Emails(JObject request)

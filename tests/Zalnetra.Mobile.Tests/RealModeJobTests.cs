@@ -97,6 +97,18 @@ namespace Zalnetra.Mobile.Tests
             Assert.Contains("Ms Alicia Harbour", screens.Last());
         }
 
+        [Fact]
+        public void J26_a_medical_claim_answered_to_its_outcome_then_shows_in_the_claims_list()
+        {
+            var screens = Run(new[] { "type Username member2", "type Password secret2", "tap Log in" }, Phone.CreatePin,
+                              new[] { "tap Accept", "tap Claims", "tap Make a new claim", "tap Medical claim", "tap Next", "tap Next", "type Condition knee",
+                                      "tap Search", "tap Knee pain", "tap A specialist", "type Name kee", "tap 9", "tap Mr Owen Keel", "tap Finish" });
+
+            Assert.Contains("please call us on 0800 111 4000.", screens[screens.Length - 10]);
+            Assert.Contains("[MedicalClaimOutcomePage]\nYour Claim reference is: PMI001\nYour claim has been authorised.", screens[screens.Length - 2]);
+            Assert.Contains("PMI001\n  Knee pain\n  Authorised", screens.Last());
+        }
+
         /// <summary>
         /// Phone.Run with the real-mode assets.
         /// </summary>
