@@ -140,7 +140,43 @@ namespace Zalnetra.Backend
                 },
                 ["communication/sendEmail"] = (request, member) => Send(request, "CustomerId", request.Value<string>("Subject"), request.Value<string>("Html")),
                 ["communication/sendRemoteGpAppointmentRequest"] = (request, member) => Send(request, "ContractId", "Remote GP appointment request", request.Value<string>("Query")),
-                ["communication/sendRemoteGpMessage"] = (request, member) => Send(request, "ContractId", "Message to a remote GP", request.Value<string>("Query"))
+                ["communication/sendRemoteGpMessage"] = (request, member) => Send(request, "ContractId", "Message to a remote GP", request.Value<string>("Query")),
+                ["cash-benefit/loadSteps"] = (request, member) => new JObject
+                {
+                    ["CurrentStepIndex"] = _store["CashClaimSteps"].Values<string>().ToList().IndexOf(request.Value<string>("CurrentStep")) + 1,
+                    ["TotalNumberOfSteps"] = _store["CashClaimSteps"].Count()
+                },
+                ["cash-benefit/loadClaimantInformation"] = (request, member) => CashPlanOf(request) is JObject plan ? new JObject
+                {
+                    ["ImportantInformation"] = plan["ImportantInformation"], ["Messages"] = plan["Messages"],
+                    ["FamilyMembers"] = GpDetail(request) is JObject detail ? detail["FamilyMembers"] : null
+                } : (object)404,
+                ["cash-benefit/saveClaimantInformation"] = (request, member) => StartCashClaim(request),
+                ["cash-benefit/loadClaimBankDetails"] = (request, member) => CashPlanOf(request) is JObject plan ? ClaimBankDetails(One("Customers", request, "ContractId"), plan) : (object)404,
+                ["cash-benefit/saveClaimBankDetails"] = (request, member) => SaveClaimBankDetails(request),
+                ["cash-benefit/loadImportantInformation"] = (request, member) => CashPlanOf(request) is JObject plan
+                    ? new JObject { ["Messages"] = plan["ImportantInformationMessages"] } : (object)404,
+                ["cash-benefit/loadAvailableBenefits"] = (request, member) => CashPlanOf(request) is JObject plan ? new JObject
+                {
+                    ["Benefits"] = new JArray(plan["Benefits"].Select(b => new JObject { ["Id"] = b["Id"], ["Name"] = b["Name"], ["TargetStep"] = b["TargetStep"] })),
+                    ["ClaimForms"] = new JArray(plan["ClaimForms"].Select(f => new JObject { ["DocumentIdentifier"] = f["DocumentIdentifier"], ["DisplayText"] = f["DisplayText"] })),
+                    ["PleaseSelectTheAppropiateClaimFormText"] = plan["PleaseSelectTheAppropiateClaimFormText"]
+                } : (object)404,
+                ["cash-benefit/loadDentalPrivateVsNhsQuestion"] = (request, member) => CashPlanOf(request) is JObject plan
+                    && plan["Benefits"].FirstOrDefault(b => JToken.DeepEquals(b["Id"], request["BenefitId"])) is JObject benefit
+                    ? new JObject { ["QuestionText"] = benefit["QuestionText"], ["TargetBenefits"] = benefit["TargetBenefits"] } : (object)404,
+                ["cash-benefit/loadCashBenefit"] = (request, member) => CashBenefitDetails(request),
+                ["cash-benefit/saveClaim"] = (request, member) => SaveCashClaim(request),
+                ["cash-benefit/rules"] = (request, member) => CashRules(One("CashClaims", request, "ClaimId")),
+                ["cash-benefit/saveProviderDetails"] = (request, member) => One("CashClaims", request, "ClaimId") != null
+                    ? new JObject { ["NextStep"] = "Declaration" } : (object)404,
+                ["cash-benefit/loadDeclaration"] = (request, member) => One("CashClaims", request, "ClaimId") is JObject claim && CashPlanOf(claim) is JObject plan
+                    ? new JObject { ["DeclarationMessages"] = plan["Declaration"], ["ConfirmTheDeclarationText"] = plan["ConfirmTheDeclarationText"] } : (object)404,
+                ["cash-benefit/saveDeclaration"] = (request, member) => SubmitCashClaim(One("CashClaims", request, "ClaimId")),
+                ["cash-benefit/confirmation"] = (request, member) => CashConfirmation(request),
+                ["cash-benefit/downloadClaimForm"] = (request, member) => ClaimForm(request),
+                ["security/uploadAccessToken"] = (request, member) => UploadAccess(One("CashClaims", request, "TransactionId")),
+                ["policy/saveFileUpload"] = (request, member) => KeepUploads(One("CashClaims", request, "TransactionId"))
             };
         }
 
@@ -435,6 +471,303 @@ namespace Zalnetra.Backend
             return Encoding.ASCII.GetBytes("%PDF-1.4\n1 0 obj<</Type/Catalog/Pages 2 0 R>>endobj\n2 0 obj<</Type/Pages/Kids[3 0 R]/Count 1>>endobj\n" +
                 "3 0 obj<</Type/Page/Parent 2 0 R/MediaBox[0 0 595 842]/Contents 4 0 R/Resources<</Font<</F1<</Type/Font/Subtype/Type1/BaseFont/Helvetica>>>>>>>>endobj\n" +
                 $"4 0 obj<</Length {stream.Length}>>stream\n{stream}\nendstream endobj\ntrailer<</Root 1 0 R>>\n%%EOF\n");
+        }
+
+        /// <summary>
+        /// The cash plan of the policy whose customer holds the request's contract.
+        /// </summary>
+        private JObject CashPlanOf(JObject request)
+        {
+            var customer = One("Customers", request, "ContractId");
+            return customer == null ? null : One("CashPlans", customer, "PolicyId");
+        }
+
+        /// <summary>
+        /// Opens a claim transaction for the claiming member's contract.
+        /// </summary>
+        private object StartCashClaim(JObject request)
+        {
+            var customer = One("Customers", request, "ContractId");
+            if (customer == null)
+            {
+                return 404;
+            }
+
+            var claim = new JObject
+            {
+                ["TransactionId"] = Guid.NewGuid().ToString(), ["SessionId"] = request["SessionId"], ["ContractId"] = customer["ContractId"],
+                ["CustomerId"] = customer["CustomerId"], ["Uploads"] = new JArray(), ["Receipts"] = new JArray()
+            };
+            ((JArray)_store["CashClaims"]).Add(claim);
+            return new JObject { ["TransactionId"] = claim["TransactionId"] };
+        }
+
+        private static string MaskedBankValue(JToken value, string mask, int shown)
+        {
+            var text = (string)value ?? "";
+            return mask + text.Substring(Math.Max(0, text.Length - shown));
+        }
+
+        /// <summary>
+        /// The customer's claim bank details, masked.
+        /// </summary>
+        private static JObject ClaimBankDetails(JObject customer, JObject plan)
+        {
+            var details = customer["ClaimBankDetails"];
+            return new JObject
+            {
+                ["PayablesDetails"] = new JObject
+                {
+                    ["Sortcode"] = MaskedBankValue(details["Sortcode"], "**-**-", 2), ["AccountNumber"] = MaskedBankValue(details["AccountNumber"], "****", 4),
+                    ["AccountName"] = details["AccountName"]
+                },
+                ["SpeedyOfPaymenyMessage"] = "To pay your claims quickly, we pay them into your bank account.",
+                ["UpdateBankDetailsMessage"] = "If these details are wrong, please enter new ones.",
+                ["AreTheAboveBankAccounDetailsCorrectMessage"] = "Are the bank account details above correct?",
+                ["CanChangePaymentDetails"] = true, ["SkipClaimPaymentStep"] = plan["SkipClaimPaymentStep"]
+            };
+        }
+
+        /// <summary>
+        /// Makes the request's account (8 digits, sort code 6 digits) the customer's claim bank account.
+        /// </summary>
+        private object SaveClaimBankDetails(JObject request)
+        {
+            var customer = One("Customers", request, "ContractId");
+            if (customer == null)
+            {
+                return 404;
+            }
+
+            var account = request.Value<string>("AccountNumber") ?? "";
+            var sortcode = request.Value<string>("Sortcode") ?? "";
+            var valid = account.Length == 8 && sortcode.Length == 6 && (account + sortcode).All(char.IsDigit);
+            if (valid)
+            {
+                customer["ClaimBankDetails"] = new JObject { ["Sortcode"] = sortcode, ["AccountNumber"] = account, ["AccountName"] = request["AccountName"] };
+            }
+
+            return Changed(valid, "Account number or sortcode is invalid");
+        }
+
+        /// <summary>
+        /// The plan's claim details page of the request's step.
+        /// </summary>
+        private object CashBenefitDetails(JObject request)
+        {
+            var details = CashPlanOf(request)?["Details"].FirstOrDefault(d => JToken.DeepEquals(d["Step"], request["Step"]));
+            if (details == null)
+            {
+                return 404;
+            }
+
+            var result = (JObject)details.DeepClone();
+            result["AmountText"] = "Amount";
+            result["TreatmentDateText"] = "Treatment date";
+            return result;
+        }
+
+        /// <summary>
+        /// Keeps the claimed items on the claim transaction, giving it a claim id; receipts come next.
+        /// </summary>
+        private object SaveCashClaim(JObject request)
+        {
+            var claim = All("CashClaims").FirstOrDefault(c => JToken.DeepEquals(c["TransactionId"], request["ClaimTransactionId"]));
+            var details = CashBenefitDetails(request) as JObject;
+            if (claim == null || details == null)
+            {
+                return 404;
+            }
+
+            claim["ClaimId"] = claim["ClaimId"] ?? _nextId++;
+            claim["Title"] = details["Title"];
+            claim["Items"] = new JArray(request["SelectedItems"].Select(i => new JObject
+            {
+                ["ReceiptOrTreatmentDate"] = i["ReceiptOrTreatmentDate"], ["Amount"] = i["Amount"],
+                ["Description"] = details["AvailableItems"].First(a => JToken.DeepEquals(a["Id"], i["ItemId"]))["Description"], ["FailedRules"] = new JArray()
+            }));
+            return new JObject { ["ClaimId"] = claim["ClaimId"], ["ClaimTransactionId"] = claim["TransactionId"], ["NextStep"] = "Rules" };
+        }
+
+        /// <summary>
+        /// Every item of the claim is valid; the claim waits for its receipts.
+        /// </summary>
+        private static object CashRules(JObject claim)
+        {
+            return claim == null ? 404 : (object)new JObject
+            {
+                ["DateField"] = "Treatment date", ["AmountField"] = "Amount", ["ValidLines"] = claim["Items"],
+                ["FailedRules"] = new JObject { ["SelectedItems"] = new JArray() }, ["ClaimWasAuthorised"] = false, ["AllowReceiptsUpload"] = true,
+                ["TakePhotoWording"] = "Take photo", ["SelectFromWording"] = "Select from Photos/Files",
+                ["SkippedReceiptUploadWording"] = "We still need your receipts to assess your claim. Are you sure you wish to skip this step and send them by post?"
+            };
+        }
+
+        /// <summary>
+        /// Files the declared claim in the claimant's claims list.
+        /// </summary>
+        private object SubmitCashClaim(JObject claim)
+        {
+            if (claim == null)
+            {
+                return 404;
+            }
+
+            claim["ClaimReference"] = $"CB{claim["ClaimId"]}";
+            ((JArray)_store["Claims"]).Add(new JObject
+            {
+                ["ClaimId"] = claim["ClaimId"], ["CustomerId"] = claim["CustomerId"], ["ClaimReference"] = claim["ClaimReference"],
+                ["StatusDescription"] = "Awaiting processing", ["ConditionDescription"] = claim["Title"], ["ProviderName"] = null
+            });
+            return 200;
+        }
+
+        /// <summary>
+        /// The outcome of the request's claim, naming the receipts kept with it; claim id 0 is a paper claim form downloaded.
+        /// </summary>
+        private object CashConfirmation(JObject request)
+        {
+            var claim = One("CashClaims", request, "ClaimId");
+            if (claim == null)
+            {
+                return request.Value<int>("ClaimId") != 0 ? 404 : (object)new JObject
+                {
+                    ["ClaimProcessingInformation"] = new JObject
+                    {
+                        ["HeaderMessage"] = "Please fill in and sign your claim form, and post it to us with your receipts."
+                    }
+                };
+            }
+
+            var receipts = claim["Receipts"].Values<string>().ToList();
+            return new JObject
+            {
+                ["HeaderMessage"] = $"Your claim reference is {claim["ClaimReference"]}.",
+                ["ClaimProcessingInformation"] = new JObject
+                {
+                    ["HeaderMessage"] = "Your claim will be processed according to the terms and benefits available.",
+                    ["Contact"] = new JObject
+                    {
+                        ["HeaderMessage"] = receipts.Any() ? "Receipts received: " + string.Join(", ", receipts) : "Please post your receipts to us, quoting your claim reference."
+                    }
+                }
+            };
+        }
+
+        /// <summary>
+        /// The plan's paper claim form, as base64 PDF.
+        /// </summary>
+        private object ClaimForm(JObject request)
+        {
+            var form = CashPlanOf(request)?["ClaimForms"].FirstOrDefault(f => JToken.DeepEquals(f["DocumentIdentifier"], request["DocumentIdentifier"]));
+            return Pdf(form as JObject) is byte[] bytes
+                ? new JObject { ["FileName"] = form.Value<string>("DocumentIdentifier") + ".pdf", ["Bytes"] = Convert.ToBase64String(bytes) }
+                : (object)404;
+        }
+
+        /// <summary>
+        /// A token for the upload service at upload/, good for the claim transaction's receipts.
+        /// </summary>
+        private object UploadAccess(JObject claim)
+        {
+            if (claim == null)
+            {
+                return 404;
+            }
+
+            claim["UploadToken"] = Guid.NewGuid().ToString("N");
+            return new JObject { ["Token"] = claim["UploadToken"], ["UploadUrl"] = _url + "upload/" };
+        }
+
+        /// <summary>
+        /// Keeps the files uploaded for the transaction as the claim's receipts.
+        /// </summary>
+        private object KeepUploads(JObject claim)
+        {
+            if (claim == null)
+            {
+                return 404;
+            }
+
+            foreach (var upload in claim["Uploads"].ToList())
+            {
+                ((JArray)claim["Receipts"]).Add(upload["FileName"]);
+            }
+
+            return 200;
+        }
+
+        /// <summary>
+        /// Answers a call to the upload service ("upload/action"), which takes the bearer token of security/uploadAccessToken
+        /// in place of the API key and the member's token.
+        /// </summary>
+        public (int status, object result) Upload(string path, byte[] body, string contentType, string authorization)
+        {
+            var token = authorization != null && authorization.StartsWith("Bearer ") ? authorization.Substring(7) : "";
+            var claim = All("CashClaims").FirstOrDefault(c => c.Value<string>("UploadToken") == token);
+            if (claim == null)
+            {
+                return (401, null);
+            }
+
+            if (path == "upload/getValidationContext")
+            {
+                return (200, _store["UploadRules"]);
+            }
+
+            return path == "upload/uploadFiles" ? (200, UploadFiles(claim, body, contentType)) : (404, (object)null);
+        }
+
+        /// <summary>
+        /// Takes the "files" parts of a multipart/form-data body if the upload rules accept each file's type.
+        /// </summary>
+        private JObject UploadFiles(JObject claim, byte[] body, string contentType)
+        {
+            var latin1 = Encoding.GetEncoding("ISO-8859-1");
+            var boundary = "--" + contentType.Substring(contentType.IndexOf("boundary=") + 9).Trim('"');
+            var files = new JArray();
+            foreach (var part in latin1.GetString(body).Split(new[] { boundary }, StringSplitOptions.None))
+            {
+                var headerEnd = part.IndexOf("\r\n\r\n");
+                if (headerEnd >= 0 && HeaderParameter(part.Substring(0, headerEnd), "name") == "files")
+                {
+                    var data = latin1.GetBytes(part.Substring(headerEnd + 4, part.Length - headerEnd - 6));
+                    files.Add(new JObject { ["FileName"] = HeaderParameter(part.Substring(0, headerEnd), "filename"), ["Size"] = data.Length, ["Data"] = data });
+                }
+            }
+
+            var rules = _store["UploadRules"];
+            var accepted = files.All(f => rules["FileTypes"].Any(t => f.Value<string>("FileName").EndsWith(t.Value<string>("Extension"), StringComparison.OrdinalIgnoreCase)));
+            if (accepted)
+            {
+                claim["Uploads"] = files;
+            }
+
+            return new JObject
+            {
+                ["TransactionId"] = claim["TransactionId"], ["CustomerId"] = claim["CustomerId"], ["FileName"] = string.Join(", ", files.Select(f => f["FileName"])),
+                ["StatusId"] = accepted ? 1 : 2, ["ClientId"] = rules["ClientId"],
+                ["UploadResultViewModel"] = new JObject
+                {
+                    ["Success"] = accepted, ["ValidationErrors"] = new JArray(accepted ? new string[0] : new[] { rules.Value<string>("FileTypesMessage") })
+                }
+            };
+        }
+
+        /// <summary>
+        /// The value of a parameter ("; name=value", quoted or not) in a part's headers; null if absent.
+        /// </summary>
+        private static string HeaderParameter(string headers, string name)
+        {
+            var start = headers.IndexOf("; " + name + "=");
+            if (start < 0)
+            {
+                return null;
+            }
+
+            start += name.Length + 3;
+            var end = headers.IndexOfAny(new[] { ';', '\r' }, start);
+            return headers.Substring(start, (end < 0 ? headers.Length : end) - start).Trim('"');
         }
     }
 }

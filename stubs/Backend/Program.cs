@@ -1,7 +1,7 @@
 // Stands in for the member-services API server the app's REST clients call: serves api/environment and the
-// security, policy, product, cash-benefit and communication services on 127.0.0.1 at the port in backend.json,
-// from an in-memory store seeded from backend-data.json. With --write-secure-settings PATH it writes the app's
-// secure-settings asset naming this server instead.
+// security, policy, product, cash-benefit and communication services, and the receipt upload service under
+// upload/, on 127.0.0.1 at the port in backend.json, from an in-memory store seeded from backend-data.json. With
+// --write-secure-settings PATH it writes the app's secure-settings asset naming this server instead.
 using System;
 using System.IO;
 using System.Net;
@@ -37,14 +37,12 @@ namespace Zalnetra.Backend
             {
                 var context = listener.GetContext();
                 var request = context.Request;
-                string body;
-                using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
-                {
-                    body = reader.ReadToEnd();
-                }
-
-                var (status, result) = dispatcher.Handle(request.Url.AbsolutePath.Trim('/'), body,
-                    request.Headers["ApiKey-Authorization"], request.Headers["Authorization"]);
+                var body = new MemoryStream();
+                request.InputStream.CopyTo(body);
+                var path = request.Url.AbsolutePath.Trim('/');
+                var (status, result) = path.StartsWith("upload/")
+                    ? dispatcher.Upload(path, body.ToArray(), request.ContentType, request.Headers["Authorization"])
+                    : dispatcher.Handle(path, Encoding.UTF8.GetString(body.ToArray()), request.Headers["ApiKey-Authorization"], request.Headers["Authorization"]);
                 var bytes = result as byte[] ?? (result == null ? new byte[0] : Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(result)));
                 context.Response.StatusCode = status;
                 context.Response.ContentType = result is byte[] ? "application/pdf" : "application/json";

@@ -97,6 +97,37 @@ namespace Zalnetra.Mobile.Tests
             Assert.Contains("Ms Alicia Harbour", screens.Last());
         }
 
+        [Fact]
+        public void J27_a_cash_benefit_claim_with_an_uploaded_receipt_is_confirmed_and_listed()
+        {
+            var receipt = Path.Combine(_assets, "receipt.png");
+            using (var file = File.Create(receipt))
+            {
+                typeof(Common.Constants).Assembly.GetManifestResourceStream("Zalnetra.Mobile.Common.test.png").CopyTo(file);
+            }
+
+            var screens = Run(new[] { "type Username member1", "type Password secret1", "tap Log in" }, Phone.CreatePin,
+                              new[] { "tap Lighthouse Cash Plan", "tap Claims", "tap Make a new claim", "tap Cash benefit claim", "tap Next", "tap Next", "pick 5 Yes",
+                                      "tap Next", "tap Dental", "tap NHS", "tap Band 1", "type 3 2024-01-15", "type Amount 12.5", "tap Submit",
+                                      $"photo {receipt}", "tap Take photo", "tap Next", "switch 2", "tap Next", "tap Complete" });
+
+            Assert.Contains("receipt.png", screens[screens.Length - 5]);
+            Assert.Contains("[CashBenefitConfirmationPage]", screens[screens.Length - 2]);
+            Assert.Contains("Receipts received: receipt.png", screens[screens.Length - 2]);
+            Assert.Contains("NHS Dental Treatment\n  Awaiting processing", screens.Last());
+        }
+
+        [Fact]
+        public void J28_a_plan_without_in_app_benefits_offers_its_paper_claim_form()
+        {
+            var screens = Run(new[] { "type Username member28", "type Password secret28", "tap Log in" }, Phone.CreatePin,
+                              new[] { "tap Claims", "tap Make a new claim", "tap Cash benefit claim", "tap Next", "tap Beacon Cash Plan claim form" });
+
+            Assert.Contains("Please choose your claim form below:", screens[screens.Length - 2]);
+            Assert.Contains("[PdfViewerPage]", screens.Last());
+            Assert.Contains("beacon-claim-form.pdf", screens.Last());
+        }
+
         /// <summary>
         /// Phone.Run with the real-mode assets.
         /// </summary>
