@@ -4,7 +4,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Zalnetra.Stubs;
@@ -202,7 +204,13 @@ namespace Zalnetra.AndroidHost
 
                     return;
                 case WebView web:
-                    Line(depth, $"web {(web.Source as UrlWebViewSource)?.Url ?? "(html)"}");
+                    var html = (web.Source as HtmlWebViewSource)?.Html;
+                    Line(depth, html == null ? $"web {(web.Source as UrlWebViewSource)?.Url}" : "web:");
+                    foreach (var shownLine in WebText(html))
+                    {
+                        Line(depth + 1, shownLine);
+                    }
+
                     return;
                 case Image image:
                     if (tap != null)
@@ -464,6 +472,18 @@ namespace Zalnetra.AndroidHost
         private void Line(int depth, string text)
         {
             _text.Append(' ', depth * 2).AppendLine(text);
+        }
+
+        /// <summary>
+        /// The lines a browser shows for the HTML: no head, script or style; block tags break the line,
+        /// other tags are spaces; entities decoded; blank lines dropped.
+        /// </summary>
+        private static IEnumerable<string> WebText(string html)
+        {
+            var text = Regex.Replace(html ?? string.Empty, @"<(head|script|style)\b.*?</\1\s*>", string.Empty, RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            text = Regex.Replace(Regex.Replace(text, @"\s+", " "), @"</?(br|p|div|li|ul|ol|header|footer|h\d|tr|table|hr)\b[^>]*>", "\n", RegexOptions.IgnoreCase);
+            text = WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", " "));
+            return text.Split('\n').Select(t => Regex.Replace(t, @"\s+", " ").Trim()).Where(t => t.Length > 0);
         }
 
         private static string Flat(string text)

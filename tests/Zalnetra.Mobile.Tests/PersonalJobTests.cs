@@ -5,7 +5,7 @@ using Xunit;
 namespace Zalnetra.Mobile.Tests
 {
     /// <summary>
-    /// The Home tab's personal jobs (card, exclusions, personal details and their edits, claims bank
+    /// The Home tab's personal jobs (card, personal details and their edits, claims bank
     /// details), on the mock services, from Home with one plan and one member.
     /// </summary>
     public class PersonalJobTests
@@ -33,15 +33,6 @@ namespace Zalnetra.Mobile.Tests
             Assert.Contains("[PersonalDetailsPage]", s[1]);
             Assert.Contains("[11] button \"Contact us\"", s[2]);
             Assert.Contains("[SendMessagePage]", s[3]);
-        }
-
-        [Fact]
-        public void J15_personal_exclusions_show_the_general_note()
-        {
-            var s = Run("tap Personal exclusions");
-
-            Assert.Contains("[PersonalExclusionsPage]", s[0]);
-            Assert.Contains("Please refer to your Guide for details of any general exclusions", s[0]);
         }
 
         [Fact]

@@ -87,6 +87,7 @@ namespace Zalnetra.Mobile.Tests
             var later = Run(new[] { "tap 1", "tap 2", "tap 3", "tap 4" });
 
             Assert.Contains("[FairProcessingNoticePage]", first[first.Length - 2]);
+            Assert.Contains("We use your details to run your scheme and pay your claims.", first[first.Length - 2]);
             Assert.Contains("[HomePage]", first.Last());
             Assert.Contains("[HomePage]", later.Last());
             Assert.Contains("Quayside Corporate Care", later.Last());
@@ -103,6 +104,17 @@ namespace Zalnetra.Mobile.Tests
             Assert.Contains("Username\nbenharbour", screens[9]);
             Assert.Contains("You are registered.", screens[12]);
             Assert.Contains("Membership number\n51000012", screens.Last());
+        }
+
+        [Fact]
+        public void J15_personal_exclusions_show_the_members_exclusion_and_the_general_note()
+        {
+            var screens = Run(new[] { "type Username member2", "type Password secret2", "tap Log in" }, Phone.CreatePin,
+                              new[] { "tap Accept", "tap Personal exclusions" });
+
+            Assert.Contains("[PersonalExclusionsPage]", screens.Last());
+            Assert.Contains("Treatment for the left knee injury you had before joining", screens.Last());
+            Assert.Contains("Please refer to your Guide for details of any general exclusions", screens.Last());
         }
 
         [Fact]
