@@ -178,6 +178,7 @@ namespace Zalnetra.Mobile.Controls.Autocomplete
                 (App.Current as App).PageDisappearing += (sender, e) =>
                 {
                     SearchInputCtrl.FadeTo(0, 250);
+                    _isOpenedList = false;
                     AutoSuggestBoxCtrl.IsSuggestionListOpen = false;
                 };
             }
@@ -237,6 +238,7 @@ namespace Zalnetra.Mobile.Controls.Autocomplete
         private void HideSearchInputCtrl()
         {
             // The list is closed before Text is cleared, so the Text callback skips filtering.
+            _isOpenedList = false;
             AutoSuggestBoxCtrl.IsSuggestionListOpen = false;
 
             if (EnabledSearch)
