@@ -63,9 +63,9 @@ namespace Zalnetra.Mobile.Controls.CashBenefitControls
                                         case 0:
                                             TapGestureRecognizer recgnizer = new TapGestureRecognizer
                                             {
-                                                Command = label.VisitLinkCommand,
                                                 CommandParameter = messageLink.Link
                                             };
+                                            recgnizer.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("VisitLinkCommand", source: label));
                                             span.GestureRecognizers.Add(recgnizer);
                                             break;
 
@@ -73,9 +73,9 @@ namespace Zalnetra.Mobile.Controls.CashBenefitControls
                                         case 2:
                                             TapGestureRecognizer recg = new TapGestureRecognizer
                                             {
-                                                Command = label.OpenFormCommand,
                                                 CommandParameter = messageLink
                                             };
+                                            recg.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("OpenFormCommand", source: label));
                                             span.GestureRecognizers.Add(recg);
                                             break;
                                     }
