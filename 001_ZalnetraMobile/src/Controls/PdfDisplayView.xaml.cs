@@ -15,10 +15,10 @@ namespace Zalnetra.Mobile.Controls
     public partial class PdfDisplayView : ContentView
     {
         public static readonly BindableProperty PdfByteArrayProperty =
-            BindableProperty.Create(propertyName: nameof(PdfByteArray), returnType: typeof(byte[]), declaringType: typeof(PdfDisplayView), defaultValue: null, BindingMode.OneWayToSource);
+            BindableProperty.Create(propertyName: nameof(PdfByteArray), returnType: typeof(byte[]), declaringType: typeof(PdfDisplayView), defaultValue: null, BindingMode.OneWay);
 
         public static readonly BindableProperty IsLoadingPdfProperty =
-            BindableProperty.Create(propertyName: nameof(IsLoadingPdf), returnType: typeof(bool), declaringType: typeof(PdfDisplayView), defaultValue: false, BindingMode.OneWay);
+            BindableProperty.Create(propertyName: nameof(IsLoadingPdf), returnType: typeof(bool), declaringType: typeof(PdfDisplayView), defaultValue: false, BindingMode.TwoWay);
 
         private float _screenWidth;
 
@@ -56,7 +56,7 @@ namespace Zalnetra.Mobile.Controls
                     // below.
                     if (PdfByteArray?.Length > 0)
                     {
-                        IsLoadingPdf = true;
+                        Device.BeginInvokeOnMainThread(() => IsLoadingPdf = true);
 
                         try
                         {
@@ -71,8 +71,11 @@ namespace Zalnetra.Mobile.Controls
                                 // 485.3.
                                 var finalHeight = (pdfSize.Height / pdfSize.Width) * _screenWidth;
 
-                                RepeaterViewCtrl.HeightRequest = finalHeight;
-                                RepeaterViewCtrl.WidthRequest = _screenWidth;
+                                Device.BeginInvokeOnMainThread(() =>
+                                {
+                                    RepeaterViewCtrl.HeightRequest = finalHeight;
+                                    RepeaterViewCtrl.WidthRequest = _screenWidth;
+                                });
 
                                 var streamArray = renderer.RenderToImageDetails(pdfArray);
 
@@ -104,7 +107,7 @@ namespace Zalnetra.Mobile.Controls
                         }
                     }
 
-                    IsLoadingPdf = false;
+                    Device.BeginInvokeOnMainThread(() => IsLoadingPdf = false);
                 });
             }
 
