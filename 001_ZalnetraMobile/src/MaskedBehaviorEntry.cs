@@ -88,7 +88,7 @@ namespace Zalnetra.Mobile
             // not starred again until the flag is reset elsewhere.
             if(HideTextLength > 0  && entry.GetValueForMaskEnable() && !String.IsNullOrEmpty(text))
             {
-                if (text.Length >= HideTextLength)
+                if (text.Replace("-", String.Empty).Length >= HideTextLength)
                 {
                     text = text.Replace("-", String.Empty);
                     // For example, with HideTextLength 3, "123-45" becomes "12345" and then
