@@ -42,6 +42,7 @@ namespace Zalnetra.Mobile.PageModelServices
         public async Task<UploadDetailsDto> GetValidationContext(int customerId, string transactionId)
         {
             var client = await GetUploadClient(customerId, transactionId);
+            if (client == null) return null;
             var response = await client.GetValidationContext();
 
             if (response.DidSucceed) return response.Entity;
@@ -94,6 +95,8 @@ namespace Zalnetra.Mobile.PageModelServices
                     }
                 }
             }
+
+            if (client == null) return result;
 
             var response = await client.UploadFiles(files, ipAddress);
 
