@@ -97,10 +97,10 @@ namespace Zalnetra.Mobile.PageModels
                     await _MvxNavigationService.Navigate<SelectPlanPageModel, (bool backButton, List<LoginPolicyDto> policies)>(
                         (false, products));
                 }
-                else
+                else if (products.Count == 1)
                 {
-                    // An empty list also reaches this branch, and FirstOrDefault then returns
-                    // null.
+                    // Only a list with exactly one plan reaches this branch, so FirstOrDefault
+                    // returns that plan.
                     var product = products.FirstOrDefault();
                     PolicyId = product.PolicyId;
                     App.Current.CustomerGlobalSettings.PolicyId = product.PolicyId;

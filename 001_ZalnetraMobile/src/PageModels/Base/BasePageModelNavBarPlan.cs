@@ -58,7 +58,7 @@ namespace Zalnetra.Mobile.PageModels.Base
             } }
 
         /// <summary>
-        /// A null result from either load ends the flow with no navigation. With more than one
+        /// A null result from either load, or no plans, ends the flow with no navigation. With more than one
         /// plan, the plan picker opens. With exactly one, its branding is applied and the dependant
         /// picker opens only if there is more than one dependant.
         /// </summary>
@@ -66,7 +66,7 @@ namespace Zalnetra.Mobile.PageModels.Base
         {
             var products = await  LoadProducts();
 
-            if(products is null)
+            if(products is null || products.Count == 0)
             { 
                 return;
             }
