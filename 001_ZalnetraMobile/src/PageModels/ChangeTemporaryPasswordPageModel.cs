@@ -142,6 +142,7 @@ namespace Zalnetra.Mobile.PageModels
             else if (!Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
             {
                 NavigateToOfflinePage();
+                return;
             }
             else
             {
@@ -156,8 +157,8 @@ namespace Zalnetra.Mobile.PageModels
 
                 if (response.DidSucceed)
                 {
-                    // Busy is cleared only on success or when an exception is reported. Any other
-                    // failed response leaves it set, and no message is shown.
+                    // Busy is cleared on success here; any failed response clears it below and
+                    // goes to the error page.
                     await _BusyManager.SetUnBusy();
 
                     var tokenResponse = response.Entity;
@@ -204,7 +205,7 @@ namespace Zalnetra.Mobile.PageModels
                         }
                     }
                 }
-                else if (response.HasException)
+                else
                 {
                     await _BusyManager.SetUnBusy();
 
