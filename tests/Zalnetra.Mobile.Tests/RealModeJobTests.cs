@@ -162,6 +162,16 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
+        public void New_bank_details_given_after_answering_No_are_saved_for_the_next_claim()
+        {
+            var toBankDetails = new[] { "tap Claims", "tap Make a new claim", "tap Cash benefit claim", "tap Next", "tap Next" };
+            var screens = Run(new[] { "type Username member1", "type Password secret1", "tap Log in" }, Phone.CreatePin, new[] { "tap Lighthouse Cash Plan" }, toBankDetails,
+                              new[] { "pick 5 No", "type 2 87654321", "type 3 65-43-21", "type 4 A Harbour", "tap Next", "tap Cancel", "answer Yes" }, toBankDetails);
+
+            Assert.Contains("entry \"Account number\" = \"****4321\" (disabled)", screens.Last());
+        }
+
+        [Fact]
         public void J28_a_plan_without_in_app_benefits_offers_its_paper_claim_form()
         {
             var screens = Run(new[] { "type Username member28", "type Password secret28", "tap Log in" }, Phone.CreatePin,

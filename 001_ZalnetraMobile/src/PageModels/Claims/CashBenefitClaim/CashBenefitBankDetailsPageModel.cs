@@ -37,7 +37,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
         private bool _hasBankDetails;
         private bool _canChangePaymentDetails;
         /// <summary>
-        /// Set only by the clear-fields command and reset when Decision becomes "Yes". While it is
+        /// Set by the clear-fields command or when Decision becomes "No", and reset when Decision becomes "Yes". While it is
         /// false, Next skips the save call and navigates straight on.
         /// </summary>
         private bool _wasManulaEnterBankDetails;
@@ -197,7 +197,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
                 CheckDecisionIsNotEmpty();
                 RaisePropertyChanged(nameof(Decision));
 
-                // "No" empties the fields so new details must be typed. "Yes" restores the values
+                // "No" empties the fields so new details must be typed, and marks the entry as manual so Next will save. "Yes" restores the values
                 // captured in Init and marks the entry as not manual, so Next will not save.
                 if (NO.Equals(_decision))
                 {
@@ -205,6 +205,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
                     AccountNumber = null;
                     SortCode = null;
                     AccountName = null;
+                    _wasManulaEnterBankDetails = true;
                 }
                 else if (YES.Equals(_decision))
                 {
