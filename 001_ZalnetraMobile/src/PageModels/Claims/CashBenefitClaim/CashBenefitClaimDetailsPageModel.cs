@@ -263,12 +263,26 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
 
         public override void ViewDisappearing()
         {
-            // Handlers are detached when the view disappears; if the view appears again, Init is
-            // not rerun by this class, so items added afterwards subscribe again but existing ones
-            // stay detached.
+            // Handlers are detached when the view disappears; ViewAppearing attaches them again
+            // for existing items and questions.
             BenefitItems?.ToList().ForEach(x => x.PropertyChanged -= BenefitDetails_PropertyChanged);
             ItemQuestions?.ToList().ForEach(x => x.PropertyChanged -= ItemQuestion_PropertyChanged);
             base.ViewDisappearing();
+        }
+
+        public override void ViewAppearing()
+        {
+            base.ViewAppearing();
+            BenefitItems?.ToList().ForEach(x =>
+            {
+                x.PropertyChanged -= BenefitDetails_PropertyChanged;
+                x.PropertyChanged += BenefitDetails_PropertyChanged;
+            });
+            ItemQuestions?.ToList().ForEach(x =>
+            {
+                x.PropertyChanged -= ItemQuestion_PropertyChanged;
+                x.PropertyChanged += ItemQuestion_PropertyChanged;
+            });
         }
 
         /// <summary>
@@ -438,6 +452,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
 
             UpdateSummaryAmountForBenefitItems();
 
+            (AddBenefitItemCommand as Command).ChangeCanExecute();
             (SubmitCommand as Command).ChangeCanExecute();
         }
 
