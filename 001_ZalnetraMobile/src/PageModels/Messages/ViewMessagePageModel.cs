@@ -183,8 +183,13 @@ namespace Zalnetra.Mobile.PageModels.Messages
                 PrintJobId = _currentEmail.PrintJobId
             };
 
-            // On failure this is null, and the PDF viewer is still opened with no bytes.
+            // On failure this is null, and the PDF viewer is then not opened.
             var response = await DownloadEmailAttachment(request);
+
+            if (response == null)
+            {
+                return;
+            }
 
             var pdfParameter = new DocumentParameter
             {

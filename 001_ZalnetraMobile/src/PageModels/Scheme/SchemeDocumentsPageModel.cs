@@ -120,8 +120,13 @@ namespace Zalnetra.Mobile.PageModels.Scheme
 
         private async Task HandleDocumentItemTappedCommand(ProductPolicyLiteratureDto item)
         {
-            // A failed download still navigates, but passes null bytes to the viewer.
+            // A failed download gives null bytes, and the viewer is then not opened.
             var results = await Download(item.DocumentId, item.ProductLiteratureId);
+
+            if (results == null)
+            {
+                return;
+            }
 
             var pdfViewerPageModelParameter = new DocumentParameter
             {

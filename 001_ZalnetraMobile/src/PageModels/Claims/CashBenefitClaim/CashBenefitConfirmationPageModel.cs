@@ -230,12 +230,16 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
         public ICommand OpenFormCommand => _openFormCommand ?? (_openFormCommand = new Command<ConfirmationClaimFormDto>(ExecuteOpenFormCommand));
 
         /// <summary>
-        /// DownloadDocumentAsync returns null on failure, and the viewer is still opened with a
-        /// null byte array.
+        /// DownloadDocumentAsync returns null on failure, and the viewer is then not opened.
         /// </summary>
         private async void ExecuteOpenFormCommand(ConfirmationClaimFormDto param)
         {
             var result = await DownloadDocumentAsync(param.Id);
+
+            if (result == null)
+            {
+                return;
+            }
 
             var parameters = new DocumentParameter { FileName = param.Name+".pdf", ArrayBytes = result };
 

@@ -229,6 +229,11 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
             {
                 var result = await DownloadProductLitratureAsync(productLiteratureId);
 
+                if (result == null)
+                {
+                    return;
+                }
+
                 // DisplayMessage becomes the file name, e.g. "Claim form" gives "Claim form.pdf".
                 var parameters = new DocumentParameter { FileName = param.DisplayMessage + ".pdf", ArrayBytes = result };
 
