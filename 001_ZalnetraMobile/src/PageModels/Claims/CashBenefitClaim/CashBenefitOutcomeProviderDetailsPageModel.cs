@@ -68,10 +68,10 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
             // Next is enabled when there is no model yet, or when upload is not allowed; when
             // upload is allowed it needs at least one receipt and no invalid files.
             NextCommand = new MvxAsyncCommand(ExecuteNextCommand, () => Model != null ? Model.AllowReceiptsUpload ? (Model.HasReceipts && !Model.HasInvalidFiles) : true : true, false);
-            // Adding a photo stays enabled until a model exists; after that the model's CanAddFile
+            // Adding a photo stays disabled until a model exists; after that the model's CanAddFile
             // decides.
-            TakePhotoCommand = new MvxAsyncCommand(ExecuteTakePhotoCommand, () => Model != null ? Model.CanAddFile : true, false);
-            SelectFromCommand = new MvxAsyncCommand(ExecuteSelectFromCommand, () => Model != null ? Model.CanAddFile : true, false);
+            TakePhotoCommand = new MvxAsyncCommand(ExecuteTakePhotoCommand, () => Model != null && Model.CanAddFile, false);
+            SelectFromCommand = new MvxAsyncCommand(ExecuteSelectFromCommand, () => Model != null && Model.CanAddFile, false);
             RemovePhotoCommand = new MvxCommand<PhotoMediaFile>(ExecuteRemovePhotoCommand);
             SkipReceiptsCommand = new MvxAsyncCommand(ExecuteSkipReceiptsCommand);
         }
@@ -266,7 +266,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
                 // and that status is what the next step receives.
                 var uploadReceiptStatus = UploadReceiptStatus.Disabled;
 
-                if (Model.AllowReceiptsUpload && Model.HasReceipts && !Model.HasInvalidFiles)
+                if (Model != null && Model.AllowReceiptsUpload && Model.HasReceipts && !Model.HasInvalidFiles)
                 {
                     // Photos is copied to an array so later changes to the collection do not
                     // affect this upload.
@@ -378,8 +378,8 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
         private async Task ExecuteSkipReceiptsCommand()
         {
             // Proceeds only if the member confirms the skip wording from the rules model; this
-            // dereferences Model, so the rules must have loaded first.
-            if (!await AlertHelper.DisplayConfirmationAlertAsync("Receipts Required", Model.SkippedReceiptUploadWording))
+            // dereferences Model, so nothing happens until the rules have loaded.
+            if (Model == null || !await AlertHelper.DisplayConfirmationAlertAsync("Receipts Required", Model.SkippedReceiptUploadWording))
                 return;
 
             if (_cashBenefitParameter.ClaimId.HasValue)
