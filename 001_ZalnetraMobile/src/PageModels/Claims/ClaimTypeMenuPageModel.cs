@@ -47,8 +47,10 @@ namespace Zalnetra.Mobile.PageModels.Claims
             _medicalClaimCommand = _medicalClaimCommand ?? new Command(async () => await MedicalClaimClick());
         private async Task MedicalClaimClick()
         {
-            // _zalnetraClaimAvailable is only set in ViewAppeared, so a tap before the load
-            // finishes, or after a failed load left it null, throws here.
+            // _zalnetraClaimAvailable is only set in ViewAppeared, so it is null before the load
+            // finishes or after a failed load; the tap is then ignored.
+            if (_zalnetraClaimAvailable == null)
+                return;
             if (_zalnetraClaimAvailable.IsPmiAvailable)
             {
                 await _MvxNavigationService.Navigate<MedicalClaimPageModel>();
