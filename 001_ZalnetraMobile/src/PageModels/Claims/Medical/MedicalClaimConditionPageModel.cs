@@ -226,10 +226,12 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
 
             // Null means the request failed. It is already logged and reported in the overload,
             // and the page stays on the last question, which is now disabled.
-            _stateMachineContext = await LoadNextState(_stateMachineContext);
+            var nextStateContext = await LoadNextState(_stateMachineContext);
 
-            if (_stateMachineContext == null)
+            if (nextStateContext == null)
                 return;
+
+            _stateMachineContext = nextStateContext;
 
             // Reaching the Outcome step or the end of the workflow ends the flow here. The page
             // then navigates to the outcome page and returns, so no further question is added and
