@@ -96,10 +96,13 @@ namespace Zalnetra.Mobile.PageModels
 
                 var response = await _policyClient.SaveFairProcessingNoticeCustomer(_fairProcessingPolicyId);
 
-                // The page still closes with true after a failed save, right after the error page
-                // is requested.
+                // A failed save requests the error page and leaves this page open.
                 if (!response.DidSucceed)
+                {
+                    await _BusyManager.SetUnBusy();
                     NavigateToErrorPage();
+                    return;
+                }
 
                 await _MvxNavigationService.Close(this, true);
 
