@@ -222,11 +222,12 @@ namespace Zalnetra.Mobile.PageModels.Messages
 
             if (response.DidSucceed)
             {
-                // A succeeded response carrying a message still shows an error alert, yet returns
-                // true, so the success alert and close still follow.
+                // A succeeded response carrying a message shows an error alert and returns
+                // false, so no success alert or close follows.
                 if (!String.IsNullOrWhiteSpace(response?.Entity?.Message))
                 {
                     AlertHelper.ErrorDisplayAlert("We're very sorry that an error has occurred. Please try again or contact us and we'll help resolve this issue", AlertType.Error);
+                    return false;
                 }
                 return true;
             }
