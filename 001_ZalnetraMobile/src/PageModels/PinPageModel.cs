@@ -380,6 +380,7 @@ namespace Zalnetra.Mobile.PageModels
         /// </summary>
         private async Task NavigateToLoginPage(bool callLogout=true)
         {
+            App.Current.OnResumeEvent -= OnResumeEvent;
             if(callLogout) 
             {
                 await Logout();
