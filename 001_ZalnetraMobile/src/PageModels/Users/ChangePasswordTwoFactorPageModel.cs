@@ -32,11 +32,12 @@ namespace Zalnetra.Mobile.PageModels.Users
             }
             set
             {
+                var previous = _allowTwoFactorAuth;
                 _allowTwoFactorAuth = value;
 
                 // Every set, including one from the binding, starts a save in the background
-                // without awaiting; its result and errors are ignored.
-                _ = Task.Run(async () => await SaveTwoFactorAuthentication(_allowTwoFactorAuth));
+                // without awaiting; if it fails the switch is restored.
+                _ = Task.Run(async () => await SaveTwoFactorAuthenticationOrRevert(value, previous));
 
                 RaisePropertyChanged("AllowTwoFactorAuth");
             }
@@ -111,6 +112,26 @@ namespace Zalnetra.Mobile.PageModels.Users
             await ValidateFailedServiceRequest(response);
             _Logger.Error("Error calling LoadTwoFactorAuthentication:{Message}", response.ResponseMessage);
             return null;
+        }
+
+        private async Task SaveTwoFactorAuthenticationOrRevert(bool value, bool previous)
+        {
+            bool saved;
+            try
+            {
+                saved = await SaveTwoFactorAuthentication(value);
+            }
+            catch (Exception ex)
+            {
+                _Logger.Error("Error calling SaveTwoFactorAuthentication:{Message}", ex.Message);
+                saved = false;
+            }
+
+            if (!saved && _allowTwoFactorAuth == value)
+            {
+                _allowTwoFactorAuth = previous;
+                await RaisePropertyChanged("AllowTwoFactorAuth");
+            }
         }
 
         private async Task<bool> SaveTwoFactorAuthentication(bool twoFactorAuthentification)
