@@ -189,7 +189,8 @@ namespace Zalnetra.Mobile.PageModels.Users
             }
             catch (Exception ex)
             {
-                // If the call throws, SetUnBusy above is skipped and null is returned.
+                // If the call throws, the busy state is cleared here and null is returned.
+                await _BusyManager.SetUnBusy();
                 _Logger.ErrorException("Failed to update username", ex);
             }
 
