@@ -129,6 +129,15 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
+        public void A_member_with_no_email_saves_a_new_mobile_number()
+        {
+            var screens = Run(new[] { "type Username member28", "type Password secret28", "tap Log in" }, Phone.CreatePin,
+                              new[] { "tap My details", "tap Edit contact details", "type Mobile 07700900999", "tap Save", "back" });
+
+            Assert.Contains("Contact details\n07700900999", screens.Last());
+        }
+
+        [Fact]
         public void J26_a_medical_claim_answered_to_its_outcome_then_shows_in_the_claims_list()
         {
             var screens = Run(new[] { "type Username member2", "type Password secret2", "tap Log in" }, Phone.CreatePin,

@@ -494,9 +494,9 @@ namespace Zalnetra.Mobile.PageModels.Users.EditPersonalDetails
         private bool ValidateEmail()
         {
             var isValid = true;
-            // An email that has not changed needs no confirmation and no required check. This
-            // compares raw values, so a null against an empty snapshot counts as changed.
-            if (_contactDetailsMember.Email == _contactDetailsMemberInitial.Email)
+            // An email that has not changed needs no confirmation and no required check. A null
+            // working value is treated as empty, so it matches an empty snapshot.
+            if ((_contactDetailsMember.Email ?? string.Empty) == _contactDetailsMemberInitial.Email)
             {
                 return isValid;
             }
