@@ -37,23 +37,20 @@ namespace Zalnetra.Mobile.Tools
         {
             get
             {
-                // Created on first access, so bindings and InvokeRefreshCommand share one command
-                // instance.
+                // Created on first access, so bindings share one command instance; it runs the
+                // same reload that InvokeRefreshCommand awaits.
                 if (_refreshListClickCommand == null)
                 {
                     _refreshListClickCommand = new MvxCommand(async () =>
                     {
-                        IsRefreshing = true;
-
-                        // The indicator stays on for at least one second, even with no
-                        // RefreshEvent subscriber.
-                        await Task.Delay(1000);
-
-                        if (RefreshEvent != null)
-                            await RefreshEvent.Invoke();
-
-                        // Cleared only after the awaited reload finishes.
-                        IsRefreshing = false;
+                        try
+                        {
+                            await RefreshAsync();
+                        }
+                        catch (Exception ex)
+                        {
+                            System.Diagnostics.Debug.WriteLine(ex);
+                        }
                     });
                 }
 
@@ -63,7 +60,26 @@ namespace Zalnetra.Mobile.Tools
 
         public async Task InvokeRefreshCommand()
         {
-            await Task.Run(() => RefreshListCommand.Execute(null));
+            await RefreshAsync();
+        }
+
+        private async Task RefreshAsync()
+        {
+            IsRefreshing = true;
+            try
+            {
+                // The indicator stays on for at least one second, even with no
+                // RefreshEvent subscriber.
+                await Task.Delay(1000);
+
+                if (RefreshEvent != null)
+                    await RefreshEvent.Invoke();
+            }
+            finally
+            {
+                // Cleared only after the awaited reload finishes.
+                IsRefreshing = false;
+            }
         }
 
         public event Func<Task> RefreshEvent;
