@@ -89,9 +89,9 @@ namespace Zalnetra.Mobile.Droid.Renderers.Autocomplete
             var labels = labelFunc(data);
                        
             RelativeLayout view;
-            // A row is built only when no view is offered for reuse, so its styling and child
-            // count are fixed here.
-            if (convertView == null)
+            // A row is built when no view is offered for reuse, or the offered one has a different
+            // number of labels, so its styling and child count are fixed here.
+            if (convertView == null || ((RelativeLayout)convertView).ChildCount != labels.Length)
             {
                 view = new RelativeLayout(context);
 
@@ -168,7 +168,9 @@ namespace Zalnetra.Mobile.Droid.Renderers.Autocomplete
                     var textView = layout.GetChildAt(i) as TextView;
                     if (textView != null)
                     {
-                        textView.Text = labels[i];
+                        textView.Text = i == 0
+                            ? labels[i]
+                            : string.Concat(Enumerable.Repeat(System.Environment.NewLine, i + 1)) + labels[i];
                     }
                 }
             }
