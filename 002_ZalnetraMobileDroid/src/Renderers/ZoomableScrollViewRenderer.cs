@@ -110,9 +110,12 @@ namespace Zalnetra.Mobile.Droid.Renderers
                 Frame.WidthRequest = widthContent * multiplier;
                 Frame.HeightRequest = heightContent * multiplier;
 
-                // Needs VisibleContentHeight already set; .Value throws InvalidOperationException
-                // if ItemsSource changes before the scroll view has a height.
-                XYScrollDetails = CalculateScrollXY(Frame.WidthRequest, Frame.HeightRequest, Frame.Content.Width, Frame.Content.Height, widthContent, VisibleContentHeight.Value, _orientation);
+                // Needs VisibleContentHeight; until the scroll view has a height the bounds are
+                // left for ScrollView_PropertyChanged to compute.
+                if (VisibleContentHeight.HasValue)
+                {
+                    XYScrollDetails = CalculateScrollXY(Frame.WidthRequest, Frame.HeightRequest, Frame.Content.Width, Frame.Content.Height, widthContent, VisibleContentHeight.Value, _orientation);
+                }
                 await Task.Delay(50);
                 // The sizes are requested before this scroll, so the 50 ms wait comes between the
                 // new size and the scroll.
