@@ -45,6 +45,7 @@ namespace Zalnetra.Mobile.Droid.Services
                         restrictedToMinimumLevel: Serilog.Events.LogEventLevel.Verbose,
                         outputTemplate: "{Timestamp:yyyy-MM-dd HH:mm:ss.fff zzz} [{Level:u3}] {Message:lj}{NewLine}{Exception}",
                         fileSizeLimitBytes: 8000,
+                        rollOnFileSizeLimit: true,
                         retainedFileCountLimit: 3
                     ), blockWhenFull: false, bufferSize: 10000
                 )
