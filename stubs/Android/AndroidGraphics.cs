@@ -226,8 +226,7 @@ namespace Android.Graphics
         {
             Alpha8,
             Rgb565,
-            Argb8888,
-            Hardware
+            Argb8888
         }
 
         public enum CompressFormat

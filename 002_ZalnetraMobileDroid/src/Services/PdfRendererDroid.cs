@@ -130,7 +130,7 @@ namespace Zalnetra.Mobile.Droid.Services
                             var height = (int) document.Pages[i].Height * 2;
                             var bitmap = Bitmap.CreateBitmap(document.Pages[i].RenderAsInts(width,
                                     height, new RenderingSettings(), null),
-                                width, height, Bitmap.Config.Hardware);
+                                width, height, Bitmap.Config.Argb8888);
                             var outputStream = new MemoryStream();
                             bitmap.Compress(Bitmap.CompressFormat.Png, 100, outputStream);
                             // Each caller-owned stream is rewound so reading starts at the PNG's
