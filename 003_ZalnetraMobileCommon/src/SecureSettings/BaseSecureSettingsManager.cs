@@ -117,9 +117,14 @@ namespace Zalnetra.Mobile.Common.SecureSettings
                                     // Padding only shrinks the output, so a buffer the size of the
                                     // ciphertext is always large enough.
                                     var plainTextBytes = new byte[cipherTextBytes.Length];
-                                    // A single Read is relied on to return the whole plaintext;
+                                    // Reads repeat until the stream ends to collect the whole plaintext;
                                     // decryptedByteCount trims the padding-sized tail.
-                                    var decryptedByteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+                                    var decryptedByteCount = 0;
+                                    int bytesRead;
+                                    while ((bytesRead = cryptoStream.Read(plainTextBytes, decryptedByteCount, plainTextBytes.Length - decryptedByteCount)) > 0)
+                                    {
+                                        decryptedByteCount += bytesRead;
+                                    }
                                     memoryStream.Close();
                                     cryptoStream.Close();
                                     result = Encoding.UTF8.GetString(plainTextBytes, 0, decryptedByteCount);
