@@ -11,13 +11,13 @@ namespace Zalnetra.Mobile.Common.Tools.FileTypeMatcher
         {
             if (stream == null)
                 throw new ArgumentNullException(nameof(stream));
-            // A non-seekable stream is accepted only at position 0, because it cannot be rewound.
-            if (!stream.CanRead || stream.Position != 0 && !stream.CanSeek)
+            // A non-seekable stream is read from where it stands, because it cannot be rewound.
+            if (!stream.CanRead)
                 throw new ArgumentException("File contents must be a readable stream", nameof(stream));
 
             // Rewinding lets each matcher start at the first byte after an earlier matcher has
             // advanced the stream.
-            if (stream.Position != 0 & resetPosition)
+            if (stream.CanSeek && resetPosition && stream.Position != 0)
                 stream.Position = 0;
 
             return this.MatchesPrivate(stream);
