@@ -16,7 +16,7 @@ namespace Zalnetra.Mobile.Tests
         private readonly string _data = Phone.NewDataDirectory();
 
         [Fact]
-        public void J2_two_factor_log_in_sends_a_code_and_the_code_signs_in()
+        public void Two_factor_log_in_sends_a_code_and_the_code_signs_in()
         {
             var screens = Phone.Run(_data, LogInTwoFactor, new[] { "tap By SMS", "tap Generate new code", "tap By Email", "type Code 123", "type Code 1234", "tap Submit" });
 
@@ -30,7 +30,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J7_biometrics_opted_into_once_unlock_the_next_start()
+        public void Biometrics_opted_into_once_unlock_the_next_start()
         {
             var first = Phone.Run(_data, new[] { "fingerprint on" }, Phone.LogIn, Phone.CreatePin, new[] { "tap Use biometrics" });
             var screens = Phone.Run(_data, new[] { "fingerprint fail", "sleep", "resume", "fingerprint ok" });
@@ -44,7 +44,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J7_declining_biometrics_leaves_the_pin_alone_at_the_next_start()
+        public void Declining_biometrics_leaves_the_pin_alone_at_the_next_start()
         {
             var first = Phone.Run(_data, new[] { "fingerprint on" }, Phone.LogIn, Phone.CreatePin, new[] { "tap Don't use biometrics" });
             var screens = Phone.Run(_data, new[] { "tap 1", "tap 2", "tap 3", "tap 4" });
@@ -55,7 +55,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J10_sign_up_registers_the_member_with_a_chosen_username()
+        public void Sign_up_registers_the_member_with_a_chosen_username()
         {
             var screens = Phone.Run(_data, new[] { "tap Sign up" }, Identity,
                                     new[] { "tap By SMS", "type Code 1234", "pick Two Yes", "tap Submit", "tap Change username", "type Username newmember1", "tap Save" },
@@ -94,7 +94,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J11_a_forgotten_username_is_sent_and_the_user_is_back_at_log_in()
+        public void A_forgotten_username_is_sent_and_the_user_is_back_at_log_in()
         {
             var screens = Phone.Run(_data, new[] { "tap Forgotten", "tap Forgotten username" }, Identity, new[] { "tap By Email" });
 
@@ -104,7 +104,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J12_a_forgotten_password_gets_the_advice_to_contact_us()
+        public void A_forgotten_password_gets_the_advice_to_contact_us()
         {
             var screens = Phone.Run(_data, new[] { "tap Forgotten", "tap Forgotten password" }, Identity);
 

@@ -19,7 +19,7 @@ namespace Zalnetra.Mobile.Tests
         private readonly string _data = Phone.NewDataDirectory();
 
         [Fact]
-        public void J27_a_claim_with_a_receipt_is_declared_and_confirmed()
+        public void A_claim_with_a_receipt_is_declared_and_confirmed()
         {
             var screens = Phone.Run(_data, ToBankDetails, ToClaimDetails, ToReceipts,
                                     new[] { "tap Take photo", "tap Next", "switch 6", "tap Next", "tap Complete" });

@@ -17,7 +17,7 @@ namespace Zalnetra.Mobile.Tests
         private readonly string _data = Phone.NewDataDirectory();
 
         [Fact]
-        public void J24_a_scheme_document_opens_and_is_shared_once_the_warning_is_accepted()
+        public void A_scheme_document_opens_and_is_shared_once_the_warning_is_accepted()
         {
             var screens = Phone.Run(_data, Landing, Documents, new[] { "tap Protocol Long Term (Chronic) Leaflet", "tap Share", "answer Cancel", "tap Share", "answer Continue" });
 
@@ -29,7 +29,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J24_a_document_known_only_by_its_document_id_also_opens()
+        public void A_document_known_only_by_its_document_id_also_opens()
         {
             var screens = Phone.Run(_data, Landing, Documents, new[] { "tap Certificate Of Participation" });
 
@@ -38,7 +38,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J25_a_claim_shows_its_details_invoices_and_an_invoice()
+        public void A_claim_shows_its_details_invoices_and_an_invoice()
         {
             var screens = Phone.Run(_data, Landing, new[] { "tap Claims", "tap FNDVJL", "tap Invoices", "tap Invoice 2" });
 
@@ -50,7 +50,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J26_a_medical_claim_asks_question_after_question_as_each_is_answered()
+        public void A_medical_claim_asks_question_after_question_as_each_is_answered()
         {
             var screens = Phone.Run(_data, Landing, MedicalClaim, new[] { "tap 01632 960000", "tap Next", "tap Next", "tap FVSVBG", "tap 5" });
 
@@ -64,7 +64,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J26_without_in_app_claims_the_claims_line_is_offered_and_dialled()
+        public void Without_in_app_claims_the_claims_line_is_offered_and_dialled()
         {
             var screens = Phone.Run(_data, Landing, new[] { "invoke HasAccessZalnetraClaim false" }, MedicalClaim, new[] { "tap 0300 000 0000" });
 
@@ -73,7 +73,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J26_cancelling_a_claim_asks_first_and_leaves_the_flow_on_yes()
+        public void Cancelling_a_claim_asks_first_and_leaves_the_flow_on_yes()
         {
             var screens = Phone.Run(_data, Landing, MedicalClaim, new[] { "tap Next", "tap Cancel", "answer No", "tap Cancel", "answer Yes" });
 

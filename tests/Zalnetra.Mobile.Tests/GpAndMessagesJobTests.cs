@@ -17,7 +17,7 @@ namespace Zalnetra.Mobile.Tests
         private readonly string _data = Phone.NewDataDirectory();
 
         [Fact]
-        public void J29_an_appointment_request_for_a_chosen_member_is_sent_and_ends_on_claims()
+        public void An_appointment_request_for_a_chosen_member_is_sent_and_ends_on_claims()
         {
             var screens = Phone.Run(_data, Landing, RemoteGp, new[] { "tap Request an appointment", "pick 1 1", "tap Next", "tap Next",
                                     "pick 1 Video", "tap Next", "switch 07700 900333", "tap Next", "type Description Sore throat", "tap Request consultation", "tap Complete" });
@@ -29,7 +29,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J30_a_message_to_a_gp_needs_text_and_is_sent()
+        public void A_message_to_a_gp_needs_text_and_is_sent()
         {
             var screens = Phone.Run(_data, Landing, RemoteGp, new[] { "tap Message a GP", "tap Next", "tap Next", "type Description Can I take ibuprofen?", "tap Send Message" });
 
@@ -39,7 +39,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J31_the_24h_gp_line_is_dialled_from_the_remote_gp_menu()
+        public void The_24h_gp_line_is_dialled_from_the_remote_gp_menu()
         {
             var screens = Phone.Run(_data, Landing, RemoteGp, new[] { "tap 01632 960111" });
 
@@ -49,7 +49,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J32_a_message_is_read_and_its_attachment_opens_as_a_pdf()
+        public void A_message_is_read_and_its_attachment_opens_as_a_pdf()
         {
             var screens = Phone.Run(_data, Landing, Messages, new[] { "tap Read", "tap Sample Healthcare Plan", "tap PlanSummary.pdf" });
 
@@ -60,7 +60,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J33_a_new_message_shows_every_missing_field_then_is_sent()
+        public void A_new_message_shows_every_missing_field_then_is_sent()
         {
             var screens = Phone.Run(_data, Landing, Messages, new[] { "tap Send a new message", "tap Send", "pick 2 Claim Query",
                                     "type Message When will my claim be paid?", "tap Send" });
@@ -72,7 +72,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J33_a_reply_offers_only_the_original_subject()
+        public void A_reply_offers_only_the_original_subject()
         {
             var screens = Phone.Run(_data, Landing, Messages, new[] { "tap Sample Healthcare Plan", "tap Reply", "type Message Thank you", "tap Send" });
 
@@ -81,7 +81,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J34_call_us_lists_the_numbers_and_dials_the_one_tapped()
+        public void Call_us_lists_the_numbers_and_dials_the_one_tapped()
         {
             var screens = Phone.Run(_data, Landing, new[] { "tap Contact Us", "tap Call us", "tap (+44) 20 7946 0000" });
 

@@ -11,7 +11,7 @@ namespace Zalnetra.Mobile.Tests
         private readonly string _data = Phone.NewDataDirectory();
 
         [Fact]
-        public void J1_log_in_is_enabled_only_with_both_fields_and_leads_to_the_terms()
+        public void Log_in_is_enabled_only_with_both_fields_and_leads_to_the_terms()
         {
             var screens = Phone.Run(_data, Phone.LogIn);
 
@@ -22,7 +22,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J4_accepting_the_terms_leads_to_pin_creation()
+        public void Accepting_the_terms_leads_to_pin_creation()
         {
             var screens = Phone.Run(_data, Phone.LogIn, new[] { "tap Agree" });
 
@@ -31,7 +31,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J5_a_pin_is_created_after_a_mismatched_second_entry_is_refused()
+        public void A_pin_is_created_after_a_mismatched_second_entry_is_refused()
         {
             var screens = Phone.Run(_data, Phone.LogIn, new[] { "tap Agree", "tap 1", "tap 2", "tap 3", "tap 4", "tap 1", "tap 2", "tap 3", "tap 5" },
                                     new[] { "tap 1", "tap 2", "tap 3", "tap 4" });
@@ -41,7 +41,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J6_a_later_start_asks_for_the_pin_and_the_right_pin_unlocks()
+        public void A_later_start_asks_for_the_pin_and_the_right_pin_unlocks()
         {
             Phone.Run(_data, Phone.LogIn, Phone.CreatePin);
 
@@ -54,7 +54,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J9_choosing_plan_and_member_opens_home_with_the_card()
+        public void Choosing_plan_and_member_opens_home_with_the_card()
         {
             var screens = Phone.Run(_data, Phone.LogIn, Phone.CreatePin, new[] { "tap Test Corporation Product", "tap Mrs Testing Montgomery" });
 
@@ -64,7 +64,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J13_the_offline_screen_retries_until_back_online()
+        public void The_offline_screen_retries_until_back_online()
         {
             var screens = Phone.Run(_data, new[] { "offline", "tap Try again", "online", "tap Try again" });
 
@@ -74,7 +74,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J23_my_benefits_lists_the_plan_benefits()
+        public void My_benefits_lists_the_plan_benefits()
         {
             var screens = Phone.Run(_data, Phone.LogIn, Phone.CreatePin, new[] { "tap 1", "tap 1", "tap My Benefits" });
 
@@ -83,7 +83,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J42_about_shows_the_app_version()
+        public void About_shows_the_app_version()
         {
             var screens = Phone.Run(_data, new[] { "tap About" });
 

@@ -24,7 +24,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J14_home_shows_the_card_and_its_links_open_my_details_and_a_message()
+        public void Home_shows_the_card_and_its_links_open_my_details_and_a_message()
         {
             var s = Run("show", "tap My contact details", "back", "tap 11");
 
@@ -36,7 +36,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J16_my_details_show_name_birth_date_contact_address_and_practice()
+        public void My_details_show_name_birth_date_contact_address_and_practice()
         {
             var s = Run("tap My details");
 
@@ -48,7 +48,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J17_a_changed_name_is_saved_and_the_page_then_closes()
+        public void A_changed_name_is_saved_and_the_page_then_closes()
         {
             var s = Run("tap My details", "tap Edit name", "type 2 Ben", "tap Save", "tap Close");
 
@@ -58,7 +58,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J18_a_changed_date_of_birth_is_saved()
+        public void A_changed_date_of_birth_is_saved()
         {
             var s = Run("tap My details", "tap Edit date of birth", "type 1 1976-01-02", "tap Save");
 
@@ -68,7 +68,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J19_a_new_mobile_number_becomes_the_preferred_one_and_is_saved()
+        public void A_new_mobile_number_becomes_the_preferred_one_and_is_saved()
         {
             var s = Run("tap My details", "tap Edit contact details", "type Mobile 07700900123", "tap Save");
 
@@ -78,7 +78,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J20_an_address_found_by_postcode_is_saved_with_todays_moving_date()
+        public void An_address_found_by_postcode_is_saved_with_todays_moving_date()
         {
             var s = Run("tap My details", "tap Edit address", "type Postcode \"SW1A 1AA\"", "tap Find address", "pick 3 1",
                         "type 4 " + DateTime.Today.ToString("yyyy-MM-dd"), "tap Save");
@@ -90,7 +90,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J21_a_practice_found_by_search_is_saved()
+        public void A_practice_found_by_search_is_saved()
         {
             var s = Run("tap My details", "tap Edit GP practice", "type 2 Example", "tap Search", "tap EXAMPLE MEDICAL CENTRE", "tap Save");
 
@@ -101,7 +101,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J22_new_bank_details_replace_the_masked_ones_and_are_saved()
+        public void New_bank_details_replace_the_masked_ones_and_are_saved()
         {
             var s = Run("tap Claims bank details", "tap Enter new details", "type \"Account name\" \"Mr B Washington\"",
                         "type \"Account number\" 12345678", "type \"Sort code\" 123456", "tap Save", "tap Close");

@@ -32,7 +32,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J1_log_in_refuses_a_wrong_password_and_lands_on_home_with_the_backends_data()
+        public void Log_in_refuses_a_wrong_password_and_lands_on_home_with_the_backends_data()
         {
             var screens = Run(new[] { "type Username member1", "type Password wrong", "tap Log in", "answer OK", "type Password secret1", "tap Log in" },
                               CreatePinAndChoose, new[] { "tap My Benefits", "tap Claims" });
@@ -44,7 +44,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J2_a_two_factor_log_in_is_completed_with_the_code_the_backend_sent()
+        public void A_two_factor_log_in_is_completed_with_the_code_the_backend_sent()
         {
             var screens = Run(new[] { "type Username member3", "type Password secret3", "tap Log in", "tap 3", "type Code 1111", "tap Submit", "answer OK",
                                       "type Code 2468", "tap Submit" });
@@ -55,7 +55,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J3_a_temporary_password_is_replaced_and_the_new_one_logs_in_next()
+        public void A_temporary_password_is_replaced_and_the_new_one_logs_in_next()
         {
             var screens = Run(new[] { "type Username member4", "type Password Temp1234", "tap Log in", "type \"New password\" Fresh123",
                                       "type \"Confirm new password\" Fresh123", "tap Change password", "tap Back to sign in",
@@ -68,7 +68,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J6_a_later_start_unlocks_with_the_pin_against_the_backend()
+        public void A_later_start_unlocks_with_the_pin_against_the_backend()
         {
             Run(new[] { "type Username member1", "type Password secret1", "tap Log in" }, CreatePinAndChoose);
 
@@ -80,7 +80,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J8_an_accepted_fair_processing_notice_is_not_asked_for_again()
+        public void An_accepted_fair_processing_notice_is_not_asked_for_again()
         {
             var first = Run(new[] { "type Username member2", "type Password secret2", "tap Log in" }, Phone.CreatePin, new[] { "tap Accept" });
 
@@ -94,7 +94,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J10_a_customer_signs_up_with_the_code_the_backend_sent_and_the_new_log_in_reaches_home()
+        public void A_customer_signs_up_with_the_code_the_backend_sent_and_the_new_log_in_reaches_home()
         {
             var screens = Run(new[] { "tap Sign up", "type Customer 51000012", "type \"Date of birth\" 1980-09-30", "type Postcode ZX1 2AB", "tap Next",
                                       "tap By Email", "type Code 1357", "pick Two No", "tap Submit", "type Password Harbour80", "type Repeat Harbour80",
@@ -107,7 +107,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J15_personal_exclusions_show_the_members_exclusion_and_the_general_note()
+        public void Personal_exclusions_show_the_members_exclusion_and_the_general_note()
         {
             var screens = Run(new[] { "type Username member2", "type Password secret2", "tap Log in" }, Phone.CreatePin,
                               new[] { "tap Accept", "tap Personal exclusions" });
@@ -118,7 +118,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J17_a_saved_name_is_what_the_details_load_next()
+        public void A_saved_name_is_what_the_details_load_next()
         {
             var screens = Run(new[] { "type Username member1", "type Password secret1", "tap Log in" }, CreatePinAndChoose,
                               new[] { "tap My details", "tap Edit name", "type \"First name\" Alicia", "tap Save", "back" });
@@ -138,7 +138,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J26_a_medical_claim_answered_to_its_outcome_then_shows_in_the_claims_list()
+        public void A_medical_claim_answered_to_its_outcome_then_shows_in_the_claims_list()
         {
             var screens = Run(new[] { "type Username member2", "type Password secret2", "tap Log in" }, Phone.CreatePin,
                               new[] { "tap Accept", "tap Claims", "tap Make a new claim", "tap Medical claim", "tap Next", "tap Next", "type Condition knee",
@@ -150,7 +150,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J27_a_cash_benefit_claim_with_an_uploaded_receipt_is_confirmed_and_listed()
+        public void A_cash_benefit_claim_with_an_uploaded_receipt_is_confirmed_and_listed()
         {
             Directory.CreateDirectory(_data);
             var receipt = Path.Combine(_data, "receipt.png");
@@ -181,7 +181,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J28_a_plan_without_in_app_benefits_offers_its_paper_claim_form()
+        public void A_plan_without_in_app_benefits_offers_its_paper_claim_form()
         {
             var screens = Run(new[] { "type Username member28", "type Password secret28", "tap Log in" }, Phone.CreatePin,
                               new[] { "tap Claims", "tap Make a new claim", "tap Cash benefit claim", "tap Next", "tap Beacon Cash Plan claim form" });

@@ -4,7 +4,7 @@ using Xunit;
 namespace Zalnetra.Mobile.Tests
 {
     /// <summary>
-    /// A message notification (J35) and the Settings tab's jobs (J36-J41, J43), on the mock services, through the app as Setup starts it.
+    /// A message notification and the Settings tab's jobs, on the mock services, through the app as Setup starts it.
     /// </summary>
     public class SettingsJobTests
     {
@@ -20,7 +20,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J35_a_tapped_message_notification_opens_the_messages_of_its_plan_after_the_pin()
+        public void A_tapped_message_notification_opens_the_messages_of_its_plan_after_the_pin()
         {
             Phone.Run(_data, Phone.LogIn, Phone.CreatePin);
 
@@ -34,7 +34,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J35_a_notification_of_another_type_leaves_the_landing_as_it_is()
+        public void A_notification_of_another_type_leaves_the_landing_as_it_is()
         {
             Phone.Run(_data, Phone.LogIn, Phone.CreatePin);
 
@@ -44,7 +44,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J36_a_new_username_is_saved_and_the_button_then_closes_the_page()
+        public void A_new_username_is_saved_and_the_button_then_closes_the_page()
         {
             var screens = RunInSettings("tap Change username", "type 1 newmember1", "type 2 newmember1", "tap Save", "tap Close");
 
@@ -53,7 +53,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J36_save_needs_both_usernames_of_seven_characters_that_match()
+        public void Save_needs_both_usernames_of_seven_characters_that_match()
         {
             var screens = RunInSettings("tap Change username", "type 1 member", "type 2 member", "tap Save", "type 1 member12", "tap Save");
 
@@ -63,7 +63,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J37_a_new_password_is_saved_after_the_rules_are_met()
+        public void A_new_password_is_saved_after_the_rules_are_met()
         {
             var screens = RunInSettings("tap Change password", "tap Change password", "type 1 Secret123", "type 2 secret", "type 3 secret", "tap Save",
                                         "type 2 Secret456", "type 3 Secret457", "tap Save", "type 3 Secret456", "tap Save", "tap Close");
@@ -75,7 +75,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J38_two_factor_authentication_is_loaded_off_and_switched_on()
+        public void Two_factor_authentication_is_loaded_off_and_switched_on()
         {
             var screens = RunInSettings("tap Change password", "switch Two-factor authentication");
 
@@ -84,7 +84,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J39_biometric_login_is_offered_only_with_a_reader_and_stays_on_once_switched()
+        public void Biometric_login_is_offered_only_with_a_reader_and_stays_on_once_switched()
         {
             var screens = RunInSettings("tap Change access settings", "back", "fingerprint on", "tap Change access settings",
                                         "switch Biometric login", "back", "tap Change access settings");
@@ -94,7 +94,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J40_the_pin_is_changed_once_both_entries_match_and_unlocks_the_next_start()
+        public void The_pin_is_changed_once_both_entries_match_and_unlocks_the_next_start()
         {
             var screens = RunInSettings("tap Change access settings", "tap Change PIN", "type 1 5678", "type 2 567", "type 2 5679", "tap Save",
                                         "type 2 5678", "tap Save");
@@ -108,7 +108,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J41_log_out_asks_first_and_leads_to_the_login_page()
+        public void Log_out_asks_first_and_leads_to_the_login_page()
         {
             var screens = RunInSettings("tap Log out", "answer No", "tap Log out", "answer Yes");
             var restart = Phone.Run(_data);
@@ -120,7 +120,7 @@ namespace Zalnetra.Mobile.Tests
         }
 
         [Fact]
-        public void J43_the_log_viewer_from_about_sets_the_level_and_exports_the_log()
+        public void The_log_viewer_from_about_sets_the_level_and_exports_the_log()
         {
             var screens = Phone.Run(_data, new[] { "tap About", "tap Log viewer", "pick \"Logging level\" Debug", "tap Export" });
 
