@@ -261,12 +261,12 @@ namespace Zalnetra.Mobile.Common
         }
 
         /// <summary>
-        /// Blocked once three or more logins have failed after incorrect PINs. This matches
-        /// MaxFailLoginAfterIncorrectPinCount, but the limit is written here as a literal.
+        /// Blocked once three or more logins have failed after incorrect PINs. This uses
+        /// MaxFailLoginAfterIncorrectPinCount as the limit.
         /// </summary>
         public static bool IsAppBlocked()
         {
-            if (FailLoginAfterIncorrectPinCount < 3)
+            if (FailLoginAfterIncorrectPinCount < Constants.General.MaxFailLoginAfterIncorrectPinCount)
             {
                 return false;
             }

@@ -8,11 +8,11 @@ namespace Zalnetra.Mobile.Common
     /// </summary>
     public static class ConfigurationReader
     {
-        public static string ExternalApiKey
+        public static string ExternalApiBaseUrl
         {
             get
             {
-                return Read(Constants.ConfigurationKeys.ExternalApiKey);
+                return Read(Constants.ConfigurationKeys.ExternalApiBaseUrl);
             }
         }
         public static string ForgottenPasswordUrl

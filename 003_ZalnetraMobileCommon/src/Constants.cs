@@ -73,10 +73,9 @@ namespace Zalnetra.Mobile.Common
         public class ConfigurationKeys
         {
             /// <summary>
-            /// The property is named ExternalApiKey, but the entry it reads is
-            /// ExternalApiBaseUrl_&lt;mode&gt;.
+            /// The entry the property reads is ExternalApiBaseUrl_&lt;mode&gt;.
             /// </summary>
-            public const string ExternalApiKey = "ExternalApiBaseUrl";
+            public const string ExternalApiBaseUrl = "ExternalApiBaseUrl";
             public const string ForgottenPasswordUrl = "ForgottenPasswordUrl";
             public const string ForgottenUsernameUrl = "ForgottenUsernameUrl";
             public const string SignUpUrl = "SignUpUrl";

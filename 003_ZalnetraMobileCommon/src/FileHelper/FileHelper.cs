@@ -159,10 +159,10 @@ namespace Zalnetra.Mobile.Common.FileHelper
             {
                 // FileMode.Create truncates an existing file; FileShare.None blocks other access
                 // while writing; the final true asks for asynchronous I/O.
-                using (var sourceStream = new FileStream(
+                using (var fileStream = new FileStream(
                     path, FileMode.Create, FileAccess.Write, FileShare.None, 4096, true))
                 {
-                    await sourceStream.WriteAsync(fileBytes, 0, fileBytes.Length);
+                    await fileStream.WriteAsync(fileBytes, 0, fileBytes.Length);
                 }
             }
             catch (Exception ex)

@@ -67,13 +67,13 @@ namespace Zalnetra.Mobile.Common.RestAPI.APIClients
             try
             {
                 var settings           = await _secureSettingsManager.GetSecureSettingsAsync();
-                var developerHubApiUrl = settings.BaseServiceUrl;
+                var baseServiceUrl     = settings.BaseServiceUrl;
                 var apiKey             = settings.EnvironmentApiKeyForConfiguration;
 
                 var httpClient = new HttpClient();
                 // Appending to Path relies on the base URL ending in a slash; without one, "api"
                 // is joined onto the last path segment.
-                var uriBuilder = new UriBuilder(new Uri(developerHubApiUrl));
+                var uriBuilder = new UriBuilder(new Uri(baseServiceUrl));
                 uriBuilder.Path += "api";
                 httpClient.BaseAddress = uriBuilder.Uri;
                 httpClient.DefaultRequestHeaders.Clear();

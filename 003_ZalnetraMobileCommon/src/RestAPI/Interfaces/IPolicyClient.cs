@@ -31,7 +31,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Interfaces
         /// <summary>
         /// CustomerDetailsRequest is also the argument of LoadCustomerClaims.
         /// </summary>
-        Task<ServiceStatusMessage<PolicyCustomerDetailsDto>> LoadCustomerDetails(CustomerDetailsRequest obj);
+        Task<ServiceStatusMessage<PolicyCustomerDetailsDto>> LoadCustomerDetails(CustomerDetailsRequest content);
 
         /// <summary>
         /// The Load calls from name through GP practice take a customerId. Each one has a matching

@@ -35,9 +35,9 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         /// Without the flag the held token is returned as it is; with it, the token is fetched
         /// again when empty or when 270 seconds have passed.
         /// </summary>
-        public async Task<string> GetAccessToken(bool should)
+        public async Task<string> GetAccessToken(bool refreshIfRequired)
         { 
-            if (!should)
+            if (!refreshIfRequired)
             {
                 return _cachedToken;
             }

@@ -55,14 +55,14 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         byte[] Fake(string path)
         {
             var assembly = typeof(MockCamera).GetTypeInfo().Assembly;
-            byte[] c = null;
+            byte[] bytes = null;
             using (var stream = assembly.GetManifestResourceStream(path))
             {
-                c = new byte[stream.Length];
+                bytes = new byte[stream.Length];
                 // A single Read call is relied on to fill the whole buffer.
-                stream.Read(c, 0, c.Length);
+                stream.Read(bytes, 0, bytes.Length);
             }
-           return c;
+           return bytes;
         }
 
     }

@@ -27,8 +27,8 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
 }
 ";
 
-      var declarationDto = Deserialize<SaveProviderDetailsDto>(data);
-      var status = new ServiceStatusMessage<SaveProviderDetailsDto> { DidSucceed = true, Entity = declarationDto, };
+      var providerDetails = Deserialize<SaveProviderDetailsDto>(data);
+      var status = new ServiceStatusMessage<SaveProviderDetailsDto> { DidSucceed = true, Entity = providerDetails, };
       var taskCompletion = new TaskCompletionSource<ServiceStatusMessage<SaveProviderDetailsDto>>();
       taskCompletion.SetResult(status);
       return taskCompletion.Task;
@@ -186,8 +186,8 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
 }
 ";
 
-      var declarationDto = Deserialize<ConfirmationDto>(data);
-      var status = new ServiceStatusMessage<ConfirmationDto> { DidSucceed = true, Entity = declarationDto };
+      var confirmation = Deserialize<ConfirmationDto>(data);
+      var status = new ServiceStatusMessage<ConfirmationDto> { DidSucceed = true, Entity = confirmation };
       var taskCompletion = new TaskCompletionSource<ServiceStatusMessage<ConfirmationDto>>();
       taskCompletion.SetResult(status);
       return taskCompletion.Task;

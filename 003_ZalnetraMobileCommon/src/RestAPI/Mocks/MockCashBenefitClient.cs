@@ -102,8 +102,8 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
 }
 ";
 
-            var transaction = Deserialize<ClaimBankDetailsDto>(json);
-            var serviceStatusMessage = new ServiceStatusMessage<ClaimBankDetailsDto>() { DidSucceed = true, Entity = transaction };
+            var bankDetails = Deserialize<ClaimBankDetailsDto>(json);
+            var serviceStatusMessage = new ServiceStatusMessage<ClaimBankDetailsDto>() { DidSucceed = true, Entity = bankDetails };
 
             var completionSource = new TaskCompletionSource<ServiceStatusMessage<ClaimBankDetailsDto>>();
             completionSource.SetResult(serviceStatusMessage);
@@ -119,8 +119,8 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
 }
 ";
 
-            var transaction = Deserialize<PendingChangeDto>(json);
-            var serviceStatusMessage = new ServiceStatusMessage<PendingChangeDto>() { DidSucceed = true, Entity = transaction };
+            var pendingChange = Deserialize<PendingChangeDto>(json);
+            var serviceStatusMessage = new ServiceStatusMessage<PendingChangeDto>() { DidSucceed = true, Entity = pendingChange };
 
             var completionSource = new TaskCompletionSource<ServiceStatusMessage<PendingChangeDto>>();
             completionSource.SetResult(serviceStatusMessage);
@@ -161,8 +161,8 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
 }
 ";
 
-            var transaction = Deserialize<AvailableBenefitsDto>(json);
-            var serviceStatusMessage = new ServiceStatusMessage<AvailableBenefitsDto>() { DidSucceed = true, Entity = transaction };
+            var availableBenefits = Deserialize<AvailableBenefitsDto>(json);
+            var serviceStatusMessage = new ServiceStatusMessage<AvailableBenefitsDto>() { DidSucceed = true, Entity = availableBenefits };
 
             var completionSource = new TaskCompletionSource<ServiceStatusMessage<AvailableBenefitsDto>>();
             completionSource.SetResult(serviceStatusMessage);
@@ -195,8 +195,8 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
   ]
 }";
 
-            var transaction = Deserialize<DentalPrivateVsNhsQuestionDto>(json);
-            var serviceStatusMessage = new ServiceStatusMessage<DentalPrivateVsNhsQuestionDto>() { DidSucceed = true, Entity = transaction };
+            var question = Deserialize<DentalPrivateVsNhsQuestionDto>(json);
+            var serviceStatusMessage = new ServiceStatusMessage<DentalPrivateVsNhsQuestionDto>() { DidSucceed = true, Entity = question };
 
             var completionSource = new TaskCompletionSource<ServiceStatusMessage<DentalPrivateVsNhsQuestionDto>>();
             completionSource.SetResult(serviceStatusMessage);
@@ -299,8 +299,8 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
 }
 ";
 
-            var transaction = Deserialize<CashBenefitClaimDetailsDto>(json);
-            var serviceStatusMessage = new ServiceStatusMessage<CashBenefitClaimDetailsDto>() { DidSucceed = true, Entity = transaction };
+            var claimDetails = Deserialize<CashBenefitClaimDetailsDto>(json);
+            var serviceStatusMessage = new ServiceStatusMessage<CashBenefitClaimDetailsDto>() { DidSucceed = true, Entity = claimDetails };
 
             var completionSource = new TaskCompletionSource<ServiceStatusMessage<CashBenefitClaimDetailsDto>>();
             completionSource.SetResult(serviceStatusMessage);
@@ -316,8 +316,8 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
             // every save, whatever claim is sent.
             var json = "{\"claimId\":922077440,\"nextStep\":\"Rules\"}";
 
-            var transaction = Deserialize<CashBenefitSaveClaimDto>(json);
-            var serviceStatusMessage = new ServiceStatusMessage<CashBenefitSaveClaimDto>() { DidSucceed = true, Entity = transaction };
+            var savedClaim = Deserialize<CashBenefitSaveClaimDto>(json);
+            var serviceStatusMessage = new ServiceStatusMessage<CashBenefitSaveClaimDto>() { DidSucceed = true, Entity = savedClaim };
 
             var completionSource = new TaskCompletionSource<ServiceStatusMessage<CashBenefitSaveClaimDto>>();
             completionSource.SetResult(serviceStatusMessage);
@@ -355,8 +355,8 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
   ""allowReceiptsUpload"": true
 }";
 
-            var transaction = Deserialize<RulesDto>(json);
-            var serviceStatusMessage = new ServiceStatusMessage<RulesDto>() { DidSucceed = true, Entity = transaction };
+            var rules = Deserialize<RulesDto>(json);
+            var serviceStatusMessage = new ServiceStatusMessage<RulesDto>() { DidSucceed = true, Entity = rules };
 
             var completionSource = new TaskCompletionSource<ServiceStatusMessage<RulesDto>>();
             completionSource.SetResult(serviceStatusMessage);

@@ -49,9 +49,9 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         {
             // Whatever this deserializes to is passed straight on as Entity, still with DidSucceed
             // set to true.
-            string startUpInitialized = @"
+            string json = @"
             ";
-            var result = Deserialize<DocumentHeaderDto>(startUpInitialized);
+            var result = Deserialize<DocumentHeaderDto>(json);
             var serviceStatusMessage = new ServiceStatusMessage<DocumentHeaderDto>
             {
                 DidSucceed = true,
@@ -64,13 +64,13 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
 
         public Task<ServiceStatusMessage<EmailDto>> LoadEmail(EmailRequest content)
         {
-            string startUpInitialized = @"
+            string json = @"
             {
               ""html"": ""<html><head></head><body><p>Dear Mrs Montgomery, please find your plan summary attached.</p></body></html>"",
               ""attachments"": [ ""PlanSummary.pdf"" ]
             }
             ";
-            var result = Deserialize<EmailDto>(startUpInitialized);
+            var result = Deserialize<EmailDto>(json);
             var serviceStatusMessage = new ServiceStatusMessage<EmailDto>
             {
                 DidSucceed = true,
@@ -89,7 +89,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         {
             // Property names are camel case and must match the EmailsDto bindings, or those fields
             // stay at their defaults without any error.
-            string startUpInitialized = @"
+            string json = @"
             [
               {
                 ""documentId"": 947774446,
@@ -105,7 +105,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
             ";
             // This text is parsed again on every call, so each caller gets a new list and can
             // change it without affecting later calls.
-            var result = Deserialize<List<EmailsDto>>(startUpInitialized);
+            var result = Deserialize<List<EmailsDto>>(json);
             var serviceStatusMessage = new ServiceStatusMessage<List<EmailsDto>>
             {
                 DidSucceed = true,
@@ -122,9 +122,9 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         /// </summary>
         public Task<ServiceStatusMessage<PendingChangeDto>> SendEmail(SendEmailRequest content)
         {
-            string startUpInitialized = @"
+            string json = @"
             ";
-            var result = Deserialize<PendingChangeDto>(startUpInitialized);
+            var result = Deserialize<PendingChangeDto>(json);
             var serviceStatusMessage = new ServiceStatusMessage<PendingChangeDto>
             {
                 DidSucceed = true,
@@ -137,9 +137,9 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
 
         public Task<ServiceStatusMessage<PendingChangeDto>> SendRemoteGpAppointmentRequest(SendRemoteGPAppointmentRequest content)
         {
-            string startUpInitialized = @"
+            string json = @"
             ";
-            var result = Deserialize<PendingChangeDto>(startUpInitialized);
+            var result = Deserialize<PendingChangeDto>(json);
             var serviceStatusMessage = new ServiceStatusMessage<PendingChangeDto>
             {
                 DidSucceed = true,
@@ -152,9 +152,9 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
 
         public Task<ServiceStatusMessage<PendingChangeDto>> SendRemoteGpMessage(SendRemoteGPMessage content)
         {
-            string startUpInitialized = @"
+            string json = @"
             ";
-            var result = Deserialize<PendingChangeDto>(startUpInitialized);
+            var result = Deserialize<PendingChangeDto>(json);
             var serviceStatusMessage = new ServiceStatusMessage<PendingChangeDto>
             {
                 DidSucceed = true,

@@ -35,7 +35,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
             var serviceStatus = new ServiceStatusMessage<SessionConfigModel>
             {
                 DidSucceed = true,
-                Entity = new SessionConfigModel { Url = ConfigurationReader.ExternalApiKey, Environment = "Test" }
+                Entity = new SessionConfigModel { Url = ConfigurationReader.ExternalApiBaseUrl, Environment = "Test" }
             };
 
             var tcs = new TaskCompletionSource<ServiceStatusMessage<SessionConfigModel>>();

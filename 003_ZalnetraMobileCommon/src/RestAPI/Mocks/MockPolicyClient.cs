@@ -456,7 +456,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         /// section carries hasNotification false in place of isEditable and message. Keep the
         /// sections in step with those methods so that the summary and edit screens agree.
         /// </summary>
-        public Task<ServiceStatusMessage<PolicyCustomerDetailsDto>> LoadCustomerDetails(CustomerDetailsRequest obj)
+        public Task<ServiceStatusMessage<PolicyCustomerDetailsDto>> LoadCustomerDetails(CustomerDetailsRequest content)
         {
             string json = @"
             {

@@ -478,10 +478,10 @@ namespace Zalnetra.Mobile.Common.RestAPI.Mocks
         /// </summary>
         public Task<ServiceStatusMessage> UploadPushNotificationToken(UploadPushNotificationRequest content)
         {
-            ServiceStatusMessage token = new ServiceStatusMessage { DidSucceed = true };
+            ServiceStatusMessage result = new ServiceStatusMessage { DidSucceed = true };
 
             var tcs = new TaskCompletionSource<ServiceStatusMessage>();
-            tcs.SetResult(token);
+            tcs.SetResult(result);
 
             return tcs.Task;
         }
