@@ -77,15 +77,15 @@ namespace Zalnetra.Mobile.Droid
                 // Clears the status-bar height that Forms keeps in a private field, so pages are
                 // not padded below the status bar. Both field names are tried; if neither exists,
                 // nothing is changed.
-                var statusbarheight = typeof(FormsAppCompatActivity).GetField("statusBarHeight", BindingFlags.Instance | BindingFlags.NonPublic);
+                var statusBarHeightField = typeof(FormsAppCompatActivity).GetField("statusBarHeight", BindingFlags.Instance | BindingFlags.NonPublic);
 
-                if (statusbarheight == null)
+                if (statusBarHeightField == null)
                 {
-                    statusbarheight = typeof(FormsAppCompatActivity).GetField("_statusBarHeight", BindingFlags.Instance | BindingFlags.NonPublic);
+                    statusBarHeightField = typeof(FormsAppCompatActivity).GetField("_statusBarHeight", BindingFlags.Instance | BindingFlags.NonPublic);
                 }
 
 
-                statusbarheight?.SetValue(this, 0);
+                statusBarHeightField?.SetValue(this, 0);
             }
 
             if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)

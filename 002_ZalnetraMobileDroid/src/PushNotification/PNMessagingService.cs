@@ -14,10 +14,8 @@ namespace Zalnetra.Mobile.Droid.PushNotification
     [IntentFilter(new[] { "com.google.firebase.MESSAGING_EVENT" })]
     public class PNMessagingService : FirebaseMessagingService
     {
-        public override void OnNewToken(string p0)
+        public override void OnNewToken(string token)
         {
-            var token = p0;
-
             //Persist the token
             var prefs = Application.Context.GetSharedPreferences("Plugin.PushNotification", FileCreationMode.Private);
             var editor = prefs.Edit();

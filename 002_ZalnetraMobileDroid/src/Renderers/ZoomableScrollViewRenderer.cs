@@ -212,8 +212,7 @@ namespace Zalnetra.Mobile.Droid.Renderers
         {
             // Spreading the fingers gives ScaleFactor above 1, lowering currentScale and enlarging
             // the content; 1.1 subtracts 0.1.
-            float scale = 1f - detector.ScaleFactor;
-            currentScale += scale;
+            currentScale += 1f - detector.ScaleFactor;
             if (currentScale < minZoom)
             {
                 currentScale = minZoom;

@@ -16,8 +16,8 @@ namespace Zalnetra.Mobile.Droid.Services
             var rect = new Rect();
             // TextSize is set in scaled pixels, which is why the measured result is divided by
             // ScaledDensity.
-            var newText = new TextView(Android.App.Application.Context) { TextSize = fontsize };
-            newText.Paint.GetTextBounds(text, 0, text.Length, rect);
+            var textView = new TextView(Android.App.Application.Context) { TextSize = fontsize };
+            textView.Paint.GetTextBounds(text, 0, text.Length, rect);
             var width = rect.Width() / Resources.System.DisplayMetrics.ScaledDensity;
             var height = rect.Height() / Resources.System.DisplayMetrics.ScaledDensity;
             return (width, height);

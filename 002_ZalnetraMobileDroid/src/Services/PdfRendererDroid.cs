@@ -21,7 +21,7 @@ namespace Zalnetra.Mobile.Droid.Services
             // stream that the caller owns.
             using (var ms = new MemoryStream(documentData))
             {
-                var imageBitmap = new List<Bitmap>();
+                var pageBitmaps = new List<Bitmap>();
                 using (var document = new Document(ms, null))
                 {
                     for (var i = 0; i < document.Pages.Count; i++)
@@ -33,15 +33,15 @@ namespace Zalnetra.Mobile.Droid.Services
                         var bitmap = Bitmap.CreateBitmap(document.Pages[i].RenderAsInts(width,
                                 height, new RenderingSettings(), null),
                             width, height, Bitmap.Config.Argb8888);
-                        imageBitmap.Add(bitmap);
+                        pageBitmaps.Add(bitmap);
                     }
                 }
                 
                 // All page bitmaps stay in memory until the combined image is built, so memory use
                 // grows with the page count.
-                var allImageBitmap = CombineImageIntoOne(imageBitmap);
+                var combinedBitmap = CombineImageIntoOne(pageBitmaps);
                 var outputStream = new MemoryStream();
-                allImageBitmap.Compress(Bitmap.CompressFormat.Png, 100, outputStream);
+                combinedBitmap.Compress(Bitmap.CompressFormat.Png, 100, outputStream);
                 // Rewound so the caller reads the PNG from its first byte.
                 outputStream.Position = 0;
                 return outputStream;
@@ -53,36 +53,36 @@ namespace Zalnetra.Mobile.Droid.Services
          /// Stacks pages vertically, left-aligned, at the widest page's width, with a light gray
          /// gap above each page.
          /// </summary>
-         private Bitmap CombineImageIntoOne(List<Bitmap> bitmap)
+         private Bitmap CombineImageIntoOne(List<Bitmap> pageBitmaps)
         {
             int topPadding = 6;
             int w = 0, h = 0;
 
-            for (int i = 0; i < bitmap.Count; i++)
+            for (int i = 0; i < pageBitmaps.Count; i++)
             {
-                if (bitmap[i].Width > w)
-                    w = bitmap[i].Width;
+                if (pageBitmaps[i].Width > w)
+                    w = pageBitmaps[i].Width;
                 
-                h += bitmap[i].Height;
+                h += pageBitmaps[i].Height;
             }
             
             // Three pages of heights 800, 800 and 600 with a padding of 6 give 2200 + 18 = 2218
             // pixels.
-            h += bitmap.Count * topPadding;
+            h += pageBitmaps.Count * topPadding;
 
-            Bitmap allpages = Bitmap.CreateBitmap(w, h, Bitmap.Config.Argb8888);
-            Canvas canvas = new Canvas(allpages);
+            Bitmap combinedBitmap = Bitmap.CreateBitmap(w, h, Bitmap.Config.Argb8888);
+            Canvas canvas = new Canvas(combinedBitmap);
             // The gray fill also shows to the right of any page narrower than the widest one.
             canvas.DrawColor(Color.LightGray);
 
             int top = 0;
-            for (int i = 0; i < bitmap.Count; i++)
+            for (int i = 0; i < pageBitmaps.Count; i++)
             {
                 top += topPadding;
-                canvas.DrawBitmap(bitmap[i], 0f, top, null);
-                top += bitmap[i].Height;
+                canvas.DrawBitmap(pageBitmaps[i], 0f, top, null);
+                top += pageBitmaps[i].Height;
             }
-            return allpages;
+            return combinedBitmap;
         }
 
 

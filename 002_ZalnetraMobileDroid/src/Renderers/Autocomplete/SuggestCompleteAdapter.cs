@@ -213,11 +213,11 @@ namespace Zalnetra.Mobile.Droid.Renderers.Autocomplete
                     Count = 0,
                     Values = null
                 };
-                var l = this.resultList.ToArray();
+                var results = this.resultList.ToArray();
                 return new FilterResults()
                 {
-                    Count = l.Length,
-                    Values = l
+                    Count = results.Length,
+                    Values = results
                 };
             }
 

@@ -15,7 +15,7 @@ namespace Zalnetra.Mobile.Droid.Renderers.Effects
         /// <summary>
         /// Original input type and filters are kept so OnDetached can put them back.
         /// </summary>
-        private InputTypes _old;
+        private InputTypes _oldInputType;
         private IInputFilter[] _oldFilters;
         protected override void OnAttached()
         {
@@ -25,16 +25,16 @@ namespace Zalnetra.Mobile.Droid.Renderers.Effects
                 if (!(Control is EditText edittext))
                     return;
 
-                _old = edittext.InputType;
+                _oldInputType = edittext.InputType;
                 _oldFilters = edittext.GetFilters().ToArray();
 
                 // The raw input type asks the keyboard for capitals; the appended filter
                 // upper-cases whatever text still arrives, including pasted text.
                 edittext.SetRawInputType(InputTypes.ClassText | InputTypes.TextFlagCapCharacters);
                 // Existing filters are kept, with the all-caps filter added after them.
-                var l = _oldFilters.ToList();
-                l.Add(new InputFilterAllCaps());
-                edittext.SetFilters(l.ToArray());
+                var filters = _oldFilters.ToList();
+                filters.Add(new InputFilterAllCaps());
+                edittext.SetFilters(filters.ToArray());
             }
             catch (Exception)
             {
@@ -49,7 +49,7 @@ namespace Zalnetra.Mobile.Droid.Renderers.Effects
                     return;
 
                 // Restores the values captured in OnAttached.
-                edittext.SetRawInputType(_old);
+                edittext.SetRawInputType(_oldInputType);
                 edittext.SetFilters(_oldFilters);
             }
             catch (Exception)
