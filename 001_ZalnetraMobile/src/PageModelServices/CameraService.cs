@@ -42,9 +42,7 @@ namespace Zalnetra.Mobile.PageModelServices
                     if (photosPermission == PermissionStatus.Granted &&
                         storageReadPermission == PermissionStatus.Granted)
                     {
-                        var fls = await _camera.LoadPhotosFromGallery(token);
-
-                        files = fls;
+                        files = await _camera.LoadPhotosFromGallery(token);
                     }
                     else
                     {

@@ -277,14 +277,14 @@ namespace Zalnetra.Mobile.PageModels
 
         protected async override Task ExecuteBackCommand()
         {
-            var showAlert = true;
+            var confirmClose = true;
 
             // DisplayAlert returns true for "Yes". Closing happens only when nothing changed or
             // the user agrees to discard.
             if (FieldsHaveBeenModified)
-                showAlert = await App.Current.MainPage.DisplayAlert("Confirm", "You have made changes. Do you want to cancel these changes?", "Yes", "No");
+                confirmClose = await App.Current.MainPage.DisplayAlert("Confirm", "You have made changes. Do you want to cancel these changes?", "Yes", "No");
 
-            if (showAlert)
+            if (confirmClose)
                 await _MvxNavigationService.Close(this);
         }
 

@@ -296,7 +296,7 @@ namespace Zalnetra.Mobile.PageModels
                 CustomerNumber = customer.CustomerId.ToString();
                 // The full name is kept in the global customer settings so that other screens can
                 // read it.
-                App.Current.CustomerGlobalSettings.CurrentCustomerFullname = SetFullUsername(customer);
+                App.Current.CustomerGlobalSettings.CurrentCustomerFullname = GetFullName(customer);
                 await this.RaisePropertyChanged("CurrentCustomerFullname");
             } else {
                 await ValidateFailedServiceRequest(response);
@@ -338,7 +338,7 @@ namespace Zalnetra.Mobile.PageModels
             RaiseAllPropertiesChanged();
         }
 
-        private string SetFullUsername(CustomerMembershipdCardDto customer)
+        private string GetFullName(CustomerMembershipdCardDto customer)
         {
             if (customer == null) {
                 return null;

@@ -128,9 +128,9 @@ namespace Zalnetra.Mobile.PageModels
                 //Check if user is able authenticate with Biometric auth
                 if (await _biometricAuthService.Authenticate())
                 {
-                    // Action id 38 marks a biometric login and 37 a PIN login in the request sent
-                    // to the server.
-                    NavigateToNextPage(38);
+                    // The action id marks a biometric login, rather than a PIN login, in the
+                    // request sent to the server.
+                    NavigateToNextPage(Constants.LoginActionId.LoginBiometricApp);
                 }
             }
         }
@@ -229,7 +229,7 @@ namespace Zalnetra.Mobile.PageModels
         }
 
         /// <summary>
-        /// The digit is added to the display at once, but on the fourth digit the service call
+        /// The digit is added to the display at once, but on the last digit the service call
         /// waits 100 ms so the full PIN can be drawn before completion moves the page on.
         /// </summary>
         protected void ExecuteAddDigitCommand(string value)
@@ -238,7 +238,7 @@ namespace Zalnetra.Mobile.PageModels
 
             // Counts the display text, not the service's PIN; both grow by one per tap and shrink
             // through the service's refresh events.
-            if (DigitText?.Length == 4)
+            if (DigitText?.Length == Constants.General.PinDigitsCount)
             {
                 Task.Run(async () =>
                     {
@@ -313,7 +313,7 @@ namespace Zalnetra.Mobile.PageModels
         {
             if (ApplicationContext.IsUserLoggedIn)
             {
-                NavigateToNextPage(37);
+                NavigateToNextPage(Constants.LoginActionId.LoginPinApp);
             }
             else
             {

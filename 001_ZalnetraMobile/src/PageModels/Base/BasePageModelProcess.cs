@@ -71,7 +71,7 @@ namespace Zalnetra.Mobile.PageModels.Base
             get {
                 if (_cancelButtonNavBarCommand == null)
                 {
-                    _cancelButtonNavBarCommand = new Command(() => { CancelClickClick(); });
+                    _cancelButtonNavBarCommand = new Command(() => { CancelClick(); });
                 }
 
                 return _cancelButtonNavBarCommand;
@@ -82,7 +82,7 @@ namespace Zalnetra.Mobile.PageModels.Base
         /// Async void, because it is started from a synchronous Command. Navigation is posted to
         /// the main thread once the dialog has been answered.
         /// </summary>
-        protected async void CancelClickClick()
+        protected async void CancelClick()
         {
             if (await App.Current.MainPage.DisplayAlert("Confirm", CancelDisplayText, "Yes", "No"))
             {

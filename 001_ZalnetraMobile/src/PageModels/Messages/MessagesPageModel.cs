@@ -216,7 +216,7 @@ namespace Zalnetra.Mobile.PageModels.Messages
                     break;
                 case MessagesFilterEnum.Sent:
                     IsReadMsg = true;
-                    messageDataList = await SentReadEmails(pageNum);
+                    messageDataList = await LoadSentEmails(pageNum);
                     break;
             }
 
@@ -250,7 +250,7 @@ namespace Zalnetra.Mobile.PageModels.Messages
             return await LoadEmails(req);
         }
 
-        private async Task<List<EmailsDto>> SentReadEmails(int pageNum = 1)
+        private async Task<List<EmailsDto>> LoadSentEmails(int pageNum = 1)
         {
             var req = new EmailsRequest
             {

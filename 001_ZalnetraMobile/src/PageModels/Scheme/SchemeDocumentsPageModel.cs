@@ -80,9 +80,9 @@ namespace Zalnetra.Mobile.PageModels.Scheme
         public override async void ViewAppeared()
         {
             // ContractId must have a value here, or .Value throws.
-            var schemeId = ContractId.Value;
+            var contractId = ContractId.Value;
 
-            var productPolicyLiteraturesDto = await LoadPolicyLiteratures(schemeId);
+            var productPolicyLiteraturesDto = await LoadPolicyLiteratures(contractId);
             if (productPolicyLiteraturesDto != null)
             {
                 PageTitle = productPolicyLiteraturesDto.Title;

@@ -205,8 +205,8 @@ namespace Zalnetra.Mobile.PageModels.Users
                     return;
                 }
 
-                // RegexPass returns true on failure, so true here marks the password as incorrect.
-                IsInCorrectPass = RegexPass(NewPassText);
+                // True here marks the password as incorrect.
+                IsInCorrectPass = FailsPasswordRules(NewPassText);
                 if (IsInCorrectPass)
                 {
                     InfoMsgPass = ERR_REGEX_PASSS;
@@ -228,7 +228,7 @@ namespace Zalnetra.Mobile.PageModels.Users
         /// case letter, one upper case letter and one digit; "Abcdefg1" passes, "abcdefg1" fails.
         /// Null or empty always fails.
         /// </summary>
-        private bool RegexPass(string pass)
+        private bool FailsPasswordRules(string pass)
         {
             if (!string.IsNullOrEmpty(pass))
             {

@@ -32,7 +32,7 @@ namespace Zalnetra.Mobile.PageModels.Users
         private string _password;
         private string _confirmPassword;
         private VereficationModeEnum _currentMode;
-        private RegisterChangeUsernameParameter _username;
+        private RegisterChangeUsernameParameter _usernameParameter;
         /// <summary>
         /// Title, back text, registration flag and username change option all depend on the mode,
         /// so each is raised when it is set.
@@ -138,8 +138,8 @@ namespace Zalnetra.Mobile.PageModels.Users
         /// </summary>
         private async Task ExecuteChangeUsernameCommand()
         {
-            _username.TitlePage = Title;
-            await _MvxNavigationService.Navigate<RegisterChangeUsernamePageModel, RegisterChangeUsernameParameter>(_username);
+            _usernameParameter.TitlePage = Title;
+            await _MvxNavigationService.Navigate<RegisterChangeUsernamePageModel, RegisterChangeUsernameParameter>(_usernameParameter);
         }
 
         public ICommand ConfirmCommand => _confirmCommand
@@ -177,7 +177,7 @@ namespace Zalnetra.Mobile.PageModels.Users
             base.ViewAppearing();
             // Reloads the username each time the page appears, picking up a name changed on the
             // username page.
-            UserName = _username?.Username;
+            UserName = _usernameParameter?.Username;
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace Zalnetra.Mobile.PageModels.Users
             base.Prepare(parameter);
             // The username goes into a separate parameter object that is handed to the username
             // page when it is opened.
-            _username = new RegisterChangeUsernameParameter { Username = parameter.Username };
+            _usernameParameter = new RegisterChangeUsernameParameter { Username = parameter.Username };
             UserName = parameter.Username;
             CurrentMode = parameter.Mode;
             _twoFactorAuthentication = parameter.TwoFA;

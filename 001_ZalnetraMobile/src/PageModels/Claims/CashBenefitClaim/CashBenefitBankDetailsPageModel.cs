@@ -266,9 +266,9 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
                 bool isValid = ValidBankDetails();
                 // True when no decision is needed or one has been made. Because of the getter
                 // above, this is always true when there are no details on file.
-                bool mustDecision = !DisplayRequiredDecisionMsg;
+                bool decisionMade = !DisplayRequiredDecisionMsg;
 
-                if(isValid && mustDecision)
+                if(isValid && decisionMade)
                 {
                     if (_wasManulaEnterBankDetails)
                     {

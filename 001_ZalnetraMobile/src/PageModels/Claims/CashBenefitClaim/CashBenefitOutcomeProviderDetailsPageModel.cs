@@ -314,8 +314,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
             // A new token source is made for each request so OnSleepEvent cancels only the most
             // recent one.
             tokenSource = new CancellationTokenSource();
-            PhotoMediaFile[] data = null;
-            data = await _cameraService.GetPhoto(false, tokenSource.Token);
+            PhotoMediaFile[] data = await _cameraService.GetPhoto(false, tokenSource.Token);
             if (data != null && data.Any())
             {
                 data.ToList().ForEach(x => { Model.Photos.Add(x); });
@@ -334,8 +333,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
             try
             {
                 tokenSource = new CancellationTokenSource();
-                PhotoMediaFile[] data = null;
-                data = await _cameraService.GetPhoto(true, tokenSource.Token);
+                PhotoMediaFile[] data = await _cameraService.GetPhoto(true, tokenSource.Token);
                 if (data != null && data.Any())
                 {
                     data.ToList().ForEach(x =>

@@ -436,11 +436,11 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
             }
             return null;
         }
-        private IList PrepareAnswerWithHospitalsValueDto(List<ClaimProviderDto> response)
+        private IList PrepareAnswerWithHospitalsValueDto(List<ClaimProviderDto> providers)
         {
             var data = new List<AnswerWithHospitalsValueDto>();
 
-            response.ForEach((x) =>
+            providers.ForEach((x) =>
             {
                 // The coordinates are left unset, and both not-found flags are false because a
                 // real hospital was chosen.
@@ -481,11 +481,11 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
             });
             return data;
         }
-        private IList PrepareAnswerWithProviderValueDto(List<ClaimProviderDto> response, bool searchProviderES)
+        private IList PrepareAnswerWithProviderValueDto(List<ClaimProviderDto> providers, bool searchProviderES)
         {
             var data = new List<AnswerWithProviderValueDto>();
 
-            response.ForEach((x) =>
+            providers.ForEach((x) =>
             {
                 data.Add(new AnswerWithProviderValueDto
                 {
@@ -546,10 +546,10 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
         {
             // The newest condition answer is used if the condition question was asked more than
             // once.
-            var questionConditionId = Questions.LastOrDefault(x => x.Question.QuestionType == QuestionTypes.ConditionSearch);
-            if (questionConditionId != null)
+            var conditionQuestion = Questions.LastOrDefault(x => x.Question.QuestionType == QuestionTypes.ConditionSearch);
+            if (conditionQuestion != null)
             {
-                if (questionConditionId.Answer is AnswerWithConditionValueDto answerWithConditionValue)
+                if (conditionQuestion.Answer is AnswerWithConditionValueDto answerWithConditionValue)
                 {
                     if (answerWithConditionValue.Value is ConditionValueDto conditionValue)
                     {
@@ -581,10 +581,10 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
         {
             // The most recent provider or therapist state holds the type the member picked. Its
             // answer value is matched by the enum member name as text.
-            var responseAnswerType = Questions.LastOrDefault(x => x.State == StateMachineStates.ProviderStepReferredTo || x.State == StateMachineStates.ProviderStepGetWhoWillBeSeeingAtHospital);
-            if (responseAnswerType != null)
+            var providerTypeQuestion = Questions.LastOrDefault(x => x.State == StateMachineStates.ProviderStepReferredTo || x.State == StateMachineStates.ProviderStepGetWhoWillBeSeeingAtHospital);
+            if (providerTypeQuestion != null)
             {
-                switch (responseAnswerType.Answer.Value.ToString())
+                switch (providerTypeQuestion.Answer.Value.ToString())
                 {
                     case nameof(ProviderTypes.Hospital): return (int)ProviderSearchTypes.Hospital;
                     case nameof(ProviderTypes.Specialist): return (int)ProviderSearchTypes.Specialist;
@@ -660,11 +660,11 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
         {
             // The practice type comes from the latest GP fetch or GP details answer, which must be
             // a numeric string. Otherwise the result is -1.
-            var responseAnswerType = Questions.LastOrDefault(x => x.State == StateMachineStates.EligibilityStepHasGpBeenConsulted || x.State == StateMachineStates.EligibilityStepHasGpSurgeryBeenVisited);
-            if (responseAnswerType != null)
+            var gpQuestion = Questions.LastOrDefault(x => x.State == StateMachineStates.EligibilityStepHasGpBeenConsulted || x.State == StateMachineStates.EligibilityStepHasGpSurgeryBeenVisited);
+            if (gpQuestion != null)
             {
                 // If that question has no answer yet, Answer is null and this line throws.
-                if (int.TryParse(responseAnswerType.Answer.Value as string, out int value))
+                if (int.TryParse(gpQuestion.Answer.Value as string, out int value))
                     return value;
             }
             _Logger.Error("Calling GetPracticeTypeId: PracticeTypeId not found!");

@@ -202,10 +202,10 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
             string textOnly = string.Empty;
             bool getText = true;
 
-            foreach (char i in html)
+            foreach (char c in html)
             {
                 //This is if the character is an start angle bracket.
-                if (i == start)
+                if (c == start)
                 {
                     getText = false;
                 }
@@ -213,11 +213,11 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
                 //This adds all the text to the string.
                 if (getText == true)
                 {
-                    textOnly += i.ToString();
+                    textOnly += c.ToString();
                 }
 
                 //This is if the character is an end angle bracket.
-                if (i == end)
+                if (c == end)
                 {
                     textOnly += " ";
                     getText = true;

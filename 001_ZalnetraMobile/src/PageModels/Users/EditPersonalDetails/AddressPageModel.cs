@@ -209,7 +209,7 @@ namespace Zalnetra.Mobile.PageModels.Users.EditPersonalDetails
             // through the setter check.
             if (ValidateMovingDate())
             {
-                CustomerAddressUpdateRequest params1 = new CustomerAddressUpdateRequest()
+                CustomerAddressUpdateRequest updateRequest = new CustomerAddressUpdateRequest()
                 {
                     //Address
                     AddressLine1 = _selectedAddress?.AddressLine1 ?? string.Empty,
@@ -224,7 +224,7 @@ namespace Zalnetra.Mobile.PageModels.Users.EditPersonalDetails
                     EffectiveDate = DateMoving
                 };
 
-                bool isSaved = await SaveCustomerAddress(params1);
+                bool isSaved = await SaveCustomerAddress(updateRequest);
 
                 if (isSaved == true)
                 {
