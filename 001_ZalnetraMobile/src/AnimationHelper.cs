@@ -5,7 +5,7 @@ namespace Zalnetra.Mobile
 {
     public static class AnimationHelper
     {
-        const uint appearingAnimationLength = 500;
+        const uint animationLength = 500;
 
         /// <summary>
         /// Fades in to full opacity over 500 ms; a null element is ignored.
@@ -13,13 +13,13 @@ namespace Zalnetra.Mobile
         public static async Task AppearingAnimation(this VisualElement visualElement)
         {
             if (visualElement != null)
-                await visualElement.FadeTo(1, appearingAnimationLength, Easing.SinInOut);
+                await visualElement.FadeTo(1, animationLength, Easing.SinInOut);
         }
 
         public static async Task DisappearingAnimation(this VisualElement visualElement)
         {
             if (visualElement != null)
-                await visualElement.FadeTo(0, appearingAnimationLength, Easing.SinInOut);
+                await visualElement.FadeTo(0, animationLength, Easing.SinInOut);
         }
     }
 }

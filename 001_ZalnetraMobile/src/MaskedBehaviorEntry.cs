@@ -68,7 +68,7 @@ namespace Zalnetra.Mobile
         private void OnEntryTextChanged(object sender, TextChangedEventArgs args)
         {
             var entry = sender as CustomEntry;
-            string text = (sender as CustomEntry).Text;
+            string text = entry.Text;
 
 
             if (string.IsNullOrWhiteSpace(text) || _positions == null)

@@ -192,12 +192,12 @@ namespace Zalnetra.Mobile
         {
             int currentCount = ApplicationContext.FailPinCount + 1;
 
-            return currentCount >= 3;
+            return currentCount >= Constants.General.MaxFailPinCount;
         }
 
         private bool IsPinComplete()
         {
-            return _currentPin.Length == 4;
+            return _currentPin.Length == Constants.General.PinDigitsCount;
         }
 
         private PinCompleteState GetPinCompleteStatus()
@@ -307,15 +307,15 @@ namespace Zalnetra.Mobile
         {
             // Read after FailPin has recorded this attempt, e.g. FailPinCount 1 gives "2 attempts
             // remaining".
-            int restAttempts = 3 - ApplicationContext.FailPinCount;
-            string surplusOfCurrentAttempt = restAttempts > 1 ? "attempts" : "attempt";
+            int restAttempts = Constants.General.MaxFailPinCount - ApplicationContext.FailPinCount;
+            string attemptWord = restAttempts > 1 ? "attempts" : "attempt";
 
             switch (pinCompleteState)
             {
                 case PinCompleteState.FailReenterShouldReenterPin:
-                    return $"Incorrect PIN. {restAttempts} {surplusOfCurrentAttempt} remaining.";
+                    return $"Incorrect PIN. {restAttempts} {attemptWord} remaining.";
                 case PinCompleteState.FailConfirmShouldReenterPin:
-                    return $"Invalid PIN. {restAttempts} {surplusOfCurrentAttempt} remaining.";
+                    return $"Invalid PIN. {restAttempts} {attemptWord} remaining.";
                 default:
                     return string.Empty;
             }

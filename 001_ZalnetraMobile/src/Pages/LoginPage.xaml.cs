@@ -25,7 +25,7 @@ namespace Zalnetra.Mobile.Pages
             // spacing.
             if (ctrlFrame.Height > screenHeight)
             {
-                ctrlStack.Spacing = (double)minSpacing;
+                ctrlStack.Spacing = minSpacing;
 
                 Resize(ctrlFrame.Content, true, false);
             }

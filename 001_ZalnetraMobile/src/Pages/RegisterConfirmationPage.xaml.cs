@@ -12,7 +12,7 @@ namespace Zalnetra.Mobile.Pages
         {
             InitializeComponent();
 
-            (ctrlFrame as Frame).SizeChanged += CtrlFrame_SizeChanged;
+            ctrlFrame.SizeChanged += CtrlFrame_SizeChanged;
         }
 
         /// <summary>
@@ -24,7 +24,7 @@ namespace Zalnetra.Mobile.Pages
             if (ctrlFrame.Height > Zalnetra.Mobile.Pages.Base.BasePageResize<Zalnetra.Mobile.PageModels.RegisterConfirmationPageModel>.screenHeight)
             {
                 ctrlStack.Spacing = minSpacing;
-                Resize((ctrlFrame as Frame).Content);
+                Resize(ctrlFrame.Content);
             }
         }
     }

@@ -13,7 +13,7 @@ namespace Zalnetra.Mobile.Pages
         {
             InitializeComponent();
 
-            (ctrlFrame as Frame).SizeChanged += CtrlFrame_SizeChanged;
+            ctrlFrame.SizeChanged += CtrlFrame_SizeChanged;
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Zalnetra.Mobile.Pages
             if (ctrlFrame.Height > Zalnetra.Mobile.Pages.Base.BasePageResize<Zalnetra.Mobile.PageModels.RegisterSendPageModel>.screenHeight)
             {
                 ctrlStack.Spacing = minSpacing;
-                Resize((ctrlFrame as Frame).Content);
+                Resize(ctrlFrame.Content);
             }
         }
     }

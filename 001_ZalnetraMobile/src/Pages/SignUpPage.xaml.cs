@@ -19,7 +19,7 @@ namespace Zalnetra.Mobile.Pages
             if (ctrlFrame.Height > screenHeight)
             {
                 // This form is a grid, so row spacing is reduced rather than stack spacing.
-                ctrlStack.RowSpacing = (double)minSpacing;
+                ctrlStack.RowSpacing = minSpacing;
 
                 Resize(ctrlFrame.Content, true, false);
             }

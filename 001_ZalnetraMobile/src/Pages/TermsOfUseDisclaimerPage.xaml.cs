@@ -23,7 +23,7 @@ namespace Zalnetra.Mobile.Pages
         {
             if (ctrlFrame.Height > screenHeight)
             {
-                ctrlStack.Spacing = (double)minSpacing;
+                ctrlStack.Spacing = minSpacing;
                 // Resizes the stack itself, not the frame content as the other pages do.
                 Resize(ctrlStack, true, false);
             }

@@ -27,10 +27,10 @@ namespace Zalnetra.Mobile.PartialViews
         public DisplayAlertPartialView()
         {
             InitializeComponent();
-            ShareButton.Clicked += new EventHandler(MyButton_Clicked);
+            ShareButton.Clicked += new EventHandler(ShareButton_Clicked);
         }
 
-        async void MyButton_Clicked(object sender, EventArgs e)
+        async void ShareButton_Clicked(object sender, EventArgs e)
         {
             // Cancel, or dismissing the alert, sets false, which does not change the default
             // value.

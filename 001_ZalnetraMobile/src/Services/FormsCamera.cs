@@ -85,7 +85,7 @@ namespace Zalnetra.Mobile.Services
 
             if (photos != null && photos.Any())
             {
-                var _photos = new System.Collections.Generic.List<PhotoMediaFile>();
+                var photoFiles = new System.Collections.Generic.List<PhotoMediaFile>();
 
                 foreach (var item in photos)
                 {
@@ -94,7 +94,7 @@ namespace Zalnetra.Mobile.Services
                     // The content type comes from the file extension in the path, so "IMG_01.jpg"
                     // gives "image/jpg"; a path with no dot yields the whole file name.
                     var contentType = item.Path.Split('/').Last().Split('.').Last();
-                    _photos.Add(
+                    photoFiles.Add(
                       new PhotoMediaFile(MediaType.Photo)
                       {
                           FileName = item.Path.Split('/').Last().RemoveSpecialCharacters(),
@@ -106,7 +106,7 @@ namespace Zalnetra.Mobile.Services
                       });
                 }
 
-                return _photos.ToArray();
+                return photoFiles.ToArray();
             }
 
             // An empty pick result returns null, the same as a cancelled pick, so callers handle

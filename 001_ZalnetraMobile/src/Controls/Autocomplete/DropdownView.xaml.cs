@@ -202,7 +202,7 @@ namespace Zalnetra.Mobile.Controls.Autocomplete
 
         public object SelectedItem
         {
-            get { return (object)GetValue(SelectedItemProperty); }
+            get { return GetValue(SelectedItemProperty); }
             set { SetValue(SelectedItemProperty, value); }
         }
 

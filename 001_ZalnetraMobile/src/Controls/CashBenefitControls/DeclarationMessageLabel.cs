@@ -56,27 +56,27 @@ namespace Zalnetra.Mobile.Controls.CashBenefitControls
 
                                     switch (messageLink.LinkType)
                                     {
-                                        // LinkType 0 passes only the Link value to
-                                        // VisitLinkCommand; types 1 and 2 pass the whole link
+                                        // LinkType.URL passes only the Link value to
+                                        // VisitLinkCommand; Form and Tap pass the whole link
                                         // object to OpenFormCommand. Any other type gives bold,
                                         // coloured text with no tap action.
-                                        case 0:
-                                            TapGestureRecognizer recgnizer = new TapGestureRecognizer
+                                        case (int)LinkType.URL:
+                                            TapGestureRecognizer visitLinkTap = new TapGestureRecognizer
                                             {
                                                 CommandParameter = messageLink.Link
                                             };
-                                            recgnizer.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("VisitLinkCommand", source: label));
-                                            span.GestureRecognizers.Add(recgnizer);
+                                            visitLinkTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("VisitLinkCommand", source: label));
+                                            span.GestureRecognizers.Add(visitLinkTap);
                                             break;
 
-                                        case 1:
-                                        case 2:
-                                            TapGestureRecognizer recg = new TapGestureRecognizer
+                                        case (int)LinkType.Form:
+                                        case (int)LinkType.Tap:
+                                            TapGestureRecognizer openFormTap = new TapGestureRecognizer
                                             {
                                                 CommandParameter = messageLink
                                             };
-                                            recg.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("OpenFormCommand", source: label));
-                                            span.GestureRecognizers.Add(recg);
+                                            openFormTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("OpenFormCommand", source: label));
+                                            span.GestureRecognizers.Add(openFormTap);
                                             break;
                                     }
                                 }
@@ -97,7 +97,7 @@ namespace Zalnetra.Mobile.Controls.CashBenefitControls
                         spans = fs.Spans;
                         switch (item.MessageType)
                         {
-                            case 1:
+                            case (int)MessageType.List:
                                 // The bullet goes in as the first span, before any text or link,
                                 // and keeps the label's default styling.
                                 spans.Insert(0, new Span
@@ -106,7 +106,7 @@ namespace Zalnetra.Mobile.Controls.CashBenefitControls
                                 });
                                 break;
 
-                            case 2:
+                            case (int)MessageType.Bold:
                                 // Runs after the link spans are built, so in a title message every
                                 // span is bold, not only the links.
                                 spans.ToList().ForEach(x =>

@@ -31,11 +31,11 @@ namespace Zalnetra.Mobile.Controls.CashBenefitControls
                           // gives null here and shows nothing. Groups keep the order in which each
                           // LineIndex first appears. For example, items with indexes 1, 2, 1 give
                           // two labels, and the first label holds the first and third items.
-                          var gf = (list as List<CashBenefitLineDto>)?.GroupBy(k => k.LineIndex, v => v, (k, v) => new { Key = k, Value = v });
+                          var lineGroups = (list as List<CashBenefitLineDto>)?.GroupBy(k => k.LineIndex, v => v, (k, v) => new { Key = k, Value = v });
 
-                          if (gf != null)
+                          if (lineGroups != null)
                           {
-                              foreach (var benefit in gf)
+                              foreach (var benefit in lineGroups)
                               {
                                   var label = new Label
                                   {

@@ -34,9 +34,9 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
                 {
                     if (newValue != null)
                     {
-                        var bcNewValue = (DateTime)newValue;
+                        var newDate = (DateTime)newValue;
                         // If user picks a date clear the "I don't know" choice
-                        if (bcNewValue != DateTime.MinValue)
+                        if (newDate != DateTime.MinValue)
                         {
                             control.DontKnowDecision = null;
                         }
@@ -58,8 +58,8 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
                 // A null limit leaves the picker's current limit unchanged instead of removing it.
                 if (control != null && newValue != null)
                 {
-                    var bcNewValue = (DateTime)newValue;
-                    control.DateCtrl.MaximumDate = bcNewValue;
+                    var newDate = (DateTime)newValue;
+                    control.DateCtrl.MaximumDate = newDate;
                 }
             });
 
@@ -75,8 +75,8 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
 
                 if (control != null && newValue != null)
                 {
-                    var bcNewValue = (DateTime)newValue;
-                    control.DateCtrl.MinimumDate = bcNewValue;
+                    var newDate = (DateTime)newValue;
+                    control.DateCtrl.MinimumDate = newDate;
                 }
             });
 

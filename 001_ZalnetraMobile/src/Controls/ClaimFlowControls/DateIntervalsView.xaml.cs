@@ -90,12 +90,12 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
             var itemModel = new DateIntervalModel();
             // The child count before this add becomes the TabIndex. Only the first period (0)
             // cannot be removed.
-            var view = DateIntervalsCollection.Children.Count;
+            var index = DateIntervalsCollection.Children.Count;
             var control = new DateIntervalView
             {
                 DateFormat = "MM  |  yyyy",
-                TabIndex = view,
-                CanRemove = view > 0
+                TabIndex = index,
+                CanRemove = index > 0
             };
             control.ValueChanged += Control_ValueChanged;
 

@@ -52,8 +52,8 @@ namespace Zalnetra.Mobile.Pages.Base
         /// </summary>
         private void NavStackChacked(object sender, EventArgs e)
         {
-            var firstOrDefault = Xamarin.Forms.Application.Current.MainPage?.Navigation?.NavigationStack?.FirstOrDefault();
-            if (firstOrDefault != null && firstOrDefault is TabbedMenuPage)
+            var rootPage = Xamarin.Forms.Application.Current.MainPage?.Navigation?.NavigationStack?.FirstOrDefault();
+            if (rootPage != null && rootPage is TabbedMenuPage)
             {
                 _viewModel.AllowPushNotificationNavigation = true;
             }

@@ -24,7 +24,7 @@ namespace Zalnetra.Mobile.Services.BiometricAuthService
     public class BiometricAuthService : IBiometricAuthService
     {
         private readonly IBiometricAuthentication _specificPlatformBiometricAuth;
-        private EventHandler<AuthEventArgs> _onNotificationReceived;
+        private EventHandler<AuthEventArgs> _onDialogFragmentRefresh;
         // default config
         private string _reason = "Please use the fingerprint reader to sign in.";
 
@@ -33,9 +33,9 @@ namespace Zalnetra.Mobile.Services.BiometricAuthService
             _specificPlatformBiometricAuth = Mvx.IoCProvider.Resolve<IBiometricAuthentication>();
         }
 
-        public BiometricAuthService(string title) : this()
+        public BiometricAuthService(string reason) : this()
         {
-            _reason = title;
+            _reason = reason;
         }
         #region IBiometricAuthService implementation
         // Interface Event 
@@ -43,11 +43,11 @@ namespace Zalnetra.Mobile.Services.BiometricAuthService
         {
             add
             {
-                _onNotificationReceived += value;
+                _onDialogFragmentRefresh += value;
             }
             remove
             {
-                _onNotificationReceived -= value;
+                _onDialogFragmentRefresh -= value;
             }
         }
         public async Task<bool> AskAllowBiometricsAuth<TViewModel>() where TViewModel : class, IMvxViewModel
@@ -118,12 +118,12 @@ namespace Zalnetra.Mobile.Services.BiometricAuthService
 
         private void SetDisplayDialogFragment(AuthEventArgs authEventArgs)
         {
-            _onNotificationReceived?.Invoke(this, authEventArgs);
+            _onDialogFragmentRefresh?.Invoke(this, authEventArgs);
         }
 
         private void SetHideDialogFragment(AuthEventArgs authEventArgs)
         {
-            _onNotificationReceived?.Invoke(this, authEventArgs);
+            _onDialogFragmentRefresh?.Invoke(this, authEventArgs);
         }
         #endregion
     }

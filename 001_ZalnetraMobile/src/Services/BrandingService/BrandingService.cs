@@ -94,17 +94,17 @@ namespace Zalnetra.Mobile.Services.BrandingService
 
         private (string, Style) PrepareNavBarStyle(bool useDefaultBrand)
         {
-            var raw = new Style(typeof(Image));
+            var style = new Style(typeof(Image));
             if (useDefaultBrand)
             {
-                raw.Setters.Add(new Setter { Property = Image.SourceProperty, Value = "navBarBackground.png" });
-                raw.Setters.Add(new Setter { Property = Image.AspectProperty, Value = Aspect.Fill });
+                style.Setters.Add(new Setter { Property = Image.SourceProperty, Value = "navBarBackground.png" });
+                style.Setters.Add(new Setter { Property = Image.AspectProperty, Value = Aspect.Fill });
             }
             else if (!string.IsNullOrWhiteSpace(_navigationBarHexColour))
             {
-                raw.Setters.Add(new Setter { Property = Image.BackgroundColorProperty, Value = Color.FromHex(_navigationBarHexColour) });
+                style.Setters.Add(new Setter { Property = Image.BackgroundColorProperty, Value = Color.FromHex(_navigationBarHexColour) });
             }
-            return ("NavigationBarStyle", raw);
+            return ("NavigationBarStyle", style);
         }
 
         private void PrepareMembershipCardLogoStyle(bool useDefaultBrand)
@@ -121,13 +121,13 @@ namespace Zalnetra.Mobile.Services.BrandingService
             _currentMembershipCartResourceDictionary.Add("MembershipCardPrimaryIconStyle", PrepareIconStyle<Image>(useDefaultBrand, _isProtocol? "protocolcardlogo" : "wpacardlogo", _membershipCardPrimaryIconName, Image.SourceProperty));
             _currentMembershipCartResourceDictionary.Add("MembershipCardSecondaryIconStyle", PrepareIconStyle<Image>(useDefaultBrand, "", _membershipCardSecondaryIconName, Image.SourceProperty));
             
-            var raw = new Style(typeof(Image));
+            var style = new Style(typeof(Image));
             
             // Without custom values the card keeps the default background image even when the
             // caller passed false.
             if (useDefaultBrand || IsDefautBrand)
             {
-                raw.Setters.Add(new Setter { Property = Image.SourceProperty, Value = "membershipCardBackground.png" });
+                style.Setters.Add(new Setter { Property = Image.SourceProperty, Value = "membershipCardBackground.png" });
             }
             else
             {
@@ -135,17 +135,17 @@ namespace Zalnetra.Mobile.Services.BrandingService
                 // reaches Color.FromHex.
                 if (_membershipCardHexColour != null)
                 {
-                    raw.Setters.Add(new Setter { Property = Image.BackgroundColorProperty, Value = Color.FromHex(_membershipCardHexColour) });
+                    style.Setters.Add(new Setter { Property = Image.BackgroundColorProperty, Value = Color.FromHex(_membershipCardHexColour) });
                 }
                 if (_membershipCardResourceName != null)
                 {
-                    raw.Setters.Add(new Setter { Property = Image.SourceProperty, Value = _membershipCardResourceName });
+                    style.Setters.Add(new Setter { Property = Image.SourceProperty, Value = _membershipCardResourceName });
                 }
             }
 
-            raw.Setters.Add(new Setter { Property = Image.AspectProperty, Value = Aspect.AspectFill });
+            style.Setters.Add(new Setter { Property = Image.AspectProperty, Value = Aspect.AspectFill });
 
-            _currentMembershipCartResourceDictionary.Add("MembershipCardStyle", raw);
+            _currentMembershipCartResourceDictionary.Add("MembershipCardStyle", style);
 
             _mergedDictionaries.Add(_currentMembershipCartResourceDictionary);
         }

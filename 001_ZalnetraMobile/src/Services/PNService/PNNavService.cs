@@ -95,7 +95,7 @@ namespace Zalnetra.Mobile.Services.PNService
                     var contractId = parameters[CONTRACT_PN_CONST]?.ToString();
                     if (!string.IsNullOrWhiteSpace(contractId))
                     {
-                        if (int.TryParse(contractId?.ToString(), out int val))
+                        if (int.TryParse(contractId, out int val))
                         {
                             ContractId = val;
                         }
@@ -114,7 +114,7 @@ namespace Zalnetra.Mobile.Services.PNService
                     var customerId = parameters[CUSTOMER_PN_CONST]?.ToString();
                     if (!string.IsNullOrWhiteSpace(customerId))
                     {
-                        if (int.TryParse(customerId?.ToString(), out int val))
+                        if (int.TryParse(customerId, out int val))
                         {
                             CustomerId = val;
                         }
@@ -131,7 +131,7 @@ namespace Zalnetra.Mobile.Services.PNService
                 if (parameters.ContainsKey(POLICY_PN_CONST))
                 {
                     var policyId = parameters[POLICY_PN_CONST]?.ToString();
-                    if (!string.IsNullOrWhiteSpace(policyId) && int.TryParse(policyId.ToString(), out int val))
+                    if (!string.IsNullOrWhiteSpace(policyId) && int.TryParse(policyId, out int val))
                     {
                         PolicyId = val;
                     }
@@ -141,15 +141,15 @@ namespace Zalnetra.Mobile.Services.PNService
                     }
                 }
 
-                // Only type 2 navigates; any other or unparsable type leaves the ids and Screen
-                // set but raises nothing. The ids are parsed first so they are ready when the
-                // handler runs.
+                // Only type 2 (NewMessage) navigates; any other or unparsable type leaves the ids
+                // and Screen set but raises nothing. The ids are parsed first so they are ready
+                // when the handler runs.
                 if (parameters.ContainsKey(TYPE_PN_CONST))
                 {
                     var screenType = parameters[TYPE_PN_CONST];
                     if (screenType != null && int.TryParse(screenType.ToString(), out int val))
                     {
-                        if (val == 2)
+                        if (val == (int)NotificationType.NewMessage)
                         {
                             NavType = typeof(MessagesPageModel);
                             _onNavigate?.Invoke(this, typeof(MessagesPageModel));

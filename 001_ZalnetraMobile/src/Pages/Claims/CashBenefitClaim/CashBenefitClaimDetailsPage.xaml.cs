@@ -19,7 +19,7 @@ namespace Zalnetra.Mobile.Pages.Claims.CashBenefitClaim
         /// BenefitRemoved events. OnDisappearing clears it, so the next OnAppearing attaches them
         /// again.
         /// </summary>
-        bool _eventsHasBeenDescribe;
+        bool _eventsSubscribed;
 
         public CashBenefitClaimDetailsPage()
         {
@@ -29,7 +29,7 @@ namespace Zalnetra.Mobile.Pages.Claims.CashBenefitClaim
             // so the page fades in again each time it is shown.
             MainContainer.Opacity = 0;
 
-            _eventsHasBeenDescribe = false;
+            _eventsSubscribed = false;
         }
 
         protected override async void OnAppearing()
@@ -41,12 +41,12 @@ namespace Zalnetra.Mobile.Pages.Claims.CashBenefitClaim
 
             // The page model is read from BindingContext.DataContext, not from BindingContext
             // itself.
-            if (!_eventsHasBeenDescribe && BindingContext != null)
+            if (!_eventsSubscribed && BindingContext != null)
             {
                 var model = (CashBenefitClaimDetailsPageModel)BindingContext.DataContext;
                 model.BenefitAdded += Model_BenefitAdded;
                 model.BenefitRemoved += Model_BenefitRemoved;
-                _eventsHasBeenDescribe = true;
+                _eventsSubscribed = true;
             }
         }
 
@@ -59,7 +59,7 @@ namespace Zalnetra.Mobile.Pages.Claims.CashBenefitClaim
                 model.BenefitAdded += Model_BenefitAdded;
                 model.BenefitRemoved += Model_BenefitRemoved;
 
-                _eventsHasBeenDescribe = true;
+                _eventsSubscribed = true;
             }
 
             base.OnBindingContextChanged();
@@ -75,7 +75,7 @@ namespace Zalnetra.Mobile.Pages.Claims.CashBenefitClaim
             model.BenefitAdded -= Model_BenefitAdded;
             model.BenefitRemoved -= Model_BenefitRemoved;
 
-            _eventsHasBeenDescribe = false;
+            _eventsSubscribed = false;
 
             base.OnDisappearing();
         }
@@ -149,9 +149,9 @@ namespace Zalnetra.Mobile.Pages.Claims.CashBenefitClaim
                 // there is no scroll.
                 if (e.BenefitIndex > 0)
                 {
-                    var lastBlockAdded = BenefitsContainer.Children[e.BenefitIndex - 1];
+                    var previousBlock = BenefitsContainer.Children[e.BenefitIndex - 1];
 
-                    await BenefitsScrollView.ScrollToAsync(lastBlockAdded, ScrollToPosition.Start, true);
+                    await BenefitsScrollView.ScrollToAsync(previousBlock, ScrollToPosition.Start, true);
                 }
 
             });

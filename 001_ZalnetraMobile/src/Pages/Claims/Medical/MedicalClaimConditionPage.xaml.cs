@@ -13,12 +13,12 @@ namespace Zalnetra.Mobile.Pages.Claims.Medical
     [MvvmCross.Forms.Presenters.Attributes.MvxContentPagePresentationAttribute(NoHistory = true)]
     public partial class MedicalClaimConditionPage : Base.BaseContentPage<MedicalClaimConditionPageModel>
     {
-        private bool _eventsHasBeenDescribe;
+        private bool _eventsSubscribed;
 
         public MedicalClaimConditionPage()
         {
             InitializeComponent();
-            _eventsHasBeenDescribe = false;
+            _eventsSubscribed = false;
         }
 
         protected override void OnBindingContextChanged()
@@ -28,7 +28,7 @@ namespace Zalnetra.Mobile.Pages.Claims.Medical
             if (BindingContext != null)
             {
                 ((MedicalClaimConditionPageModel)BindingContext.DataContext).QuestionAdded += Model_QuestionAdded;
-                _eventsHasBeenDescribe = true;
+                _eventsSubscribed = true;
                 // A question added before the page was bound (services that answer at once) is shown now.
                 var questions = ((MedicalClaimConditionPageModel)BindingContext.DataContext).Questions;
                 if (questions?.Count > 0)
@@ -43,10 +43,10 @@ namespace Zalnetra.Mobile.Pages.Claims.Medical
         {
             // Resubscribes after OnDisappearing removed the handler, e.g. when the page is shown
             // again with the same context.
-            if (BindingContext != null && !_eventsHasBeenDescribe)
+            if (BindingContext != null && !_eventsSubscribed)
             {
                 ((MedicalClaimConditionPageModel)BindingContext.DataContext).QuestionAdded += Model_QuestionAdded;
-                _eventsHasBeenDescribe = true;
+                _eventsSubscribed = true;
             }
             base.OnAppearing();
         }
@@ -55,7 +55,7 @@ namespace Zalnetra.Mobile.Pages.Claims.Medical
         {
             ((MedicalClaimConditionPageModel)BindingContext.DataContext).QuestionAdded -= Model_QuestionAdded;
             // Clearing the flag lets the next OnAppearing attach the handler again.
-            _eventsHasBeenDescribe = false;
+            _eventsSubscribed = false;
             base.OnDisappearing();
         }
 
