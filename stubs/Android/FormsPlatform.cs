@@ -1,4 +1,4 @@
-// Stands in for Xamarin.Forms.Platform.Android: FormsAppCompatActivity, the renderer bases 002 derives from
+// Stands in for Xamarin.Forms.Platform.Android: FormsAppCompatActivity, the renderer bases the Android head derives from
 // (ViewRenderer, DatePickerRenderer, ImageButtonRenderer, WebViewRenderer, ScrollViewRenderer), PlatformEffect
 // and ExportRendererAttribute. Forms.Init and the headless platform are in Forms/.
 using System;
