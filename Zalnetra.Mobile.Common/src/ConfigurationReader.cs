@@ -88,22 +88,16 @@ namespace Zalnetra.Mobile.Common
 
         private static string Read(string key)
         {
-            string configValue;
-
             // Read for the current appsettings config mode
-            configValue = ReadKeyConf(key, ConfigurationModesHelper.GetCurrentConfigMode);
-            return configValue;
+            return ReadKeyConf(key, ConfigurationModesHelper.GetCurrentConfigMode);
 
         }
 
         private static string ReadKeyConf(string key, Constants.ConfigurationModes configMode)
         {
-            string keyConf;
-
             // For example, SignUpUrl in TEST mode reads "SignUpUrl_TEST". A missing entry gives
             // null from the AppSettings indexer.
-            keyConf = key + "_" + configMode.ToString();
-            return ConfigurationManager.AppSettings[keyConf];
+            return ConfigurationManager.AppSettings[key + "_" + configMode.ToString()];
         }
     }
 }

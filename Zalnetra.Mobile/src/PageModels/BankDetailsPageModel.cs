@@ -515,9 +515,7 @@ namespace Zalnetra.Mobile.PageModels
                 if (value.IndexOf('-') > 0)
                     value = value.Replace("-", "");
 
-                string toCheck = value;
-
-                if (toCheck.Length < hideLength)
+                if (value.Length < hideLength)
                     return ret;
 
                 var inserts = new Dictionary<int, char>();
@@ -528,7 +526,7 @@ namespace Zalnetra.Mobile.PageModels
                                 
                 // For example, "123456" with hideLength 4 gives "****56". Inserting '-' at 2 and
                 // then at 5 gives "**-**-56". Positions are applied in dictionary order.
-                ret = toCheck.Remove(0, hideLength).Insert(0, new string('*', hideLength));
+                ret = value.Remove(0, hideLength).Insert(0, new string('*', hideLength));
                                 
                 foreach (KeyValuePair<int, char> entry in inserts)                
                     if (ret.Length >= (entry.Key + 1))

@@ -121,8 +121,7 @@ namespace Zalnetra.Mobile.Common.RestAPI.APIClients
         protected override async Task<string> GetAPIKey()
         {
             var settings           = await _secureSettingsManager.GetSecureSettingsAsync();
-            var apiKey             = settings.EnvironmentApiKeyForConfiguration;
-            return apiKey;
+            return settings.EnvironmentApiKeyForConfiguration;
         }
 
         private SessionConfigModel GetConfigFromResponse

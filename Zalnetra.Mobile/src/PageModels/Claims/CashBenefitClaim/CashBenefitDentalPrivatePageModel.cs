@@ -121,15 +121,13 @@ namespace Zalnetra.Mobile.PageModels.Claims.CashBenefitClaim
         /// </summary>
         private async void ExecuteAnswerCommand(BenefitDto benefit)
         {
-            var benefitId = benefit.Id;
-
             var parameters = new CashBenefitParameter
             {
                 ClaimContractId = _cashBenefitParameter.ClaimContractId,
                 ClaimId = _cashBenefitParameter.ClaimId,
                 SessionId = _cashBenefitParameter.SessionId,
                 TransactionId = _cashBenefitParameter.TransactionId,
-                BenefitId = benefitId,
+                BenefitId = benefit.Id,
                 TargetStep = benefit.TargetStep
             };
 

@@ -644,7 +644,7 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
         }
         private List<string> GetCalculatingWording()
         {
-            var data = new List<string>()
+            return new List<string>()
             {
                 "Reviewing your claim information",
                 "Checking your rules ",
@@ -653,7 +653,6 @@ namespace Zalnetra.Mobile.PageModels.Claims.Medical
                 "Updating our records",
                 "Confirming your claim outcome"
             };
-            return data;
         }
 
         private int GetPracticeTypeId()

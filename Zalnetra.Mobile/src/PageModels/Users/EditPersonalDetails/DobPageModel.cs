@@ -139,8 +139,7 @@ namespace Zalnetra.Mobile.PageModels.Users.EditPersonalDetails
                 FillInitialFields(_dobMember);
 
                 //get updated DOB information
-                var responseData = await LoadCustomerDateOfBirth(CustomerId.Value);
-                _dobMember = responseData;
+                _dobMember = await LoadCustomerDateOfBirth(CustomerId.Value);
                 _isSubmitted = true;
             }
         }
