@@ -62,6 +62,7 @@ namespace Zalnetra.Mobile.PageModelServices
             UploadResponseModel result = new UploadResponseModel();
 
             var client = await GetUploadClient(customerId, transactionId);
+            if (client == null) return result;
 
             var ipAddress = _iIPAddressManager.GetIPAddress();
 
@@ -95,8 +96,6 @@ namespace Zalnetra.Mobile.PageModelServices
                     }
                 }
             }
-
-            if (client == null) return result;
 
             var response = await client.UploadFiles(files, ipAddress);
 
