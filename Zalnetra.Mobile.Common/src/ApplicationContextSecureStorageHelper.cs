@@ -93,8 +93,8 @@ namespace Zalnetra.Mobile.Common
 
                 LastLoginDateTime = await GetAsync(Constants.General.LastLoginDateTime);
 
-                // A missing key gives false here, even though the constructor default is true.
-                AllowNotifications = bool.TrueString == await GetAsync(Constants.General.AllowNotifications);
+                // A missing key keeps the constructor default, true.
+                AllowNotifications = (await GetAsync(Constants.General.AllowNotifications)).ToNullable<bool>() ?? true;
                 // ToNullable turns a missing or unparsable value into null, which keeps the
                 // unanswered state distinct from false.
                 AllowBiometricAuth = (await GetAsync(Constants.General.AllowBiometricAuth)).ToNullable<bool>();

@@ -77,6 +77,7 @@ namespace Zalnetra.Mobile.Tests
             Assert.Equal("1234", ApplicationContext.Pin);
             Assert.Equal(7, ApplicationContext.CustomerId);
             Assert.True(ApplicationContext.IsTermsAndConditionsAccepted);
+            Assert.True(ApplicationContext.AllowNotifications);
 
             ApplicationContext.ResetContext();
             ApplicationContext.Initialize(new ApplicationContextSecureStorageHelper());
