@@ -117,13 +117,10 @@ namespace Zalnetra.Mobile.PageModels.Scheme
                             await App.Current.MainPage.DisplayAlert("Device Storage", "To be able to share the file, access to your devices storage is required", "OK");
                         }
 
-                        // The request runs on the main thread without being awaited, so the status
-                        // check below still sees the earlier status. Sharing therefore goes ahead
-                        // only if permission was granted before this tap.
-                        Device.BeginInvokeOnMainThread(async () =>
-                        {
-                            status = await CrossPermissions.Current.RequestPermissionAsync<StoragePermission>();
-                        });
+                        // The request runs on the main thread and is awaited, so a permission
+                        // granted in the prompt shares the file on this tap.
+                        status = await Device.InvokeOnMainThreadAsync(() =>
+                            CrossPermissions.Current.RequestPermissionAsync<StoragePermission>());
                     }
 
                     if (status == PermissionStatus.Granted)
