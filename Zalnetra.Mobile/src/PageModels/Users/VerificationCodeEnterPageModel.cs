@@ -249,9 +249,9 @@ namespace Zalnetra.Mobile.PageModels.Users
                 case VereficationModeEnum.RegistrationAccountQuestion:
                 case VereficationModeEnum.Registration:
                     {
-                        // The 2FA answer is required for every registration mode, including modes
-                        // where the question is hidden (TwoFAVisible false).
-                        if (_activate2FA.HasValue)
+                        // The 2FA answer is required only where the question is shown (TwoFAVisible);
+                        // where it is hidden, 2FA is not turned on.
+                        if (_activate2FA.HasValue || !TwoFAVisible)
                         {
                             var registrationResponse = await RegistrationEnterCode(code);
                             if (registrationResponse != null)
@@ -265,7 +265,7 @@ namespace Zalnetra.Mobile.PageModels.Users
                                     var registrationParam = new RegisterAndSetCredentialsParam
                                     {
                                         Mode = sendByMode,
-                                        TwoFA = _activate2FA.Value,
+                                        TwoFA = _activate2FA ?? false,
                                         Username = registrationResponse.Username
                                     };
                                     await _MvxNavigationService.Navigate<RegisterAndSetCredentialsPageModel, 
