@@ -1,4 +1,5 @@
 using MvvmCross.Navigation;
+using Zalnetra.Mobile.PageModelParameters;
 using Zalnetra.Mobile.PageModels.Base;
 using System.Windows.Input;
 using Xamarin.Forms;
@@ -42,8 +43,8 @@ namespace Zalnetra.Mobile.PageModels
         #region Functions
         private async void ExecuteConfirmCommand()
         {
-            // Navigates without a parameter, so the username page's Prepare is not given one here.
-            await _MvxNavigationService.Navigate<RegisterChangeUsernamePageModel>();
+            // The username page writes the chosen name into its parameter, so it is given one.
+            await _MvxNavigationService.Navigate<RegisterChangeUsernamePageModel, RegisterChangeUsernameParameter>(new RegisterChangeUsernameParameter());
         }
 
         #endregion
