@@ -168,21 +168,20 @@ namespace Zalnetra.Mobile.Controls.ClaimFlowControls
 
         private void PopulateAnswer()
         {
-            // When there is neither a date nor an unknown choice, Answer is left exactly as it
-            // was, including any earlier value.
-            if (DontKnowDecision != null || Date != DateTime.MinValue)
+            // With neither a date nor an unknown choice, no Answer is created; an existing one is
+            // cleared.
+            if (DontKnowDecision != null || Date != DateTime.MinValue || Answer != null)
             {
-                // The Answer is created on demand, and its Value is only created together with a
-                // new Answer.
+                // The Answer and its Value are created on demand.
                 if (Answer == null)
                 {
                     Answer = new AnswerWithDateValueDto();
+                }
 
-                    if (Answer.Value == null)
-                    {
-                        Answer.Value = new DateValueDto();
-                    }
-                }                
+                if (Answer.Value == null)
+                {
+                    Answer.Value = new DateValueDto();
+                }
                     
                 // DateTime.MinValue means "no date", so it is stored as a null Date rather than
                 // year 1.
