@@ -172,15 +172,24 @@ namespace Zalnetra.Mobile.Controls.Autocomplete
             BottomLine.Color = ResourcesHelper.SuvaGreyColor;
 
             // On Android, when the page disappears, the list closes and the search field fades
-            // out.
+            // out. The app outlives this control, so its handler holds the control weakly and
+            // unsubscribes once the control is gone.
             if (Device.RuntimePlatform == Device.Android)
             {
-                (App.Current as App).PageDisappearing += (sender, e) =>
+                var control = new WeakReference<DropdownView>(this);
+                EventHandler<Page> pageDisappearing = null;
+                pageDisappearing = (sender, e) =>
                 {
-                    SearchInputCtrl.FadeTo(0, 250);
-                    _isOpenedList = false;
-                    AutoSuggestBoxCtrl.IsSuggestionListOpen = false;
+                    if (!control.TryGetTarget(out var dropdown))
+                    {
+                        (App.Current as App).PageDisappearing -= pageDisappearing;
+                        return;
+                    }
+                    dropdown.SearchInputCtrl.FadeTo(0, 250);
+                    dropdown._isOpenedList = false;
+                    dropdown.AutoSuggestBoxCtrl.IsSuggestionListOpen = false;
                 };
+                (App.Current as App).PageDisappearing += pageDisappearing;
             }
         }
 
