@@ -47,7 +47,7 @@ namespace Zalnetra.Mobile.Controls.Behaviors
             base.OnDetachingFrom(entry);
         }
         /// <summary>
-        /// Always formats to two decimals whatever NumberOfPlaces is: "5" becomes "5.00".
+        /// Formats to NumberOfPlaces decimals: with 2, "5" becomes "5.00".
         /// </summary>
         private void Entry_Unfocused(object sender, FocusEventArgs e)
         {
@@ -56,7 +56,7 @@ namespace Zalnetra.Mobile.Controls.Behaviors
                 var entry = sender as CustomEntry;
                 if (double.TryParse(entry.Text, out var result))
                 {
-                    entry.Text = string.Format("{0:0.00}", result);
+                    entry.Text = string.Format("{0:F" + NumberOfPlaces + "}", result);
                 }
             }
         }
