@@ -140,7 +140,7 @@ namespace Zalnetra.Mobile.Common.FileHelper
         }
 
         /// <summary>
-        /// Write failures are swallowed, so the caller gets no signal that the file was not saved.
+        /// Write failures go to the caller, so a file that was not saved is not taken as saved.
         /// </summary>
         public void SaveToFile(string path, byte[] fileBytes)
         {
@@ -150,6 +150,7 @@ namespace Zalnetra.Mobile.Common.FileHelper
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
