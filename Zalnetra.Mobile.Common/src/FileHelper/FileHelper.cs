@@ -144,14 +144,7 @@ namespace Zalnetra.Mobile.Common.FileHelper
         /// </summary>
         public void SaveToFile(string path, byte[] fileBytes)
         {
-            try
-            {
-                File.WriteAllBytes(path, fileBytes);
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            File.WriteAllBytes(path, fileBytes);
         }
 
         public async Task SaveToFileAsync(string path, byte[] fileBytes)
